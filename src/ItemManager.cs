@@ -1,0 +1,43 @@
+using UnityEngine;
+/// <summary>
+/// CG33 道具管理
+/// </summary>
+public class ItemManager : MonoBehaviour
+{
+    // 1静态对象
+    public static ItemManager Instance;
+    /// <summary>
+    /// 2道具数组
+    /// </summary>
+    public GameObject[] items;
+    
+    // 3awake初始对象
+    void Awake()
+    {
+        // The last instance to wake becomes Instance.
+        Instance = this;
+    }
+    void Update()
+    {
+        // 4按下t
+        if (Input.GetKeyDown(KeyCode.T))
+            SpawnRandomItem(Hero2D.A.transform.position);
+    }
+    /// <summary>
+    /// 5随机生成道具
+    /// </summary>
+    public void SpawnRandomItem(Vector3 pos)
+    {
+        // 5.1实例化数组从0到长度随机的道具，表示该生成位置
+        Instantiate(items[Random.Range(0, items.Length)], pos, Quaternion.identity);
+    }
+    /// <summary>
+    /// 6生成指定道具
+    /// </summary>
+    public void SpwanItem(Vector3 pos, int i)
+    {
+        // 6.1实例化指定的道具，生成位置
+        Instantiate(items[i], pos, Quaternion.identity);
+
+    }
+}

@@ -1,0 +1,63 @@
+using UnityEngine;
+/// <summary>
+/// CG23 背包
+/// </summary>
+public class Knapsack : MonoBehaviour
+{
+    /// <summary>
+    /// 1装备UI对象
+    /// </summary>
+    public GameObject skillPanel;
+    /// <summary>
+    /// 2商店UI对象
+    /// </summary>
+    public GameObject shopPanel;
+    /// <summary>
+    /// 3属性UI对象
+    /// </summary>
+    public GameObject attrPanel;
+
+    /// <summary>
+    /// 4装备对象缩放为原来的大小，其它两个为0
+    /// </summary>
+    public void OnTurnSkillWindow()
+    {
+        // Panels are hidden by zero scale, not deactivated, so their objects stay active while
+        // hidden.
+        skillPanel.transform.localScale = new Vector3(1, 1, 1);
+        shopPanel.transform.localScale = Vector3.zero;
+        attrPanel.transform.localScale = Vector3.zero;
+        // Passes 6 to OnCompele only on the first play. The shop and attribute tabs pass 4 and 8.
+        if (GameManager2D.A.isFirstPlay)
+        {
+            Course2D.A.OnCompele(6);
+        }
+    }
+    /// <summary>
+    /// 5商店对象缩放为原来的大小，其它两个为0
+    /// </summary>
+    public void OnTurnShopWindow()
+    {
+        shopPanel.transform.localScale = new Vector3(1, 1, 1);
+        skillPanel.transform.localScale = Vector3.zero;
+        attrPanel.transform.localScale = Vector3.zero;
+        if (GameManager2D.A.isFirstPlay)
+        {
+            Course2D.A.OnCompele(4);
+        }
+
+    }
+    /// <summary>
+    /// 6属性对象缩放为原来的大小，其它两个为0
+    /// </summary>
+    public void OnTurnAttrWindow()
+    {
+        attrPanel.transform.localScale = new Vector3(1, 1, 1);
+        skillPanel.transform.localScale = Vector3.zero;
+        shopPanel.transform.localScale = Vector3.zero;
+        if (GameManager2D.A.isFirstPlay)
+        {
+            Course2D.A.OnCompele(8);
+        }
+    }
+}

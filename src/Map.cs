@@ -1,0 +1,32 @@
+using System.Collections;
+using UnityEngine;
+/// <summary>
+/// CG12 地图颜色调整
+/// </summary>
+public class Map : MonoBehaviour
+{
+    public static Map A;
+    void Awake()
+    {
+        A = this;
+    }
+    public void SetBgColor(Color c)
+    {
+        // Every child must have a SpriteRenderer, or this throws.
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            transform.GetChild(i).GetComponent<SpriteRenderer>().color = c;
+        }
+        // 调用协程
+        StartCoroutine(Restore());
+    }
+    /// <summary>
+    /// 1恢复背景颜色协程
+    /// </summary>
+    IEnumerator Restore()
+    {
+        // The background returns to white 2 seconds after a color is set.
+        yield return new WaitForSeconds(2f);
+        SetBgColor(Color.white);
+    }
+}
