@@ -188,10 +188,10 @@ public class EnemyAI2D : MonoBehaviour
         }
 
         //游戏暂停的时候enemy发呆
-        if (!GameSetting.pausing)
+        if (GameSetting.pausing)
         {
-            // The state handlers above have already run this frame. Only the transitions and the y
-            // clamp below are skipped.
+            // While paused, the state handlers above have still run this frame. Only the transitions
+            // and the y clamp below are skipped.
             state = EnemyAIState.Idle;
             return;
         }
@@ -223,7 +223,7 @@ public class EnemyAI2D : MonoBehaviour
             }
             else if (dis <= followRange)
             {
-                if (Hero2D.A.state == Hero2D.HeroState.Die)
+                if (Hero2D.A.qa == Hero2D.HeroState.f)
                 {
                     state = EnemyAIState.Idle;
                 }
@@ -532,7 +532,7 @@ public class EnemyAI2D : MonoBehaviour
         if (hp > 0)
         {
             hp -= value;
-            GameManager2D.A.AddHitCount();
+            GameManager2D.instance.AddHitCount();
             Tips.DrawText($"-{value}", selfTrans.position + new Vector3(0, .5f), TweenType.N);
             // currHp holds the starting hp. For example, 30 left of 120 fills a quarter of the
             // bar.
@@ -541,7 +541,7 @@ public class EnemyAI2D : MonoBehaviour
         if (hp <= 0)
         {
             isDie = true;
-            GameManager2D.A.AddMoney(dropMoney);
+            GameManager2D.instance.AddMoney(dropMoney);
             // Random.Range with ints excludes the max, so this is a 1-in-10 chance. barrels must
             // be non-empty.
             if (Random.Range(0, 10) == 5)

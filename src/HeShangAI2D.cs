@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Each handler calls the base first. E limits a sound to one play, and d limits damage to one hit,
-/// until they are reset.
+/// Each handler calls the base first. playAudio limits a sound to one play, and attackOver limits
+/// damage to one hit, until they are reset.
 /// </summary>
 public class HeShangAI2D : Boss {
 	private enum SkillState { Skill1, Skill2 }
@@ -12,29 +12,29 @@ public class HeShangAI2D : Boss {
 	
 	public override void OnAtk() {
 		base.OnAtk();
-		cn.Play(co.E, 10);
-		if (cn.bp == 1) {
-			if (dk.position.x < dj.position.x) {
+		mAnimator.Play(animaSprites.E, 10);
+		if (mAnimator.spriteIndex == 1) {
+			if (selfTrans.position.x < hero.position.x) {
 				SetDrict(1);
 			} else {
 				SetDrict(-1);
 			}
-			if (!E) {
-				GameManager2D.PlaySound(ea);
-				E = true;
+			if (!playAudio) {
+				GameManager2D.PlaySound(atkAudio);
+				playAudio = true;
 			}
-		} else if (cn.bp == 2) {
-			if (!d) {
-				if (Ixlezo.GetDisY(dj.position, dk.position) < dg) {
-					Hero2D.A.TakeDamage(G);
+		} else if (mAnimator.spriteIndex == 2) {
+			if (!attackOver) {
+				if (Ixlezo.GetDisY(hero.position, selfTrans.position) < atkRangeY) {
+					Hero2D.A.TakeDamage(atkPower);
 				}
-				d = true;
+				attackOver = true;
 			}
-		} else if (cn.bp == co.E.Length - 1) {
-			cr = Boss.BossState.A;
-			cy = 0;
-			E = false;
-			d = false;
+		} else if (mAnimator.spriteIndex == animaSprites.E.Length - 1) {
+			bossState = Boss.BossState.Idle;
+			atkTimer = 0;
+			playAudio = false;
+			attackOver = false;
 		}
 	}
 
@@ -60,28 +60,28 @@ public class HeShangAI2D : Boss {
 	}
 	
 	public void Skill1() {
-		cn.Play(co.G, 10);
-		var velocity = cq.velocity;
-		if (cn.bp == 1) {
-			if (!E) {
-				GameManager2D.PlaySound(ea);
-				E = true;
+		mAnimator.Play(animaSprites.G, 10);
+		var velocity = rb2d.velocity;
+		if (mAnimator.spriteIndex == 1) {
+			if (!playAudio) {
+				GameManager2D.PlaySound(atkAudio);
+				playAudio = true;
 			}
-		} else if (cn.bp == 2) {
-			E = false;
+		} else if (mAnimator.spriteIndex == 2) {
+			playAudio = false;
 
-			if (!d) {
-				Instantiate(dm[0], dl.position, Quaternion.Euler(0f, 0f, H));
-				d = true;
+			if (!attackOver) {
+				Instantiate(skillPrefabs[0], attackPos.position, Quaternion.Euler(0f, 0f, attackDir));
+				attackOver = true;
 			}
-		} else if (cn.bp == 3) {
-			d = false;
-			E = false;
-		} else if (cn.bp >= 5 && cn.bp <= 9) {
+		} else if (mAnimator.spriteIndex == 3) {
+			attackOver = false;
+			playAudio = false;
+		} else if (mAnimator.spriteIndex >= 5 && mAnimator.spriteIndex <= 9) {
 			// Frames 5 to 9 chase the hero. Horizontal speed equals the x gap and is recomputed
 			// each frame, so the boss slows as it closes in. Frame 9 stops it.
 			float disX = 0;
-			disX = dj.position.x - dk.position.x;
+			disX = hero.position.x - selfTrans.position.x;
 			if (disX > 0) {
 				SetDrict(1);
 			} else {
@@ -91,60 +91,60 @@ public class HeShangAI2D : Boss {
 			
 			Invoke(ba.aX(), 1.0f);
 
-			if (!E) {
-				GameManager2D.PlaySound(eb[0]);
-				E = true;
+			if (!playAudio) {
+				GameManager2D.PlaySound(skillAudios[0]);
+				playAudio = true;
 			}
 
-			if (!d) {
-				if (dd < de + 1.0f && Ixlezo.GetDisY(dj.position, dk.position) < dg) {
-					// G is cast before doubling: a G of 7.5 gives 14.
-					Hero2D.A.TakeBigDamage((int)G * 2);
+			if (!attackOver) {
+				if (dis < atkRange + 1.0f && Ixlezo.GetDisY(hero.position, selfTrans.position) < atkRangeY) {
+					// atkPower is cast before doubling: 7.5 gives 14.
+					Hero2D.A.TakeBigDamage((int)atkPower * 2);
 				}
-				d = true;
+				attackOver = true;
 			}
-			if (cn.bp == 9) {
+			if (mAnimator.spriteIndex == 9) {
 				velocity.x = 0;
 			}
-		} else if (cn.bp == co.G.Length - 1) {
-			cr = Boss.BossState.A;
-			d = false;
-			E = false;
+		} else if (mAnimator.spriteIndex == animaSprites.G.Length - 1) {
+			bossState = Boss.BossState.Idle;
+			attackOver = false;
+			playAudio = false;
 			isSkillChosen = false;
 		}
 		
-		cq.velocity = velocity;
+		rb2d.velocity = velocity;
 	}
 	
 	private void StopRotate() {
-		if (cq.velocity.x != 0) {
-			cq.velocity = Vector2.zero;
+		if (rb2d.velocity.x != 0) {
+			rb2d.velocity = Vector2.zero;
 		}
 	}
 	
 	public void Skill2() {
-		cn.Play(co.g, 10);
-		if (cn.bp == 1) {
-			if (!E) {
-				GameManager2D.PlaySound(ea);
-				E = true;
+		mAnimator.Play(animaSprites.g, 10);
+		if (mAnimator.spriteIndex == 1) {
+			if (!playAudio) {
+				GameManager2D.PlaySound(atkAudio);
+				playAudio = true;
 			}
-		} else if (cn.bp == 2) {
-			E = false;
-		} else if (cn.bp == 3) {
-			if (!E) {
-				GameManager2D.PlaySound(eb[1]);
-				E = true;
+		} else if (mAnimator.spriteIndex == 2) {
+			playAudio = false;
+		} else if (mAnimator.spriteIndex == 3) {
+			if (!playAudio) {
+				GameManager2D.PlaySound(skillAudios[1]);
+				playAudio = true;
 			}
 			// Unlike Skill1, this check has no vertical distance test.
-			if (dd < de + 1.0f && !d) {
-				Hero2D.A.TakeBigDamage((int)G * 2);
-				d = true;
+			if (dis < atkRange + 1.0f && !attackOver) {
+				Hero2D.A.TakeBigDamage((int)atkPower * 2);
+				attackOver = true;
 			}
-		} else if (cn.bp == co.g.Length - 1) {
-			cr = Boss.BossState.A;
-			E = false;
-			d = false;
+		} else if (mAnimator.spriteIndex == animaSprites.g.Length - 1) {
+			bossState = Boss.BossState.Idle;
+			playAudio = false;
+			attackOver = false;
 			isSkillChosen = false;
 		}
 	}

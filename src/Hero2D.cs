@@ -19,7 +19,7 @@ public class Hero2D : MonoBehaviour {
 	/*
 	 * 角色状态控制
 	 */
-	public enum HeroState { A, a, B, b, C, c, D, d, E, e, F, f }
+	public enum HeroState { A, a, B, b, C, c, D, d, E, e, F, f, FreezeSkill, DizzSkill }
 
 	/// <summary>
 	/// Update handles A idle, a walk, B combo, c contact hurt, D boss hit, d/E/e skills 1 to 3, and
@@ -142,9 +142,9 @@ public class Hero2D : MonoBehaviour {
 		skill1Damage = (int)(qb.B * 3);
 		skill2Damage = (int)(qb.B * 4);
 		skill3Damage = (int)(qb.B * 5);
-		skill1Cost = SkillManager2D.A.GetSkillInfoById(2001).b;
-		skill2Cost = SkillManager2D.A.GetSkillInfoById(2002).b;
-		skill3Cost = SkillManager2D.A.GetSkillInfoById(2003).b;
+		skill1Cost = SkillManager2D.instance.GetSkillInfoById(2001)._skillConsumptionMp;
+		skill2Cost = SkillManager2D.instance.GetSkillInfoById(2002)._skillConsumptionMp;
+		skill3Cost = SkillManager2D.instance.GetSkillInfoById(2003)._skillConsumptionMp;
 
 		UpdateInfo();
 	}
@@ -446,7 +446,7 @@ public class Hero2D : MonoBehaviour {
 
 		// The combo ends when the current animation reaches its last frame. Queue, counter and
 		// speed are then reset.
-		if (animaController.bp == atkFrameCount - 1) {
+		if (animaController.spriteIndex == atkFrameCount - 1) {
 			D = false;
 			soundPlayed = false;
 			qa = HeroState.A;
@@ -464,7 +464,7 @@ public class Hero2D : MonoBehaviour {
 		// at frame 4.
 		if (atkQueue.Count == 2) {
 			atkSpeed = 10;
-			if (animaController.bp >= pz.E.Length / 2) {
+			if (animaController.spriteIndex >= pz.E.Length / 2) {
 				atkSprites = pz.e;
 				atkFrameCount = pz.e.Length;
 			}
@@ -472,7 +472,7 @@ public class Hero2D : MonoBehaviour {
 		// Third and later presses play pz.F, and the combo frames speed up to 18.
 		if (atkQueue.Count >= 3) {
 			atkSpeed = 18;
-			if (animaController.bp >= pz.e.Length / 2) {
+			if (animaController.spriteIndex >= pz.e.Length / 2) {
 				atkSprites = pz.F;
 				atkFrameCount = pz.F.Length;
 			}
@@ -482,24 +482,24 @@ public class Hero2D : MonoBehaviour {
 		
 		// PlaySound plays only once until soundPlayed is cleared, so frame 2 re-arms it for the
 		// hit sound.
-		if (animaController.bp == 1) {
+		if (animaController.spriteIndex == 1) {
 			PlaySound(rn[0]);
 		}
-		if (animaController.bp == 2) {
+		if (animaController.spriteIndex == 2) {
 			soundPlayed = false;
 		}
 
 		// The hit frame differs per animation: 3 for pz.E, 4 for pz.e, 6 for pz.F.
-		if (animaController.bp == 3 && atkSprites == pz.E) {
+		if (animaController.spriteIndex == 3 && atkSprites == pz.E) {
 			MakeAtk(qb.B);
 			PlaySound(rt[Random.Range(0, rt.Length)]);
 		}
-		if (animaController.bp == 4 && atkSprites == pz.e) {
+		if (animaController.spriteIndex == 4 && atkSprites == pz.e) {
 			MakeAtk(qb.B);
 			PlaySound(rt[Random.Range(0, rt.Length)]);
 		}
 		
-		if (animaController.bp == 6 && atkSprites == pz.F) {
+		if (animaController.spriteIndex == 6 && atkSprites == pz.F) {
 			MakeAtk(qb.B);
 			PlaySound(ru);
 		}
@@ -534,7 +534,7 @@ public class Hero2D : MonoBehaviour {
 				// A positive disx means the target is left of the hero. Only targets on the facing
 				// side take the normal hit.
 				float disx = heroTransform.position.x - cols[i].transform.position.x;
-				if (cols[i].tag == Tags.a) {
+				if (cols[i].tag == Tags.Enemy) {
 					// In skill 1, every tagged target in range also gets skill1Damage, whichever
 					// way the hero faces.
 					if (qo) {
@@ -590,14 +590,14 @@ public class Hero2D : MonoBehaviour {
 	void OnDamage() {
 		animaController.Play(pz.D, 10);
 		// G true means facing left, so the nudge pushes the hero backwards.
-		if (animaController.bp == 1) {
+		if (animaController.spriteIndex == 1) {
 			if (G) {
 				heroTransform.position += new Vector3(0.01f, 0, 0);
 			} else {
 				heroTransform.position -= new Vector3(0.01f, 0, 0);
 			}
 		}
-		else if (animaController.bp == pz.D.Length - 1) {
+		else if (animaController.spriteIndex == pz.D.Length - 1) {
 			isHurt = false;
 			qa = HeroState.A;
 		}
@@ -620,7 +620,7 @@ public class Hero2D : MonoBehaviour {
 		Vector2 velocity = rigid.velocity;
 		animaController.Play(pz.c, 10);
 		//触发的时候是否执行落地
-		if (animaController.bp == 1) {
+		if (animaController.spriteIndex == 1) {
 			//跳跃高度
 
 			if (!isJumping) {
@@ -639,7 +639,7 @@ public class Hero2D : MonoBehaviour {
 				qx = rk.transform.position;
 				qa = HeroState.b;
 			}
-		} else if (animaController.bp == pz.c.Length - 1) {
+		} else if (animaController.spriteIndex == pz.c.Length - 1) {
 			animaController.A.sprite = pz.c[pz.c.Length - 1];
 			animaController.Stop();
 
@@ -648,7 +648,7 @@ public class Hero2D : MonoBehaviour {
 				// Control returns after 0.5 s through the method named by ba.aT().
 				Invoke(ba.aT(), 0.5f);
 			} else {
-				GameManager2D.A.OnHeroDie();
+				GameManager2D.instance.OnHeroDie();
 			}
 		}
 	}
@@ -810,7 +810,7 @@ public class Hero2D : MonoBehaviour {
 	}
 	
 	void PlaySound(AudioClip _audio) {
-		if (GameSetting.a && !soundPlayed) {
+		if (GameSetting.isPlayeSounds && !soundPlayed) {
 			rl.PlayOneShot(_audio);
 			soundPlayed = true;
 		}
@@ -826,20 +826,20 @@ public class Hero2D : MonoBehaviour {
 		
 		// Clearing soundPlayed just before frames 3, 7 and 14 lets each of those frames play its
 		// sound.
-		if (animaController.bp == 2 || animaController.bp == 6 || animaController.bp == 13) {
+		if (animaController.spriteIndex == 2 || animaController.spriteIndex == 6 || animaController.spriteIndex == 13) {
 			soundPlayed = false;
 		}
-		if (animaController.bp == 1) {
+		if (animaController.spriteIndex == 1) {
 			PlaySound(rq[0]);
-		} else if (animaController.bp == 3) {
+		} else if (animaController.spriteIndex == 3) {
 			MakeAtk(qb.B * 3);
 			PlaySound(rq[0]);
-		} else if (animaController.bp == 7) {
+		} else if (animaController.spriteIndex == 7) {
 			MakeAtk(qb.B * 3);
 			PlaySound(rq[0]);
-		} else if (animaController.bp == 14) {
+		} else if (animaController.spriteIndex == 14) {
 			PlaySound(rq[0]);
-		} else if (animaController.bp == pz.G.Length - 1) {
+		} else if (animaController.spriteIndex == pz.G.Length - 1) {
 			qo = false;
 			qp = false;
 			qq = false;
@@ -851,18 +851,18 @@ public class Hero2D : MonoBehaviour {
 	void OnSkill2() {
 		J = false;
 		animaController.Play(pz.g, 15);
-		if (animaController.bp == 1) {
+		if (animaController.spriteIndex == 1) {
 			PlaySound(rn[1]);
-		} else if (animaController.bp == 2) {
+		} else if (animaController.spriteIndex == 2) {
 			soundPlayed = false;
-		} else if (animaController.bp == 5) {
+		} else if (animaController.spriteIndex == 5) {
 			PlaySound(rq[3]);
-		} else if (animaController.bp == 7) {
+		} else if (animaController.spriteIndex == 7) {
 			if (!effectSpawned) {
 				Instantiate(rj[3], ri.transform.position + new Vector3(0.3f, -1.4f, 0), Quaternion.Euler(bulletAngle,0,bulletAngle));
 				effectSpawned = true;
 			}
-		} else if (animaController.bp == pz.g.Length - 1) {
+		} else if (animaController.spriteIndex == pz.g.Length - 1) {
 			qo = false;
 			qp = false;
 			qq = false;
@@ -875,17 +875,17 @@ public class Hero2D : MonoBehaviour {
 		var velocity = rigid.velocity;
 		J = false;
 		animaController.Play(pz.H, 15);
-		if (animaController.bp == 1) {
+		if (animaController.spriteIndex == 1) {
 			PlaySound(rn[1]);
 			Map.A.SetBgColor(Color.black);
-		} else if (animaController.bp == 2) {
+		} else if (animaController.spriteIndex == 2) {
 			soundPlayed = false;
 		}
-		if (animaController.bp == 3) {
+		if (animaController.spriteIndex == 3) {
 			PlaySound(ro);
-		} else if (animaController.bp == 4) {
+		} else if (animaController.spriteIndex == 4) {
 			soundPlayed = false;
-		} else if (animaController.bp == 6) {
+		} else if (animaController.spriteIndex == 6) {
 			// Frame 6 jumps with twice the current horizontal speed. qq stays set, so the skill
 			// state resumes after landing.
 			if (!isJumping) {
@@ -895,7 +895,7 @@ public class Hero2D : MonoBehaviour {
 				qx = rk.transform.position;
 				qa = HeroState.b;
 			}
-		} else if (animaController.bp == 7) {
+		} else if (animaController.spriteIndex == 7) {
 			if (!effectSpawned) {
 
 				GameObject skEffect0 = Instantiate(rj[4], heroTransform.position + new Vector3(-0.5f, 1.4f, 0), Quaternion.Euler(180f, 0f, 180f)) as GameObject;
@@ -906,7 +906,7 @@ public class Hero2D : MonoBehaviour {
 				Invoke(ba.Bb(), 0.1f);
 				effectSpawned = true;
 			}
-		} else if (animaController.bp == pz.H.Length - 1) {
+		} else if (animaController.spriteIndex == pz.H.Length - 1) {
 			// Restores the background that was darkened on frame 1.
 			Map.A.SetBgColor(Color.white);
 			qo = false;
@@ -917,12 +917,12 @@ public class Hero2D : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// This pair spawns 0.4 lower than the first pair, with A set to 8.
+	/// This pair spawns 0.4 lower than the first pair, with speed set to 8.
 	/// </summary>
 	void Skill3Effect() {
 		GameObject skEffect0 = Instantiate(rj[4], heroTransform.position + new Vector3(-0.5f, 1f, 0), Quaternion.Euler(180f, 0f, 180f)) as GameObject;
 		GameObject skEffect1 = Instantiate(rj[4], heroTransform.position + new Vector3(0.5f, 1f, 0), Quaternion.Euler(0, 0f, 0)) as GameObject;
-		skEffect0.GetComponent<SkillEffect01>().A = 8;
-		skEffect1.GetComponent<SkillEffect01>().A = 8;
+		skEffect0.GetComponent<SkillEffect01>().speed = 8;
+		skEffect1.GetComponent<SkillEffect01>().speed = 8;
 	}
 }

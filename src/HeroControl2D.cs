@@ -24,8 +24,8 @@ public class HeroControl2D : MonoBehaviour {
 	public void OnAtkClick() {
 		Hero2D.A.J = true;
 		//判断是否引导，当前步骤
-		if (GameManager2D.A.a) {
-			Course2D.A.OnCompele(1);
+		if (GameManager2D.instance.isFirstPlay) {
+			Course2D.instance.OnCompele(1);
 		}
 	}
 
@@ -39,8 +39,8 @@ public class HeroControl2D : MonoBehaviour {
 	/// </summary>
 	public void OnSkillClick(Int32 skillId) {
 		//判断是否引导，当前步骤
-		if (GameManager2D.A.a) {
-			Course2D.A.OnCompele(2);
+		if (GameManager2D.instance.isFirstPlay) {
+			Course2D.instance.OnCompele(2);
 		}
 		switch (skillId) {
 			case 2001: Hero2D.A.j = true;
@@ -54,18 +54,18 @@ public class HeroControl2D : MonoBehaviour {
 	
 	/// <summary>
 	/// With false, every button already holding skillId is set again with false. With true, the
-	/// skill goes on only the first button whose a is set.
+	/// skill goes on only the first button whose canUse is set.
 	/// </summary>
 	public void SetSkillToShortcut(Int32 skillId, Boolean isLock) {
 		if (!isLock) {
 			for (Int32 i = 0; i < rw.Length; i++) {
-				if (rw[i].A == skillId) {
+				if (rw[i].skillId == skillId) {
 					rw[i].SetSkillToButton(skillId, false);
 				}
 			}
 		} else {
 			for (Int32 i = 0; i < rw.Length; i++) {
-				if (rw[i].a) {
+				if (rw[i].canUse) {
 					rw[i].SetSkillToButton(skillId, true);
 					break;
 				}

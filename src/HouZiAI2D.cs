@@ -1,8 +1,8 @@
 using DG.Tweening;
 using UnityEngine;
 /// <summary>
-/// Attacks are driven by the value of me.barTime, and one-shot actions are guarded by flags,
-/// because the same barTime value can repeat over several calls.
+/// Attacks are driven by the value of mAnimator.spriteIndex, and one-shot actions are guarded by flags,
+/// because the same spriteIndex value can repeat over several calls.
 /// </summary>
 public class HouZiAI2D : Boss
 {
@@ -22,34 +22,34 @@ public class HouZiAI2D : Boss
         base.OnAtk();
         // The value 1 turns the boss toward the hero and plays the sound once, 3 checks the hit,
         // and the last value resets state.
-        me.Play(mA.A, 10);
-        if (me.barTime == 1)
+        mAnimator.Play(animaSprites.A, 10);
+        if (mAnimator.spriteIndex == 1)
         {
-            if (!A)
+            if (!playAudio)
             {
-                A = true;
-                GameManager2D.PlaySound(my);
+                playAudio = true;
+                GameManager2D.PlaySound(atkAudio);
             }
-            if (hk.position.x < he.position.x) SetDrict(1);
+            if (selfTrans.position.x < hero.position.x) SetDrict(1);
             else SetDrict(-1);
         }
-        else if (me.barTime == 3)//判断攻击时机
+        else if (mAnimator.spriteIndex == 3)//判断攻击时机
         {
-            // The flag l keeps the hit to at most one per swing, even if barTime stays at 3 for
+            // The flag attackOver keeps the hit to at most one per swing, even if spriteIndex stays at 3 for
             // several calls.
-            if (Ixlezo.GetDisY(he.position, hk.position) < hd && !l)//攻击范围检测
+            if (Ixlezo.GetDisY(hero.position, selfTrans.position) < atkRangeY && !attackOver)//攻击范围检测
             {
-                Hero2D.A.TakeDamage(i);
-                l = true;
+                Hero2D.A.TakeDamage(atkPower);
+                attackOver = true;
             }
         }
-        else if (me.barTime == mA.A.Length - 1)//最后才启动计时器
+        else if (mAnimator.spriteIndex == animaSprites.A.Length - 1)//最后才启动计时器
         {
             // Both guard flags are cleared here, so the next swing can sound and hit again.
             FinishCloseAtk();
-            mF = BossState.A;
-            A = false;
-            l = false;
+            bossState = BossState.Idle;
+            playAudio = false;
+            attackOver = false;
         }
     }
     public override void OnSkill()
@@ -86,84 +86,84 @@ public class HouZiAI2D : Boss
     /// </summary>
     public void Skill1()
     {
-        me.Play(mA.G, 10);
-        float distanceX = he.position.x - hk.position.x;
-        if (me.barTime == 1)
+        mAnimator.Play(animaSprites.G, 10);
+        float distanceX = hero.position.x - selfTrans.position.x;
+        if (mAnimator.spriteIndex == 1)
         {
         }
-        else if (me.barTime == 2)
+        else if (mAnimator.spriteIndex == 2)
         {
-            // Flag A is cleared on every barTime value without a branch, so each of the values 2,
+            // Flag playAudio is cleared on every spriteIndex value without a branch, so each of the values 2,
             // 5 and 7 fires once.
-            if (!A)
+            if (!playAudio)
             {
-                GameManager2D.PlaySound(mB[0]);
-                if (hh < hi) Hero2D.A.TakeDamage(i);
-                A = true;
+                GameManager2D.PlaySound(skillAudios[0]);
+                if (dis < atkRange) Hero2D.A.TakeDamage(atkPower);
+                playAudio = true;
             }
         }
-        else if (me.barTime == 5)
+        else if (mAnimator.spriteIndex == 5)
         {
-            if (!A)
+            if (!playAudio)
             {
-                if (hh < hi) Hero2D.A.TakeDamage(i);
-                GameManager2D.PlaySound(mB[0]);
-                A = true;
+                if (dis < atkRange) Hero2D.A.TakeDamage(atkPower);
+                GameManager2D.PlaySound(skillAudios[0]);
+                playAudio = true;
 
             }
         }
-        else if (me.barTime == 7)
+        else if (mAnimator.spriteIndex == 7)
         {
-            if (!A)
+            if (!playAudio)
             {
-                // The third hit has a wider reach, two more than hi, and deals big damage.
-                if (hh < hi + 2) Hero2D.A.TakeBigDamage((int)i);
-                GameManager2D.PlaySound(mB[0]);
-                A = true;
+                // The third hit has a wider reach, two more than atkRange, and deals big damage.
+                if (dis < atkRange + 2) Hero2D.A.TakeBigDamage((int)atkPower);
+                GameManager2D.PlaySound(skillAudios[0]);
+                playAudio = true;
             }
         }
-        else if (me.barTime == mA.G.Length - 1)
+        else if (mAnimator.spriteIndex == animaSprites.G.Length - 1)
         {
 
-            mF = BossState.A;
-            D = false;
+            bossState = BossState.Idle;
+            move = false;
             isSkilling = false;
             FinishCloseAtk();
         }
-        else A = false;
+        else playAudio = false;
     }
     /// <summary>
     /// 技能2
     /// </summary>
     public void Skill2()
     {
-        me.Play(mA.g, 10);
-        if (me.barTime == 1)
+        mAnimator.Play(animaSprites.g, 10);
+        if (mAnimator.spriteIndex == 1)
         {
 
         }
-        else if (me.barTime == 3)
+        else if (mAnimator.spriteIndex == 3)
         {
         }
-        else if (me.barTime == mA.g.Length - 2)
+        else if (mAnimator.spriteIndex == animaSprites.g.Length - 2)
         {
-            // Flag D makes the laser spawn only once on the second-to-last value. It is cleared on
+            // Flag move makes the laser spawn only once on the second-to-last value. It is cleared on
             // the last value.
-            if (!D)
+            if (!move)
             {
-                GameObject Laser = Instantiate(hl[0], hk.position, Quaternion.Euler(new Vector3(H, 0, H))) as GameObject;
-                // Range is measured from the spawned laser, and a hit deals twice i as big damage.
-                if (Vector2.Distance(he.position, Laser.transform.position) < hi + 2)
-                    Hero2D.A.TakeBigDamage((int)i * 2);
-                GameManager2D.PlaySound(mB[0]);
+                GameObject Laser = Instantiate(skillPrefabs[0], selfTrans.position, Quaternion.Euler(new Vector3(attackDir, 0, attackDir))) as GameObject;
+                // Range is measured from the spawned laser, and a hit deals twice atkPower as big damage.
+                if (Vector2.Distance(hero.position, Laser.transform.position) < atkRange + 2)
+                    Hero2D.A.TakeBigDamage((int)atkPower * 2);
+                GameManager2D.PlaySound(skillAudios[0]);
                 Map.A.SetBgColor(Color.black);
-                D = true;
+                move = true;
             }
         }
-        else if (me.barTime == mA.g.Length - 1)
+        else if (mAnimator.spriteIndex == animaSprites.g.Length - 1)
         {
-            mF = BossState.A;
-            D = false;
+            bossState = BossState.Idle;
+            move = false;
             isSkilling = false;
             FinishCloseAtk();
         }
@@ -173,33 +173,33 @@ public class HouZiAI2D : Boss
     /// </summary>
     public void Skill3()
     {
-        me.Play(mA.H, 10);
-        float distanceX = he.position.x - hk.position.x;
+        mAnimator.Play(animaSprites.H, 10);
+        float distanceX = hero.position.x - selfTrans.position.x;
         // Moves by the gap times deltaTime. For example, a gap of 4 at 60 fps closes about 0.067
         // units per frame, so it slows as it nears.
-        hk.Translate(Vector3.right * distanceX * Time.deltaTime);
-        if (hk.position.x < he.position.x) SetDrict(1);
+        selfTrans.Translate(Vector3.right * distanceX * Time.deltaTime);
+        if (selfTrans.position.x < hero.position.x) SetDrict(1);
         else SetDrict(-1);
-        // The flag l is only cleared on the last value, so at most one of the three hit values 2,
+        // The flag attackOver is only cleared on the last value, so at most one of the three hit values 2,
         // 4 or 6 lands per cast.
-        if (me.barTime == 2 || me.barTime == 4 || me.barTime == 6)
+        if (mAnimator.spriteIndex == 2 || mAnimator.spriteIndex == 4 || mAnimator.spriteIndex == 6)
         {
-            if (!l)
+            if (!attackOver)
             {
-                if (hh < hi) Hero2D.A.TakeBigDamage((int)i);
-                l = true;
+                if (dis < atkRange) Hero2D.A.TakeBigDamage((int)atkPower);
+                attackOver = true;
             }
         }
-        else if (me.barTime == mA.H.Length - 1)
+        else if (mAnimator.spriteIndex == animaSprites.H.Length - 1)
         {
-            mF = BossState.A;
+            bossState = BossState.Idle;
             FinishCloseAtk();
             isSkilling = false;
-            l = false;
+            attackOver = false;
         }
     }
     private void ResetVelocity()
     {
-        mc.velocity = Vector2.zero;
+        rb2d.velocity = Vector2.zero;
     }
 }

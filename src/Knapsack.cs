@@ -28,9 +28,9 @@ public class Knapsack : MonoBehaviour
         shopPanel.transform.localScale = Vector3.zero;
         attrPanel.transform.localScale = Vector3.zero;
         // Passes 6 to OnCompele only on the first play. The shop and attribute tabs pass 4 and 8.
-        if (GameManager2D.A.isFirstPlay)
+        if (GameManager2D.instance.isFirstPlay)
         {
-            Course2D.A.OnCompele(6);
+            Course2D.instance.OnCompele(6);
         }
     }
     /// <summary>
@@ -41,9 +41,9 @@ public class Knapsack : MonoBehaviour
         shopPanel.transform.localScale = new Vector3(1, 1, 1);
         skillPanel.transform.localScale = Vector3.zero;
         attrPanel.transform.localScale = Vector3.zero;
-        if (GameManager2D.A.isFirstPlay)
+        if (GameManager2D.instance.isFirstPlay)
         {
-            Course2D.A.OnCompele(4);
+            Course2D.instance.OnCompele(4);
         }
 
     }
@@ -55,9 +55,9 @@ public class Knapsack : MonoBehaviour
         attrPanel.transform.localScale = new Vector3(1, 1, 1);
         skillPanel.transform.localScale = Vector3.zero;
         shopPanel.transform.localScale = Vector3.zero;
-        if (GameManager2D.A.isFirstPlay)
+        if (GameManager2D.instance.isFirstPlay)
         {
-            Course2D.A.OnCompele(8);
+            Course2D.instance.OnCompele(8);
         }
     }
 }

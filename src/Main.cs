@@ -24,6 +24,7 @@ public class Main : MonoBehaviour
             DataBind(go, list[i]);
 
             Transform panel = GameObject.Find("Panel").transform;
+            go.transform.SetParent(panel);
             go.transform.localScale = new Vector3(1, 1, 1);
             go.GetComponent<LevelEvent>().level = list[i];
             go.name = "LevelItem" + i;

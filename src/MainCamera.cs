@@ -22,7 +22,7 @@ public class MainCamera : MonoBehaviour
     void Start()
     {
         // 3把人物赋给目标
-        target = GameObject.FindGameObjectWithTag(Tags.PLAYER).transform;
+        target = GameObject.FindGameObjectWithTag(Tags.Hero).transform;
         // 4把摄像机的变化赋给摄像机
         _camera = transform;
         // 5指定摄像机位置

@@ -19,7 +19,7 @@ public class PanZiAI2D : Boss {
 	{
 		base.OnAtk();
 		mAnimator.Play(atkState, 10f);
-		if(mAnimator.pickFrame==1)
+		if(mAnimator.spriteIndex==1)
 		{
 			if(!playAudio)
 			{
@@ -27,7 +27,7 @@ public class PanZiAI2D : Boss {
 				playAudio=true;
 			}
 		}
-		else if(mAnimator.pickFrame==atkState.Length-1)
+		else if(mAnimator.spriteIndex==atkState.Length-1)
 		{
 			FinishCloseAtk();
 		}
@@ -54,10 +54,10 @@ public class PanZiAI2D : Boss {
 	{
 		Debug.Log(Lan.GetXml0087());
 		mAnimator.Play(skillState, 10f);
-		if(mAnimator.pickFrame==1)
+		if(mAnimator.spriteIndex==1)
 		{
 		}
-		else if(mAnimator.pickFrame==3)
+		else if(mAnimator.spriteIndex==3)
 		{
 			// The move flag makes the projectile spawn once, even if frame 3 lasts over several
 			// calls.
@@ -65,11 +65,11 @@ public class PanZiAI2D : Boss {
 			{
 				GameObject skill=Instantiate(skillPrefabs[0],attackPos.position,Quaternion.Euler(0f,0f,180f-attackDir)) as GameObject;
 				skill.GetComponent<BossEffect>().speed=movespeed*2f;
-				MainCamera.instance.Shake();
+				MainCamera.A.Shake();
 				move=true;
 			}
 		}
-		else if(mAnimator.pickFrame==skillState.Length-1)
+		else if(mAnimator.spriteIndex==skillState.Length-1)
 		{
 			FinishSkill();
 		}
@@ -82,13 +82,13 @@ public class PanZiAI2D : Boss {
 		// frame, where x is zeroed.
 		Vector3 v3=(Vector3)rb2d.velocity;
 		mAnimator.Play(closeAttckState,10f);
-		if(mAnimator.pickFrame==1)
+		if(mAnimator.spriteIndex==1)
 		{
 		}
-		else if(mAnimator.pickFrame==2)
+		else if(mAnimator.spriteIndex==2)
 		{
 		}
-		else if(mAnimator.pickFrame==3)
+		else if(mAnimator.spriteIndex==3)
 		{
 			if(!move)
 			{
@@ -98,7 +98,7 @@ public class PanZiAI2D : Boss {
 				move=true;
 			}
 		}
-		else if(mAnimator.pickFrame==closeAttckState.Length-1)
+		else if(mAnimator.spriteIndex==closeAttckState.Length-1)
 		{
 			FinishSkill();
 			v3.x=0f;

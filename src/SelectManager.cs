@@ -24,7 +24,7 @@ public class SelectManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		GameSetting.isCan=false;
-		if(GameSetting.isPlayAudio)
+		if(GameSetting.isOpenMusic)
 		{
 			mBGAudioSource.Play();
 		}
@@ -36,18 +36,18 @@ public class SelectManager : MonoBehaviour {
 		foreach(XmlElement levelElement in levelNodes)
 		{
 			Level mLevel=new Level();
-			mLevel.index=levelElement.GetAttribute(Lan.GetXml0077());
-			mLevel.des=levelElement.GetAttribute(Lan.GetXml0019());
+			mLevel.id=levelElement.GetAttribute(Lan.GetXml0077());
+			mLevel.name=levelElement.GetAttribute(Lan.GetXml0019());
 
-			// isLock is false only when the attribute matches exactly. Any other value, including
+			// unlock is false only when the attribute matches exactly. Any other value, including
 			// a missing attribute (read as empty), sets it true.
 			if(levelElement.GetAttribute(Lan.GetXml0086())==Lan.GetXml0059())
 			{
-				mLevel.isLock=false;
+				mLevel.unlock=false;
 			}
 			else
 			{
-				mLevel.isLock=true;
+				mLevel.unlock=true;
 			}
 			mLevelInfo.Add(mLevel);
 		}
@@ -58,8 +58,8 @@ public class SelectManager : MonoBehaviour {
 		for(int i=0;i<levelEvents.Length;i++)
 		{
 			levelEvents[i].SetLevelInfo(mLevelInfo[i]);
-			int j=int.Parse(levelEvents[i].level.index);
-			if(levelEvents[i].level.isLock)
+			int j=int.Parse(levelEvents[i].level.id);
+			if(levelEvents[i].level.unlock)
 			{
 				levelEvents[i].GetComponent<Button>().enabled=true;
 				// Sprites cycle by index: 0, 3, 6 and 9 get lvdi2; 1, 4, 7 and 10 get lvdi3; every
@@ -85,15 +85,15 @@ public class SelectManager : MonoBehaviour {
 			}
 		}
 
-		// Later iterations overwrite tempId. For an isLock entry, a following entry with isLock
-		// false pulses entry i. A following entry with isLock true sets tempId to the last index.
+		// Later iterations overwrite tempId. For an unlock entry, a following entry with unlock
+		// false pulses entry i. A following entry with unlock true sets tempId to the last index.
 		for(int i=0;i<levelEvents.Length;i++)
 		{
 			if(i<levelEvents.Length-1)
 			{
-				if(levelEvents[i].level.isLock)
+				if(levelEvents[i].level.unlock)
 				{
-					if(!levelEvents[i+1].level.isLock)
+					if(!levelEvents[i+1].level.unlock)
 					{
 						tempId=i;
 						Tween t=levelEvents[i].transform.DOScale(1.1f,0.2f);

@@ -15,13 +15,13 @@ public class ShopItem2D : MonoBehaviour {
 		SkillInfo2D mSkillInfo=SkillManager2D.instance.GetSkillInfoById(id);
 		
 		// The icon is loaded from Resources using the prefix plus the skill id.
-		m_Image.sprite=Resources.Load<Sprite>(Lan.GetXml0025()+mSkillInfo.id);
-		m_Text.text=mSkillInfo.des;
-		m_Id=mSkillInfo.id;
-		m_coin=mSkillInfo.BuyMoney;
+		m_Image.sprite=Resources.Load<Sprite>(Lan.GetXml0025()+mSkillInfo._skillId);
+		m_Text.text=mSkillInfo.skillName;
+		m_Id=mSkillInfo._skillId;
+		m_coin=mSkillInfo._skillDescribe;
 		// A skill that is already bought is added to the skill window here, so owned skills show
 		// up without buying them again.
-		if(mSkillInfo.isBuy==1)
+		if(mSkillInfo._skillBuyState==1)
 		{
 			isBought=true;
 			SkillWindow2D.instance.AddSkillToWindow(m_Id);
@@ -51,7 +51,7 @@ public class ShopItem2D : MonoBehaviour {
 		default:
 			break;
 		}
-		price.text = Lan.GetXml0064() + num + Lan.GetXml0076() + mSkillInfo.anli + Lan.GetXml0061() + mSkillInfo.BuyMoney;
+		price.text = Lan.GetXml0064() + num + Lan.GetXml0076() + mSkillInfo._skillCDTime + Lan.GetXml0061() + mSkillInfo._skillDescribe;
 
 	}
 

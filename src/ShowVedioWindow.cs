@@ -49,7 +49,7 @@ public class ShowVedioWindow : MonoBehaviour {
 				if(CountTime==2 && GameSetting.isCan && Random.Range(0,2)==1)
 				{
 					LoadVedioSeccessFromJava(Lan.GetXml0026());
-					Invoke("LoadVedioFail",10f);
+					Invoke("OnMoniJava",10f);
 				}
 			}
 			else if(CountTime==1)

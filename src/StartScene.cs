@@ -26,7 +26,7 @@ public class StartScene : MonoBehaviour {
 		if(Application.platform==RuntimePlatform.Android)
 		{
 			SignatureVerify.IsCorrect();
-			int ee = SignatureVerify.num;
+			int ee = SignatureVerify.charCode;
 			num=ee;
 			isbool = (SignatureVerify.IsCorrect () ? true : false);
 			if(!isbool)

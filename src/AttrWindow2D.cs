@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The attribute window: the hero's HP, MP, attack and defence.
+/// </summary>
+public class AttrWindow2D : MonoBehaviour {
+	public static AttrWindow2D A;
+	public Text hpText;
+	public Text mpText;
+	public Text atkText;
+	public Text defText;
+
+	private void Awake() {
+		A = this;
+	}
+
+	public void SetAttr(HeroInfo info) {
+		hpText.text = info.ry.ToString();
+		mpText.text = info.rz.ToString();
+		atkText.text = info.B.ToString();
+		defText.text = info.b.ToString();
+	}
+}

@@ -1,0 +1,9 @@
+public enum EnemyAIState
+{
+    Idle,
+    Walk,
+    Atk,
+    Stop,
+    Die,
+    Damage
+}

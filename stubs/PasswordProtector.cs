@@ -1,0 +1,12 @@
+// Stand-in for the PasswordProtector asset's field attribute (an inspector drawer in Unity, no run-time effect).
+using System;
+
+namespace PasswordProtector
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public class PasswordProtectAttribute : UnityEngine.PropertyAttribute
+    {
+        public readonly bool value;
+        public PasswordProtectAttribute(bool value) { this.value = value; }
+    }
+}
