@@ -57,12 +57,13 @@ public static class Commands
         return Host.Objects.Where(o => o.activeInHierarchy && o.name == name.Substring(0, k)).Skip(i - 1).FirstOrDefault();
     }
 
-    /// <summary>One line per active object that shows something: its Text, Image (sprite fill), Slider, SpriteRenderer (sprite at x,y).</summary>
+    /// <summary>One line per active object that shows something (named parent/name under anything but a canvas): its Text,
+    /// Image (sprite fill), Slider, SpriteRenderer (sprite at x,y).</summary>
     static void Screen(string prefix)
     {
         foreach (var go in Host.Objects.ToList())
         {
-            if (!go.activeInHierarchy || !go.name.StartsWith(prefix)) continue;
+            if (!go.activeInHierarchy) continue;
             string s = "";
             var t = go.GetComponent<Text>();
             if (t != null && t.enabled) s += $" \"{t.text}\"";
@@ -72,7 +73,9 @@ public static class Commands
             if (sl != null) s += " slider " + F(sl.value);
             var r = go.GetComponent<SpriteRenderer>();
             if (r != null && r.enabled) s += $" <{Name(r.sprite)}> at {F(go.transform.position.x)},{F(go.transform.position.y)}";
-            if (s != "") Out(go.name + s);
+            var up = go.transform.parent;
+            var label = (up == null || up.GetComponent<Canvas>() != null ? "" : up.name + "/") + go.name;
+            if (s != "" && label.StartsWith(prefix)) Out(label + s);
         }
     }
 

@@ -153,10 +153,11 @@ public static class Scenes
         ps.c = Frames("fall", 8); ps.G = Frames("skillA", 16); ps.g = Frames("skillB", 10); ps.H = Frames("skillC", 10);
         var h = hero.AddComponent<Hero2D>();
         h.pz = ps;
+        h.E = true; // grounded
         h.qh = Add<Slider>("HeroHP", ui);
         h.qi = Add<Slider>("HeroMP", ui);
-        h.qj = Txt("HPText", ui);
-        h.qk = Txt("MPText", ui);
+        h.qj = Txt("HeroHPText", ui);
+        h.qk = Txt("HeroMPText", ui);
         h.ri = Go("ri", hero.transform, 0.8f, 0.3f).transform;
         h.rk = Go("rk", hero.transform);
         h.rj = new[] { Effect("Slash"), Effect("BigSlash"), Effect("Hit"), Shot("Bullet", 8), Shot("Wave", 6) };

@@ -4,8 +4,8 @@ using UnityEngine.UI;
 /// <summary>
 /// Base of the bosses, as EnemyAI2D is for a plain enemy: idles, walks to the hero, attacks in reach
 /// (OnAtk) and now and then uses a skill (OnSkill). A subclass's OnAtk and OnSkill play their frames
-/// (animaSprites A..H) and set bossState back to Idle on the last one; the base plays idleSprites,
-/// walkSprites and dieSprites.
+/// and set bossState back to Idle on the last one. The base plays animaSprites A (idle), C (walk)
+/// and c (death), as Hero2D does.
 /// </summary>
 public abstract class Boss : MonoBehaviour {
 
@@ -25,7 +25,7 @@ public abstract class Boss : MonoBehaviour {
 	public AudioClip[] skillAudios;
 	public GameObject[] skillPrefabs;
 	public Transform attackPos;
-	// 0 facing right, 180 facing left, as the hero's effect angle
+	// 180 facing right, 0 facing left: PanZiAI2D fires its BossEffects at 180 - attackDir
 	public float attackDir;
 
 	// one-shot flags of an attack or skill: sound played, hit made, prefab spawned
@@ -76,7 +76,7 @@ public abstract class Boss : MonoBehaviour {
 	}
 
 	void OnIdle() {
-		mAnimator.Play(animaSprites.idleSprites, 10f);
+		mAnimator.Play(animaSprites.A, 10f);
 		FaceHero();
 		// idle while paused or once the hero is dead
 		if (GameSetting.pausing || Hero2D.A.qa == Hero2D.HeroState.f) {
@@ -94,10 +94,12 @@ public abstract class Boss : MonoBehaviour {
 		} else {
 			bossState = BossState.Walk;
 		}
+		// the next action starts at its first frame, even on the idle frames (HouZiAI2D attacks on A)
+		mAnimator.spriteIndex = 0;
 	}
 
 	void OnWalk() {
-		mAnimator.Play(animaSprites.walkSprites, 10f);
+		mAnimator.Play(animaSprites.C, 10f);
 		FaceHero();
 		Vector2 dir = (hero.position - selfTrans.position).normalized;
 		selfTrans.Translate(dir * movespeed * Time.deltaTime);
@@ -131,8 +133,8 @@ public abstract class Boss : MonoBehaviour {
 	}
 
 	void OnDie() {
-		mAnimator.Play(animaSprites.dieSprites, 10f);
-		if (mAnimator.spriteIndex == animaSprites.dieSprites.Length - 1) {
+		mAnimator.Play(animaSprites.c, 10f);
+		if (mAnimator.spriteIndex == animaSprites.c.Length - 1) {
 			mAnimator.Stop();
 			enabled = false;
 			GameManager2D.instance.OnBossDie();
@@ -145,7 +147,7 @@ public abstract class Boss : MonoBehaviour {
 
 	protected void SetDrict(int i) {
 		selfTrans.localScale = new Vector2(i, 1);
-		attackDir = i == 1 ? 0 : 180;
+		attackDir = i == 1 ? 180 : 0;
 	}
 
 	public void TakeDamage(int value) {
