@@ -65,13 +65,17 @@ public static class Scenes
         {
             (sel.image[i] = Img("Road" + (i + 1), ui, Spr("road"))).enabled = false;
             var f = sel.flag[i] = Go("Flag" + (i + 1), ui);
-            Img("Image", f.transform, Spr("flag")).gameObject.AddComponent<DOTweenAnimation>();
             f.SetActive(false);
+            var wave = Img("Image", f.transform, Spr("flag")).gameObject.AddComponent<DOTweenAnimation>();
+            wave.animationType = DG.Tweening.Core.DOTweenAnimationType.Scale;
+            wave.endValueV3 = new Vector3(1.2f, 1.2f, 1);
+            wave.duration = 0.5f;
+            wave.loops = -1;
+            wave.loopType = LoopType.Yoyo;
+            wave.autoPlay = false;
         }
         sel.flagImage = Img("FlagImage", ui, Spr("flag0"));
         sel.flag1 = Spr("flag1");
-        sel.bg = Img("Bg", ui).rectTransform;
-        sel.levelPos = new Vector2[12];
         sel.lock2 = Spr("lock2"); sel.lock3 = Spr("lock3"); sel.lock4 = Spr("lock4");
         sel.lvdi2 = Spr("lvdi2"); sel.lvdi3 = Spr("lvdi3"); sel.lvdi4 = Spr("lvdi4");
     }
@@ -144,13 +148,13 @@ public static class Scenes
         var hero = Go("Hero", null, -3, -1.2f);
         hero.tag = Tags.Hero;
         hero.AddComponent<SpriteRenderer>();
-        hero.AddComponent<Rigidbody2D>();
+        hero.AddComponent<Rigidbody2D>().mass = 2;
         hero.AddComponent<BoxCollider2D>().size = new Vector2(1, 2);
         hero.AddComponent<AnimaController>();
         var ps = hero.AddComponent<AnimaSprites>();
         ps.A = Frames("idle", 8); ps.C = Frames("walk", 8); ps.D = Frames("hurt", 8);
         ps.E = Frames("atkA", 8); ps.e = Frames("atkB", 8); ps.F = Frames("atkC", 10);
-        ps.c = Frames("fall", 8); ps.G = Frames("skillA", 16); ps.g = Frames("skillB", 10); ps.H = Frames("skillC", 10);
+        ps.c = Frames("fall", 16); ps.G = Frames("skillA", 16); ps.g = Frames("skillB", 10); ps.H = Frames("skillC", 10);
         var h = hero.AddComponent<Hero2D>();
         h.pz = ps;
         h.E = true; // grounded
@@ -212,17 +216,36 @@ public static class Scenes
             ai.deadSound = Clip();
             ai.barrels = new[] { barrel };
         }
-        var boss = Body("HouZi", 16, -1.2f);
+        Boss<HouZiAI2D>("HouZi", 16);
+    }
+
+    /// <summary>A boss of the level (the scene holds a HouZi; the other bosses are built the same way).</summary>
+    public static T Boss<T>(string name, float x) where T : Boss
+    {
+        var boss = Body(name, x, -1.2f);
         var bs = boss.GetComponent<AnimaSprites>();
         bs.A = Frames("bIdle", 8); bs.C = Frames("bWalk", 8); bs.c = Frames("bDie", 8); bs.E = Frames("bAtk", 8);
         bs.G = Frames("bSkillA", 10); bs.g = Frames("bSkillB", 10); bs.H = Frames("bSkillC", 10);
-        var hz = boss.AddComponent<HouZiAI2D>();
-        hz.atkPower = 20;
-        hz.atkAudio = Clip();
-        hz.skillAudios = Clips(2);
-        hz.skillPrefabs = new[] { Effect("Laser") };
-        hz.attackPos = Go("atkPos", boss.transform, 1, 0.5f).transform;
-        hz.hpBar = Img("BossHP", ui, Spr("bossBar"));
+        var b = boss.AddComponent<T>();
+        b.atkPower = 20;
+        b.atkAudio = Clip();
+        b.skillAudios = Clips(2);
+        b.skillPrefabs = new[] { BossShot("Laser"), BossShot("Wave") };
+        b.attackPos = Go("atkPos", boss.transform, 1, 0.5f).transform;
+        b.hpBar = Img(name + "HP", GameObject.Find("Canvas").transform, Spr("bossBar"));
+        return b;
+    }
+
+    // A boss's projectile: flies and hurts the hero it touches.
+    static GameObject BossShot(string name)
+    {
+        var p = Thing(name);
+        p.AddComponent<Rigidbody2D>();
+        var c = p.AddComponent<BoxCollider2D>();
+        c.isTrigger = true;
+        c.size = new Vector2(1, 1);
+        p.AddComponent<BossEffect>();
+        return p;
     }
 
     // An enemy's or the boss's body: tagged Enemy, with a "body" sprite, an "arm", a rigidbody, a collider and its frames.

@@ -1,0 +1,289 @@
+// Scene 3, the level: casting, the hero, enemies, bosses, knapsack and guide, items, camera, map and floating text.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityHost;
+using Xunit;
+
+public class LevelTests
+{
+    static Hero2D Hero => Hero2D.A;
+    static float Hp => Hero.qh.value * 200;
+    static float Mp => Hero.qi.value * 100;
+    static Image Cd(string slot) => GameObject.Find(slot).transform.Find(ba.BK()).GetComponent<Image>();
+
+    static void Tap(KeyCode k)
+    {
+        Host.Press(k);
+        Host.Frame();
+        Host.Release(k);
+    }
+
+    static bool Until(System.Func<bool> done, int frames = 300)
+    {
+        for (int i = 0; i < frames && !done(); i++) Host.Frame();
+        return done();
+    }
+
+    static bool Seen(string name, int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            if (Host.Objects.Any(o => o.name == name)) return true;
+            Host.Frame();
+        }
+        return false;
+    }
+
+    // 13: the shortcut's key casts the equipped skill and its CD overlay drains
+    [Fact]
+    public void ShortcutCastsSkill()
+    {
+        Game.Start(3);
+        HeroControl2D.A.SetSkillToShortcut(2002, true);
+        Tap(KeyCode.Alpha1);
+        Assert.True(Cd("Skill1").fillAmount > 0.99f);
+        Host.Frames(2);
+        Assert.Equal(80, Mp, 3);
+        Host.Frames(90);
+        Assert.InRange(Cd("Skill1").fillAmount, 0.4f, 0.6f);
+        Assert.True(Seen("Bullet(Clone)", 90));
+        Host.Frames(90);
+        Assert.Equal(0, Cd("Skill1").fillAmount);
+    }
+
+    // 13 rules: an empty slot, a slot without MP and a slot on CD cast nothing
+    [Fact]
+    public void ShortcutRefusesWithoutMpOrOnCd()
+    {
+        Game.Start(3);
+        Tap(KeyCode.Alpha1);
+        Host.Frames(2);
+        Assert.Equal(0, Cd("Skill1").fillAmount);
+        HeroControl2D.A.SetSkillToShortcut(2003, true);
+        Hero.CostMP(80);
+        Tap(KeyCode.Alpha1);
+        Host.Frames(60);
+        Assert.Equal(1, Cd("Skill1").fillAmount);
+        Assert.False(Hero.k || Hero.qq);
+        Assert.Equal(20, Mp, 3);
+        Hero.AddMP(80);
+        Tap(KeyCode.Alpha1);
+        Host.Frames(2);
+        Assert.Equal(70, Mp, 3);
+        Assert.False(Hero.k);
+    }
+
+    // 14: keys and the joystick move and turn the hero inside the walking band
+    [Fact]
+    public void HeroMovesInsideBand()
+    {
+        Game.Start(3);
+        var t = Hero.transform;
+        float x = t.position.x;
+        Host.Press(KeyCode.D);
+        Host.Frames(30);
+        Host.Release(KeyCode.D);
+        Host.Frame();
+        Assert.Equal(x + 2, t.position.x, 1);
+        Assert.Equal(1, t.localScale.x);
+        var stick = Game.Find<EasyJoystick>("BA");
+        stick.SetStick(new Vector2(-1, 1));
+        Host.Frames(60);
+        Assert.Equal(-1, t.localScale.x);
+        Assert.True(t.position.x < x + 1);
+        Assert.Equal(-0.5f, t.position.y, 3);
+        stick.SetStick(Vector2.zero);
+        Host.Press(KeyCode.S);
+        Host.Frames(60);
+        Assert.Equal(-2f, t.position.y, 3);
+        Assert.Equal(Hero2D.HeroState.a, Hero.qa);
+    }
+
+    // 15: attack presses play the combo's steps, spawn the slashes and hit an enemy in reach
+    [Fact]
+    public void HeroComboHitsEnemyInReach()
+    {
+        Game.Start(3);
+        var enemy = GameObject.Find("1001").transform;
+        enemy.position = Hero.transform.position + new Vector3(1, 0, 0);
+        var sr = Hero.GetComponent<SpriteRenderer>();
+        var steps = new System.Collections.Generic.HashSet<string>();
+        bool slash = false, hit = false;
+        for (int i = 0; i < 120; i++)
+        {
+            if (i == 0 || i == 30 || i == 55) Tap(KeyCode.J); else Host.Frame();
+            steps.Add(sr.sprite.name.Substring(0, 4));
+            slash |= Host.Objects.Any(o => o.name == "Slash(Clone)");
+            var h = Host.Objects.FirstOrDefault(o => o.name == "Hit(Clone)");
+            hit |= h != null && Mathf.Abs(h.transform.position.x - enemy.position.x) < 0.01f;
+        }
+        Assert.Superset(new System.Collections.Generic.HashSet<string> { "atkA", "atkB", "atkC" }, steps);
+        Assert.True(slash);
+        Assert.True(hit);
+    }
+
+    // 16: skills spend MP; skill 2 fires its bullet; skill 3 jumps, darkens the map and throws its effects
+    [Fact]
+    public void HeroSkillsSpendMpAndThrowEffects()
+    {
+        Game.Start(3);
+        Tap(KeyCode.I);
+        Assert.True(Seen("Bullet(Clone)", 60));
+        var bullet = GameObject.Find("Bullet(Clone)").transform;
+        float bx = bullet.position.x;
+        Host.Frame();
+        Assert.True(bullet.position.x > bx);
+        Assert.Equal(80, Mp, 3);
+        Host.Frames(30);
+        float y = Hero.transform.position.y, top = y;
+        var bg = GameObject.Find("Bg0").GetComponent<SpriteRenderer>();
+        Tap(KeyCode.O);
+        bool dark = false;
+        for (int i = 0; i < 60; i++, Host.Frame())
+        {
+            dark |= bg.color == Color.black;
+            top = Mathf.Max(top, Hero.transform.position.y);
+        }
+        Assert.Equal(50, Mp, 3);
+        Assert.True(dark);
+        Assert.True(top > y + 1);
+        Assert.True(Host.Objects.Count(o => o.name == "Wave(Clone)") >= 2);
+    }
+
+    static Text[] Floating() => GameObject.Find(ba.ak()).GetComponentsInChildren<Text>();
+
+    // 17: hurt with text and bars, a boss hit knocks back, death opens the revive window, revive restores
+    [Fact]
+    public void HeroHurtDiesAndRevives()
+    {
+        Game.Start(3);
+        var t = Hero.transform;
+        Hero.TakeDamage(50);
+        Assert.Equal(155, Hp, 2);
+        Assert.Equal("155" + ba.v() + "200", Hero.qj.text);
+        Assert.Equal(ba.at() + 45, Floating().Single().text);
+        Assert.Equal(Color.red, Floating().Single().color);
+        Host.Frames(60);
+        Vector3 p = t.position;
+        Hero.TakeBigDamage(20);
+        Host.Frames(20);
+        Assert.True(t.position.x < p.x - 0.3f && t.position.y > p.y);
+        Assert.Equal(137, Hp, 2);
+        Hero.qb.b = 0;
+        Tap(KeyCode.R);
+        Assert.Equal(0, Hp);
+        Assert.True(Until(() => GameObject.Find("Revive") != null, 120));
+        var win = Game.Find<ShowVedioWindow>("Revive");
+        win.ReliveFromJava(Lan.GetXml0026());
+        Assert.True(win.gg[2].activeSelf);
+        Assert.Equal(win.xml3, win.tipText.text);
+        Hero.OnRelive();
+        Assert.Equal(200, Hp, 2);
+        Assert.Equal(100, Mp, 2);
+        Assert.Equal(Hero2D.HeroState.A, Hero.qa);
+    }
+
+    // 17 rules: defence cuts damage (100 or more: 0, in green); a skill makes the hero immune; a dead hero takes nothing
+    [Fact]
+    public void DamageRules()
+    {
+        Game.Start(3);
+        Hero.qb.b = 100;
+        Hero.TakeBigDamage(80);
+        Assert.Equal(200, Hp);
+        Assert.Equal(ba.BC(), Floating().Single().text);
+        Assert.Equal(Color.green, Floating().Single().color);
+        Hero.qb.b = 50;
+        Hero.qo = true;
+        Hero.TakeDamage(80);
+        Hero.TakeBigDamage(80);
+        Assert.Equal(200, Hp);
+        Hero.qo = false;
+        Hero.TakeBigDamage(80);
+        Hero.TakeBigDamage(80);
+        Assert.Equal(120, Hp, 2);
+        Hero.TakeBigDamage(1000);
+        Hero.TakeBigDamage(10);
+        Assert.Equal(0, Hp);
+        Assert.Equal(4, Floating().Length);
+    }
+
+    // 17 rules: the video countdown ends in failure off Android; a dismissed video lets the player ask again
+    [Fact]
+    public void VideoCountdownEndsInFailure()
+    {
+        Game.Start(3);
+        GameObject.Find("GameManager").GetComponent<GameManager2D>().OnHeroDie();
+        var win = Game.Find<ShowVedioWindow>("Revive");
+        win.OnOkClick();
+        Assert.Equal(win.xml1, win.tipText.text);
+        Assert.Equal("4", win.countTimeText.text);
+        Assert.False(win.gg[0].activeSelf);
+        Host.Frames(121);
+        Assert.Equal("2", win.countTimeText.text);
+        Host.Frames(60);
+        Assert.Equal(win.xml2, win.tipText.text);
+        Assert.True(win.gg[3].activeSelf);
+        Assert.False(win.countTimeText.enabled);
+        win.ReliveFromJava(Lan.GetXml0034());
+        Assert.Equal(win.xml4, win.tipText.text);
+        Assert.True(win.gg[4].activeSelf && win.gg[5].activeSelf);
+        win.OnOkClick();
+        Assert.Equal(win.xml1, win.tipText.text);
+        Assert.False(win.gg[4].activeSelf);
+    }
+
+    // 18: an enemy loads its frames, its bar follows it; it chases and hits the hero; it takes damage, dies, pays, fades and is gone
+    [Fact]
+    public void EnemyChasesHitsAndDies()
+    {
+        Game.Start(3);
+        var e = Game.Find<EnemyAI2D>("1001");
+        var ps = e.GetComponent<AnimaSprites>();
+        Assert.Equal(new[] { "def0", "Daa0", "atk0", "Die0", "wlk7" }, new[] { ps.idleSprites[0], ps.ad[0], ps.atkSprites[0], ps.dieSprites[0], ps.walkSprites[7] }.Select(s => s.name));
+        var bar = GameObject.Find("UIArea").transform.GetChild(0);
+        Assert.Equal(Camera.main.WorldToScreenPoint(e.transform.position + Vector3.up), bar.position);
+        e.transform.position = new Vector3(-1.2f, -1.2f, 0);
+        Assert.True(Until(() => Hp < 200));
+        Assert.True(e.transform.position.x < -1.5f);
+        Assert.Equal(173, Hp, 2);
+        e.TakeDamage(40);
+        Assert.Equal(0.6f, bar.Find("HP").GetComponent<Image>().fillAmount, 3);
+        Assert.Contains(Floating(), x => x.text == "-40");
+        var money = GameManager2D.instance.money;
+        Host.Frames(60);
+        e.TakeBigDamage(60);
+        Assert.Equal(money + 10, GameManager2D.instance.money);
+        var body = e.transform.Find("body").GetComponent<SpriteRenderer>();
+        Assert.True(Until(() => body.color.a < 1));
+        Assert.True(Until(() => e == null && bar == null));
+    }
+
+    // 18 rules: an enemy ignores hits while staggered, knockbacks while flying and everything once dead
+    [Fact]
+    public void EnemyIgnoresHitsWhileStaggered()
+    {
+        Game.Start(3);
+        var e = Game.Find<EnemyAI2D>("1001");
+        e.TakeDamage(10);
+        e.TakeDamage(10);
+        Assert.Equal(90, e.hp);
+        e.TakeBigDamage(10);
+        e.TakeBigDamage(10);
+        Assert.Equal(80, e.hp);
+        Assert.True(Until(() => !e.isDamage && e.state == EnemyAIState.Idle));
+        e.TakeDamage(10);
+        Assert.Equal(70, e.hp);
+        Assert.True(Until(() => !e.isDamage));
+        int money = GameManager2D.instance.money;
+        e.TakeBigDamage(70);
+        e.TakeBigDamage(70);
+        System.Console.WriteLine($"DBG dmg={e.isDamage} st={e.state}");
+        e.TakeDamage(70);
+        System.Console.WriteLine($"DBG dmg={e.isDamage} st={e.state} m={GameManager2D.instance.money} {money}");
+        Assert.Equal(0, e.hp);
+        Assert.Equal(money + 10, GameManager2D.instance.money);
+        Assert.Equal(4, GameManager2D.instance.hitCount);
+    }
+}
