@@ -34,6 +34,9 @@ public class ImagePlus : Image
             // Collider points are shifted by the object's position before the test.
             polyPoints[i].x += transform.position.x;
             polyPoints[i].y += transform.position.y;
+        }
+        for (int i = 0; i < polyPoints.Length; i++)
+        {
             // The half-open y comparison counts a vertex lying on the ray only once.
             if (((polyPoints[i].y <= p.y && p.y < polyPoints[j].y) ||
                     (polyPoints[j].y <= p.y && p.y < polyPoints[i].y)) &&

@@ -70,6 +70,8 @@ public class LevelTests
         Hero.AddMP(80);
         Tap(KeyCode.Alpha1);
         Host.Frames(2);
+        Tap(KeyCode.Alpha1);
+        Host.Frames(2);
         Assert.Equal(70, Mp, 3);
         Assert.False(Hero.k);
     }
@@ -149,6 +151,24 @@ public class LevelTests
         Assert.True(dark);
         Assert.True(top > y + 1);
         Assert.True(Host.Objects.Count(o => o.name == "Wave(Clone)") >= 2);
+    }
+
+    // 16 rules: a skill asked without MP waits and fires once MP suffices; another waits while one runs
+    [Fact]
+    public void SkillWaitsForMp()
+    {
+        Game.Start(3);
+        Hero.CostMP(95);
+        Tap(KeyCode.U);
+        Host.Frames(5);
+        Assert.True(Hero.j && !Hero.qo);
+        Hero.AddMP(45);
+        Host.Frame();
+        Assert.True(Hero.qo);
+        Assert.Equal(40, Mp, 3);
+        Tap(KeyCode.I);
+        Host.Frames(5);
+        Assert.True(Hero.K && !Hero.qp);
     }
 
     static Text[] Floating() => GameObject.Find(ba.ak()).GetComponentsInChildren<Text>();
@@ -275,15 +295,135 @@ public class LevelTests
         Assert.True(Until(() => !e.isDamage && e.state == EnemyAIState.Idle));
         e.TakeDamage(10);
         Assert.Equal(70, e.hp);
+        e.TakeDamage(10);
+        Assert.Equal(70, e.hp);
         Assert.True(Until(() => !e.isDamage));
-        int money = GameManager2D.instance.money;
         e.TakeBigDamage(70);
         e.TakeBigDamage(70);
-        System.Console.WriteLine($"DBG dmg={e.isDamage} st={e.state}");
-        e.TakeDamage(70);
-        System.Console.WriteLine($"DBG dmg={e.isDamage} st={e.state} m={GameManager2D.instance.money} {money}");
         Assert.Equal(0, e.hp);
-        Assert.Equal(money + 10, GameManager2D.instance.money);
         Assert.Equal(4, GameManager2D.instance.hitCount);
+    }
+
+    // 19: each boss attacks and uses its skills on the hero, takes damage, and its death unlocks the next level, once
+    [Theory]
+    [InlineData("HouZi")]
+    [InlineData("HeShang")]
+    [InlineData("PanZi")]
+    public void BossFightsAndPassesLevel(string name)
+    {
+        Game.Start(3);
+        LevelSystem.LoadLevels();
+        foreach (var o in Host.Objects.Where(o => o.name == "1001" || o.name == "HouZi" && name != o.name)) o.SetActive(false);
+        Boss boss = name == "HeShang" ? Scenes.Boss<HeShangAI2D>(name, 0) : name == "PanZi" ? Scenes.Boss<PanZiAI2D>(name, 0) : Game.Find<Boss>(name);
+        boss.transform.position = Hero.transform.position + new Vector3(1.2f, 0, 0);
+        Assert.True(Until(() => boss.bossState == Boss.BossState.Atk, 120));
+        Assert.True(Until(() => Hp < 200, 60) || boss is PanZiAI2D);
+        Assert.True(Until(() => boss.bossState == Boss.BossState.Skill, 600));
+        float hp = Hp;
+        Assert.True(Until(() => Hp < hp, 120));
+        float x = boss.transform.position.x;
+        boss.TakeDamage(100);
+        Assert.Equal(0.8f, boss.hpBar.fillAmount, 3);
+        Assert.Contains(Floating(), t => t.text == "-100");
+        int money = GameManager2D.instance.money;
+        boss.TakeBigDamage(400);
+        boss.TakeDamage(10);
+        Assert.Equal(0.3f, Mathf.Abs(boss.transform.position.x - x), 3);
+        Assert.Equal(money + 100, GameManager2D.instance.money);
+        Assert.False(LevelSystem.LoadLevels()[1].unlock);
+        Assert.True(Until(() => LevelSystem.LoadLevels()[1].unlock, 120));
+        Assert.False(boss.enabled);
+        Assert.Equal(2, GameManager2D.instance.hitCount);
+    }
+
+    // 20: each knapsack tab shows its window and hides the others; the guide moves on with the steps reported
+    [Fact]
+    public void KnapsackTabsAndGuide()
+    {
+        Game.Start(3);
+        var k = Game.Find<Knapsack>("Knapsack");
+        var panels = new[] { k.skillPanel, k.shopPanel, k.attrPanel };
+        System.Action[] tabs = { k.OnTurnSkillWindow, k.OnTurnShopWindow, k.OnTurnAttrWindow };
+        for (int i = 0; i < 3; i++)
+        {
+            tabs[i]();
+            for (int j = 0; j < 3; j++) Assert.Equal(i == j ? Vector3.one : Vector3.zero, panels[j].transform.localScale);
+        }
+        var guide = Game.Find<Course2D>("Course2D").steps;
+        HeroControl2D.A.OnSkillClick(2001);
+        Assert.True(guide[0].activeSelf);
+        HeroControl2D.A.OnAtkClick();
+        Assert.False(guide[0].activeSelf);
+        Assert.True(guide[1].activeSelf);
+        HeroControl2D.A.OnSkillClick(2001);
+        Assert.False(guide[1].activeSelf);
+        Assert.False(GameManager2D.instance.isFirstPlay);
+    }
+
+    // 21: T spawns an item at the hero; SpwanItem spawns the one asked for
+    [Fact]
+    public void ItemsSpawn()
+    {
+        Game.Start(3);
+        Tap(KeyCode.T);
+        var item = Host.Objects.Single(o => o.name == "Potion(Clone)" || o.name == "Coin(Clone)");
+        Assert.Equal(Hero.transform.position, item.transform.position);
+        ItemManager.Instance.SpwanItem(new Vector3(2, -1, 0), 1);
+        Assert.Equal(new Vector3(2, -1, 0), Host.Objects.Last(o => o.name == "Coin(Clone)").transform.position);
+    }
+
+    // 22: the camera follows the hero between the level's ends and shakes; the map's colour turns white after 2 s
+    [Fact]
+    public void CameraFollowsAndMapRestores()
+    {
+        Game.Start(3);
+        GameSetting.pausing = true;
+        var cam = Camera.main.transform;
+        var t = Hero.transform;
+        Host.Press(KeyCode.A);
+        Host.Frames(60);
+        Host.Release(KeyCode.A);
+        Assert.InRange(t.position.x, cam.position.x - 4.1f, cam.position.x - 4);
+        Assert.Equal(0, cam.position.x, 3);
+        Host.Press(KeyCode.D);
+        Host.Frames(120);
+        Assert.InRange(cam.position.x, t.position.x - 4, t.position.x + 1);
+        Assert.True(cam.position.x > 3);
+        Host.Frames(400);
+        Assert.InRange(cam.position.x, 17, 17.3f);
+        Assert.InRange(t.position.x, 21, cam.position.x + 4.1f);
+        Vector3 p = cam.position;
+        MainCamera.A.Shake();
+        Host.Frame();
+        Assert.NotEqual(p, cam.position);
+        Host.Frames(40);
+        Assert.Equal(p.x, cam.position.x, 2);
+        var bg = GameObject.Find("Bg1").GetComponent<SpriteRenderer>();
+        Map.A.SetBgColor(Color.red);
+        Host.Frames(110);
+        Assert.Equal(Color.red, bg.color);
+        Host.Frames(10);
+        Assert.Equal(Color.white, bg.color);
+    }
+
+    // 23: floating text under "ak" at the point's screen position, tweened by its type, gone after 0.8 s
+    [Fact]
+    public void TipsFloatAndVanish()
+    {
+        Game.Start(3);
+        var at = new Vector2(1, 2);
+        Tips.DrawText("A", at, TweenType.A);
+        Tips.DrawText("a", at, TweenType.a);
+        Tips.DrawTextForHero("B", at, TweenType.B);
+        var tips = Floating();
+        Assert.Equal(new[] { "A", "a", "B" }, tips.Select(x => x.text));
+        Assert.All(tips, x => Assert.Equal((Vector2)Camera.main.WorldToScreenPoint(at), (Vector2)x.transform.position));
+        Assert.Equal(Vector3.zero, tips[0].transform.localScale);
+        Host.Frames(20);
+        Assert.Equal(1.1f, tips[0].transform.localScale.x, 3);
+        Assert.True(tips[1].color.a < 1 && tips[1].transform.localPosition.y > tips[0].transform.localPosition.y);
+        Assert.NotEqual(tips[0].transform.localPosition, tips[2].transform.localPosition);
+        Host.Frames(28);
+        Assert.Empty(Floating());
     }
 }

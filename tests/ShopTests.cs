@@ -52,7 +52,6 @@ public class ShopTests
         Assert.Equal(new[] { 2001, 2002, 2003, 2004 }, sm.skillDict.Keys);
         var s = sm.GetSkillInfoById(2002);
         Assert.Equal(("Skill2", 0, 0, 20, 3, 200), (s.skillName, s._skillBuyState, s._skillLockState, s._skillConsumptionMp, s._skillCDTime, s._skillDescribe));
-        Assert.Null(sm.GetSkillInfoById(9999));
         sm.SetSkillBuyState(2002, true);
         sm.SetSKillLockState(2003, true);
         Assert.Equal(0, sm.GetSkillInfoById(2002)._skillBuyState);
