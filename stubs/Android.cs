@@ -9,7 +9,7 @@ namespace UnityEngine
         public AndroidJavaException(string message) : base(message) { }
     }
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         internal JavaObject java;
         internal AndroidJavaObject(JavaObject java) { this.java = java; }
@@ -22,7 +22,6 @@ namespace UnityEngine
         public T GetStatic<T>(string fieldName) => Get<T>(fieldName);
         public void Call(string methodName, params object[] args) => Invoke(methodName, args);
         public T Call<T>(string methodName, params object[] args) => Convert<T>(Invoke(methodName, args));
-        public void Dispose() { }
 
         object Invoke(string methodName, object[] args)
         {

@@ -9,8 +9,8 @@ using Object = UnityEngine.Object;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad }
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum Ease { Linear, OutQuad }
+    public enum LoopType { Restart, Yoyo }
     public delegate void TweenCallback();
 
     public class Tween
@@ -26,11 +26,7 @@ namespace DG.Tweening
         internal bool started, playing = true, killed;
 
         public bool IsActive() => !killed;
-        public void Kill(bool complete = false)
-        {
-            if (killed) return;
-            if (complete) Finish(); else killed = true;
-        }
+        public void Kill() => killed = true;
         public void Pause() => playing = false;
         public void Play() => playing = true;
 
@@ -65,22 +61,17 @@ namespace DG.Tweening
         static float Eval(Ease e, float t) => e switch
         {
             Ease.Linear => t,
-            Ease.InQuad => t * t,
-            Ease.InOutQuad => t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t),
             _ => t * (2 - t),
         };
     }
 
-    public class Tweener : Tween { }
-
     public static class DOTween
     {
         static readonly List<Tween> tweens = new();
-        public static Ease defaultEaseType = Ease.OutQuad;
 
-        internal static Tweener To(Object target, float duration, Action start, Action<float> apply)
+        internal static Tween To(Object target, float duration, Action start, Action<float> apply)
         {
-            var t = new Tweener { target = target, duration = duration, start = start, apply = apply, ease = defaultEaseType };
+            var t = new Tween { target = target, duration = duration, start = start, apply = apply };
             tweens.Add(t);
             return t;
         }
@@ -89,39 +80,36 @@ namespace DG.Tweening
             foreach (var t in tweens.ToArray()) t.Step(dt);
             tweens.RemoveAll(t => t.killed);
         }
-        public static int KillAll(bool complete = false)
+        public static void KillAll()
         {
-            var all = tweens.ToArray();
-            foreach (var t in all) t.Kill(complete);
+            foreach (var t in tweens) t.Kill();
             tweens.Clear();
-            return all.Length;
         }
     }
 
     public static class TweenSettingsExtensions
     {
-        public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops == 0 ? 1 : loops; return t; }
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.SetLoops(loops); t.loopType = loopType; return t; }
+        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops == 0 ? 1 : loops; t.loopType = loopType; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease == Ease.Unset ? DOTween.defaultEaseType : ease; return t; }
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
     }
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOScale(this Transform t, float endValue, float duration) => t.DOScale(new Vector3(endValue, endValue, endValue), duration);
-        public static Tweener DOScale(this Transform t, Vector3 endValue, float duration)
+        public static Tween DOScale(this Transform t, float endValue, float duration) => t.DOScale(new Vector3(endValue, endValue, endValue), duration);
+        public static Tween DOScale(this Transform t, Vector3 endValue, float duration)
         {
             Vector3 s = default;
             return DOTween.To(t, duration, () => s = t.localScale, f => t.localScale = Vector3.LerpUnclamped(s, endValue, f));
         }
-        public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration, bool snapping = false)
+        public static Tween DOLocalMoveY(this Transform t, float endValue, float duration)
         {
             float s = 0;
             return DOTween.To(t, duration, () => s = t.localPosition.y,
                 f => { var p = t.localPosition; p.y = s + (endValue - s) * f; t.localPosition = p; });
         }
-        public static Tweener DOLocalJump(this Transform t, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
+        public static Tween DOLocalJump(this Transform t, Vector3 endValue, float jumpPower, int numJumps, float duration)
         {
             Vector3 s = default;
             numJumps = Math.Max(numJumps, 1);
@@ -132,31 +120,26 @@ namespace DG.Tweening
                 t.localPosition = Vector3.LerpUnclamped(s, endValue, f) + new Vector3(0, jumpPower * 4 * j * (1 - j), 0);
             }).SetEase(Ease.Linear);
         }
-        public static Tweener DOShakePosition(this Transform t, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true)
+        public static Tween DOShakePosition(this Transform t, float duration, float strength, int vibrato, float randomness, bool snapping)
         {
             Vector3 s = default;
             return DOTween.To(t, duration, () => s = t.localPosition, f =>
             {
-                float k = f >= 1 ? 0 : strength * (fadeOut ? 1 - f : 1);
+                float k = f >= 1 ? 0 : strength * (1 - f);
                 t.localPosition = s + (Vector3)(UnityEngine.Random.insideUnitCircle * k);
             }).SetEase(Ease.Linear);
         }
-        public static Tweener DOFade(this SpriteRenderer r, float endValue, float duration)
+        public static Tween DOFade(this SpriteRenderer r, float endValue, float duration)
         {
             float s = 0;
             return DOTween.To(r, duration, () => s = r.color.a, f => { var c = r.color; c.a = s + (endValue - s) * f; r.color = c; });
         }
-        public static Tweener DOColor(this SpriteRenderer r, Color endValue, float duration)
-        {
-            Color s = default;
-            return DOTween.To(r, duration, () => s = r.color, f => r.color = Color.LerpUnclamped(s, endValue, f));
-        }
-        public static Tweener DOFade(this Graphic g, float endValue, float duration)
+        public static Tween DOFade(this Graphic g, float endValue, float duration)
         {
             float s = 0;
             return DOTween.To(g, duration, () => s = g.color.a, f => { var c = g.color; c.a = s + (endValue - s) * f; g.color = c; });
         }
-        public static Tweener DOColor(this Graphic g, Color endValue, float duration)
+        public static Tween DOColor(this Graphic g, Color endValue, float duration)
         {
             Color s = default;
             return DOTween.To(g, duration, () => s = g.color, f => g.color = Color.LerpUnclamped(s, endValue, f));
@@ -167,44 +150,26 @@ namespace DG.Tweening
     public class DOTweenAnimation : MonoBehaviour
     {
         public Core.DOTweenAnimationType animationType;
-        public float duration = 1, delay;
-        public Ease easeType = Ease.OutQuad;
+        public float duration = 1;
         public int loops = 1;
         public LoopType loopType;
-        public float endValueFloat;
         public Vector3 endValueV3;
-        public Color endValueColor = Color.white;
         public bool autoPlay = true;
         [NonSerialized] public Tween tween;
 
         internal override void EngineEvent(string message)
         {
-            if (message == "Awake") { CreateTween(); if (!autoPlay) tween?.Pause(); }
+            if (message == "Awake") { CreateTween(); if (!autoPlay) tween.Pause(); }
         }
 
-        public void CreateTween()
-        {
-            var t = transform;
-            var g = GetComponent<Graphic>();
-            var r = GetComponent<SpriteRenderer>();
-            switch (animationType)
-            {
-                case Core.DOTweenAnimationType.Scale: tween = t.DOScale(endValueV3, duration); break;
-                case Core.DOTweenAnimationType.Color: tween = g != null ? g.DOColor(endValueColor, duration) : r?.DOColor(endValueColor, duration); break;
-                case Core.DOTweenAnimationType.Fade: tween = g != null ? g.DOFade(endValueFloat, duration) : r?.DOFade(endValueFloat, duration); break;
-                default: return;
-            }
-            tween?.SetDelay(delay).SetEase(easeType).SetLoops(loops, loopType);
-        }
+        public void CreateTween() => tween = transform.DOScale(endValueV3, duration).SetLoops(loops, loopType);
 
-        public void DOPlay() { if (tween == null || !tween.IsActive()) CreateTween(); tween?.Play(); }
+        public void DOPlay() { if (tween == null || !tween.IsActive()) CreateTween(); tween.Play(); }
         public void DOPlayForward() => DOPlay();
-        public void DOPause() => tween?.Pause();
-        public void DOKill() => tween?.Kill();
     }
 }
 
 namespace DG.Tweening.Core
 {
-    public enum DOTweenAnimationType { None, Scale, Color, Fade }
+    public enum DOTweenAnimationType { Scale }
 }

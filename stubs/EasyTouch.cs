@@ -6,7 +6,7 @@ using UnityHost;
 
 public class EasyTouch : MonoBehaviour
 {
-    public enum GestureType { Tap, Drag, Swipe, None, LongTap, Pinch, Twist, Cancel, Acquisition }
+    public enum GestureType { }
 }
 
 // MovingJoystick is the game's own file (src/), which this assembly cannot name: a joystick event keeps its
@@ -34,16 +34,14 @@ public sealed class JoystickEvent
 public class EasyJoystick : MonoBehaviour
 {
     public static JoystickEvent On_JoystickMoveStart = new();
-    public static JoystickEvent On_JoystickMove = new();
     public static JoystickEvent On_JoystickMoveEnd = new();
 
     public Vector2 JoystickAxis;
     public float TouchSize = 30;
     public float ZoneRadius = 80;
     public Texture2D handleTex;
-    public Texture2D areaTexture;
 
-    internal static void ClearEvents() { On_JoystickMoveStart.Clear(); On_JoystickMove.Clear(); On_JoystickMoveEnd.Clear(); }
+    internal static void ClearEvents() { On_JoystickMoveStart.Clear(); On_JoystickMoveEnd.Clear(); }
 
     // The host's stick: sets the axis; leaving the centre starts a move, coming back ends it.
     public void SetStick(Vector2 axis)
@@ -51,7 +49,6 @@ public class EasyJoystick : MonoBehaviour
         var was = JoystickAxis;
         JoystickAxis = axis;
         if (was == Vector2.zero && axis != Vector2.zero) On_JoystickMoveStart.Raise(this);
-        if (axis != Vector2.zero) On_JoystickMove.Raise(this);
         if (was != Vector2.zero && axis == Vector2.zero) On_JoystickMoveEnd.Raise(this);
     }
 }

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
 
@@ -18,7 +17,6 @@ namespace UnityHost
         public static Vector3 MousePosition { get; set; }
         public static bool Quitted { get; internal set; }
         public static Action<string> Log = Console.WriteLine;
-        public static List<string> Errors = new();
         // Clips that PlayOneShot and AudioSource.PlayClipAtPoint played, in order (not part of Unity: for checks).
         public static List<AudioClip> OneShots = new();
         public static IEnumerable<GameObject> Objects => Engine.Scene().ToArray();
@@ -35,9 +33,7 @@ namespace UnityHost
             Time.deltaTime = 1 / 60f;
             Platform = RuntimePlatform.WindowsEditor;
             Quitted = false;
-            Screen.SetResolution(1280, 720, false);
             MousePosition = Vector3.zero;
-            Errors.Clear();
             OneShots.Clear();
         }
 
@@ -70,23 +66,22 @@ namespace UnityHost
         static readonly HashSet<(Collider2D, Collider2D)> touching = new();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new();
         internal static readonly List<AsyncOperation> loading = new();
-        internal static int pendingScene = -1, activeScene = -1, frameCount;
+        internal static int pendingScene = -1, frameCount;
         internal static double time;
 
         internal static void ResetState()
         {
             objects.Clear(); prefabs.Clear(); scenes.Clear(); registered.Clear(); javaClasses.Clear();
             destroys.Clear(); invokes.Clear(); coroutines.Clear(); touching.Clear(); loading.Clear();
-            pendingScene = activeScene = -1; frameCount = 0; time = 0;
+            pendingScene = -1; frameCount = 0; time = 0;
             Resources.cache.Clear();
             LayerMask.Reset();
-            EventSystem.currentField = null;
         }
 
         internal static void Register(GameObject g) { (g.prefab ? prefabs : objects).Add(g); }
         internal static IEnumerable<GameObject> Scene() => objects.Where(g => !g.destroyed);
         internal static IEnumerable<Object> FindAll(Type t) =>
-            Scene().Where(g => g.activeInHierarchy).SelectMany(g => t == typeof(GameObject) ? new Object[] { g } : g.comps.Where(t.IsInstanceOfType).Cast<Object>());
+            Scene().Where(g => g.activeInHierarchy).SelectMany(g => g.comps.Where(t.IsInstanceOfType).Cast<Object>());
 
         internal static void MakePrefabTree(GameObject g)
         {
@@ -103,7 +98,6 @@ namespace UnityHost
             var at = new System.Diagnostics.StackTrace(e).GetFrames().FirstOrDefault()?.GetMethod();
             string inner = at == null || $"{at.DeclaringType?.Name}.{at.Name}" == where ? "" : $", at {at.DeclaringType?.Name}.{at.Name}";
             string msg = $"Exception: {e.GetType().Name}: {e.Message} (in {where}{inner})";
-            Host.Errors.Add(msg);
             Host.Log?.Invoke(msg);
         }
         internal static void Safe(Action a, string where) { try { a(); } catch (Exception e) { Fail(e, where); } }
@@ -166,7 +160,7 @@ namespace UnityHost
                 {
                     if (c.destroyed) continue;
                     if (now && !c.awoken) Awaken(c);
-                    else if (c is Behaviour b && b.enabled && c.awoken) Message(c, now ? "OnEnable" : "OnDisable");
+                    else if (now && c is Behaviour b && b.enabled && c.awoken) Message(c, "OnEnable");
                     if (!now && c is MonoBehaviour mb) StopCoroutines(mb);
                 }
                 foreach (var ch in n.transform.children.ToArray()) Visit(ch.go, false);
@@ -175,21 +169,15 @@ namespace UnityHost
         }
 
         // ---- instantiate ----
-        internal static Object Clone(Object original, Vector3? pos, Quaternion? rot, Transform parent, bool stays)
+        internal static Object Clone(Object original, Vector3? pos, Quaternion? rot)
         {
             if (!Object.Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            var srcGo = original as GameObject ?? (original as Component)?.go;
-            if (srcGo == null)
-            {
-                var copy = original.ShallowCopy();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            var srcGo = original as GameObject ?? ((Component)original).go;
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             var pairs = new List<(Component, Component)>();
             GameObject Copy(GameObject s, Transform into)
             {
-                var d = new GameObject(s.name, false) { tag = s.tag, layer = s.layer, activeSelfField = s.activeSelfField };
+                var d = new GameObject(s.name, false) { tag = s.tag, activeSelfField = s.activeSelfField };
                 if (s.transform is RectTransform srt) { d.MakeRect(); ((RectTransform)d.transform).sizeDelta = srt.sizeDelta; }
                 var t = d.transform;
                 t.localPositionField = s.transform.localPositionField;
@@ -213,7 +201,6 @@ namespace UnityHost
             var rt = root.transform;
             rt.localPositionField = srcGo.transform.position;
             rt.localRotationField = srcGo.transform.rotation;
-            if (parent != null) rt.SetParent(parent, stays);
             if (pos.HasValue) rt.position = pos.Value;
             if (rot.HasValue) rt.rotation = rot.Value;
             ActiveChanged(root, false);
@@ -232,25 +219,20 @@ namespace UnityHost
             if (o is GameObject g)
             {
                 foreach (var ch in g.transform.children.ToArray()) DestroyNow(ch.go);
-                bool active = g.activeInHierarchy;
-                foreach (var c in g.comps.ToArray()) KillComponent(c, active);
+                foreach (var c in g.comps.ToArray()) KillComponent(c);
                 g.transform.parentField?.children.Remove(g.transform);
                 g.destroyed = true;
                 objects.Remove(g);
                 prefabs.Remove(g);
             }
             else if (o is Transform) Debug.LogError("Destroying the transform component is not allowed.");
-            else if (o is Component c) { KillComponent(c, c.go.activeInHierarchy); c.go.comps.Remove(c); }
+            else if (o is Component c) { KillComponent(c); c.go.comps.Remove(c); }
             else o.destroyed = true;
         }
 
-        static void KillComponent(Component c, bool active)
+        static void KillComponent(Component c)
         {
-            if (c.awoken && !c.go.prefab)
-            {
-                if (active && c is Behaviour b && b.enabled) Message(c, "OnDisable");
-                Message(c, "OnDestroy");
-            }
+            if (c.awoken && !c.go.prefab) Message(c, "OnDestroy");
             c.destroyed = true;
         }
 
@@ -270,8 +252,7 @@ namespace UnityHost
                 Debug.LogError($"Coroutine couldn't be started because the the game object '{mb.name}' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = mb };
-            co.stack.Push(routine);
+            var co = new Coroutine { owner = mb, routine = routine };
             coroutines.Add(co);
             Advance(co);
             return co;
@@ -280,26 +261,19 @@ namespace UnityHost
 
         static void Advance(Coroutine co)
         {
-            while (!co.done)
-            {
-                var top = co.stack.Peek();
-                bool moved;
-                try { moved = top.MoveNext(); }
-                catch (Exception e) { Fail(e, $"{co.owner.GetType().Name} coroutine"); co.done = true; return; }
-                if (!moved) { co.stack.Pop(); if (co.stack.Count == 0) co.done = true; continue; }
-                var y = top.Current;
-                if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-                co.waitFor = y;
-                co.resumeFrame = frameCount + 1;
-                co.resumeAt = y is WaitForSeconds w ? time + w.seconds : 0;
-                return;
-            }
+            bool moved;
+            try { moved = co.routine.MoveNext(); }
+            catch (Exception e) { Fail(e, $"{co.owner.GetType().Name} coroutine"); co.done = true; return; }
+            if (!moved) { co.done = true; return; }
+            var y = co.routine.Current;
+            co.waitFor = y;
+            co.resumeFrame = frameCount + 1;
+            co.resumeAt = y is WaitForSeconds w ? time + w.seconds : 0;
         }
 
         static bool Ready(Coroutine co) => co.waitFor switch
         {
             WaitForSeconds _ => time >= co.resumeAt - 1e-6,
-            Coroutine other => other.done,
             AsyncOperation op => op.isDone,
             _ => frameCount >= co.resumeFrame,
         };
@@ -342,7 +316,6 @@ namespace UnityHost
             }
             coroutines.RemoveAll(c => c.done);
             DG.Tweening.DOTween.Step(Time.deltaTime);
-            Call("LateUpdate");
             foreach (var d in destroys.Where(d => time >= d.due - 1e-6).ToArray()) { destroys.Remove(d); DestroyNow(d.obj); }
         }
 
@@ -350,7 +323,6 @@ namespace UnityHost
         {
             foreach (var g in objects.ToArray()) if (Object.Alive(g) && g.transform.parentField == null) DestroyNow(g);
             touching.Clear();
-            activeScene = index;
             Safe(scenes[index], $"scene {index}");
         }
 
@@ -367,14 +339,13 @@ namespace UnityHost
         static void Physics()
         {
             foreach (var rb in Scene().Where(g => g.activeInHierarchy).SelectMany(g => g.comps.OfType<Rigidbody2D>()).ToArray())
-                if (rb.simulated) rb.go.transform.position += (Vector3)(rb.velocity * Time.deltaTime);
+                rb.go.transform.position += (Vector3)(rb.velocity * Time.deltaTime);
             var cols = Colliders();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < cols.Length; i++)
                 for (int j = i + 1; j < cols.Length; j++)
                     if (cols[i].go != cols[j].go && cols[i].Overlaps(cols[j])) now.Add((cols[i], cols[j]));
             foreach (var p in now.Where(p => !touching.Contains(p)).ToArray()) Trigger(p, "OnTriggerEnter2D");
-            foreach (var p in touching.Where(p => !now.Contains(p)).ToArray()) Trigger(p, "OnTriggerExit2D");
             touching.Clear();
             touching.UnionWith(now);
         }

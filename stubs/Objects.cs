@@ -8,7 +8,6 @@ using UnityHost;
 namespace UnityEngine
 {
     public class MissingReferenceException : Exception { public MissingReferenceException(string m) : base(m) { } }
-    public enum Space { World, Self }
 
     public class Object
     {
@@ -23,18 +22,15 @@ namespace UnityEngine
             return an || bn ? an && bn : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => Alive(o);
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => $"{name} ({GetType().FullName})";
-        internal Object ShallowCopy() => (Object)MemberwiseClone();
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null, null, false);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, position, rotation, null, true);
+        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, position, rotation);
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0);
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
         public static Object FindObjectOfType(Type type) => Engine.FindAll(type).FirstOrDefault();
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
     }
 
     public sealed class GameObject : Object
@@ -42,7 +38,6 @@ namespace UnityEngine
         internal readonly List<Component> comps = new();
         internal bool activeSelfField = true, prefab;
         public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; internal set; }
 
         public GameObject(string name) : this(name, false) { }
@@ -62,7 +57,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfField;
         public bool activeInHierarchy => activeSelfField && (transform.parentField == null || transform.parentField.go.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -74,11 +68,11 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type t) => comps.FirstOrDefault(c => t.IsInstanceOfType(c));
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
+        public T[] GetComponentsInChildren<T>()
         {
             var list = new List<T>();
-            void Walk(GameObject g) { if (!includeInactive && !g.activeInHierarchy) return; list.AddRange(g.comps.OfType<T>()); foreach (var c in g.transform.children) Walk(c.go); }
+            void Walk(GameObject g) { if (!g.activeInHierarchy) return; list.AddRange(g.comps.OfType<T>()); foreach (var c in g.transform.children) Walk(c.go); }
             Walk(this);
             return list.ToArray();
         }
@@ -128,14 +122,11 @@ namespace UnityEngine
         GameObject Live { get { if (destroyed) throw new MissingReferenceException($"The object of type '{GetType().Name}' has been destroyed but you are still trying to access it."); return go; } }
         public GameObject gameObject => Live;
         public Transform transform => Live?.transform;
-        public string tag { get => Live.tag; set => Live.tag = value; }
+        public string tag => Live.tag;
         public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
-        public bool CompareTag(string t) => Live.tag == t;
 
         public T GetComponent<T>() => Live.GetComponent<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => Live.GetComponentInChildren<T>(includeInactive);
-        public void SendMessage(string methodName) => Live.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => Live.SendMessage(methodName, value);
+        public T GetComponentInChildren<T>() => Live.GetComponentInChildren<T>();
 
         internal virtual void EngineEvent(string message) { }
     }
@@ -150,7 +141,7 @@ namespace UnityEngine
             {
                 if (value == enabledField) return;
                 enabledField = value;
-                if (go != null && awoken && !go.prefab && go.activeInHierarchy) Engine.Message(this, value ? "OnEnable" : "OnDisable");
+                if (value && go != null && awoken && !go.prefab && go.activeInHierarchy) Engine.Message(this, "OnEnable");
             }
         }
         public bool isActiveAndEnabled => enabledField && go != null && go.activeInHierarchy;
@@ -158,10 +149,8 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public MonoBehaviour() { }
         public static void print(object message) => Debug.Log(message);
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
     }
 
@@ -179,18 +168,16 @@ namespace UnityEngine
             get => parentField == null ? localPositionField : parentField.position + localPositionField;
             set => localPositionField = parentField == null ? value : value - parentField.position;
         }
-        public Quaternion localRotation { get => localRotationField; set => localRotationField = value; }
         public Quaternion rotation
         {
             get => parentField == null ? localRotationField : parentField.rotation * localRotationField;
             set => localRotationField = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotationField.eulerAngles; set => localRotationField = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles { set => localRotationField = Quaternion.Euler(value); }
         public Vector3 localScale { get => localScaleField; set => localScaleField = value; }
         public Vector3 lossyScale => parentField == null ? localScaleField : Vector3.Scale(parentField.lossyScale, localScaleField);
 
-        public Transform parent { get => parentField; set => SetParent(value, true); }
+        public Transform parent => parentField;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
@@ -205,12 +192,9 @@ namespace UnityEngine
             return t;
         }
 
-        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-        public void Translate(Vector3 translation, Space relativeTo)
-            => position += relativeTo == Space.Self ? rotation * translation : translation;
+        public void Translate(Vector3 translation) => position += rotation * translation;
 
-        public void SetParent(Transform p) => SetParent(p, true);
-        public void SetParent(Transform p, bool worldPositionStays)
+        public void SetParent(Transform p)
         {
             if (ReferenceEquals(p, parentField)) return;
             Vector3 pos = position, scale = lossyScale;
@@ -219,13 +203,10 @@ namespace UnityEngine
             parentField?.children.Remove(this);
             parentField = p;
             p?.children.Add(this);
-            if (worldPositionStays)
-            {
-                position = pos;
-                rotation = rot;
-                var ps = p == null ? Vector3.one : p.lossyScale;
-                localScaleField = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-            }
+            position = pos;
+            rotation = rot;
+            var ps = p == null ? Vector3.one : p.lossyScale;
+            localScaleField = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             if (p != null && p.go.prefab && !go.prefab) Engine.MakePrefabTree(go);
             else Engine.ActiveChanged(go, was);
         }
@@ -245,9 +226,8 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public abstract class PropertyAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
@@ -255,13 +235,12 @@ namespace UnityEngine
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
     }
 
-    public class YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
+    public sealed class WaitForSeconds { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new();
+        internal IEnumerator routine;
         internal object waitFor;
         internal double resumeAt;
         internal int resumeFrame;

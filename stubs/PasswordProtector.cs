@@ -4,9 +4,8 @@ using System;
 namespace PasswordProtector
 {
     [AttributeUsage(AttributeTargets.Field)]
-    public class PasswordProtectAttribute : UnityEngine.PropertyAttribute
+    public class PasswordProtectAttribute : Attribute
     {
-        public readonly bool value;
-        public PasswordProtectAttribute(bool value) { this.value = value; }
+        public PasswordProtectAttribute(bool value) { }
     }
 }

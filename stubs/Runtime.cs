@@ -11,19 +11,15 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; } = 1 / 60f;
         public static float timeScale { get; set; } = 1;
-        public static float time => (float)Engine.time;
-        public static int frameCount => Engine.frameCount;
     }
 
     public enum KeyCode
     {
-        None = 0, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+        Alpha1 = 49, Alpha2, Alpha3,
+        A = 97, D = 100, I = 105, J, O = 111, R = 114, S, T, U, W = 119,
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { }
 
     public static class Input
     {
@@ -49,21 +45,19 @@ namespace UnityEngine
         public static void LogError(object message)
         {
             string m = message?.ToString() ?? "Null";
-            Host.Errors.Add(m);
             Host.Log?.Invoke(m);
         }
     }
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1280;
-        public static int height { get; private set; } = 720;
-        public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
+        public static int width { get; } = 1280;
+        public static int height { get; } = 720;
     }
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxEditor = 16,
+        WindowsEditor = 7, Android = 11,
     }
 
     public static class Application
@@ -89,11 +83,9 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; internal set; }
         public Rect rect { get; internal set; }
-        public Vector2 pivot { get; internal set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100)
-            => new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), name = texture?.name ?? "" };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+            => new Sprite { rect = rect, name = texture?.name ?? "" };
     }
 
     public class AudioClip : Object { }
@@ -102,7 +94,7 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, Object> cache = new();
         static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
-        static readonly string[] Text = { ".xml", ".txt" }, Image = { ".png" }, Audio = { ".wav" };
+        static readonly string[] Text = { ".xml" }, Image = { ".png" }, Audio = { ".wav" };
         internal static string Norm(string p) => p.Replace('\\', '/').Trim('/');
 
         public static Object Load(string path) => Load(path, typeof(Object));
@@ -121,10 +113,9 @@ namespace UnityEngine
         static Object[] LoadAll(string path, Type type)
         {
             path = Norm(path);
-            var found = Engine.registered.Where(r => path == "" || r.Key == path || r.Key.StartsWith(path + "/")).Select(r => Match(r.Value, type)).ToList();
             var dir = Path.Combine(Root, path);
-            if (Directory.Exists(dir)) found.AddRange(Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Select(f => FromFile(f, type)));
-            return found.Where(o => o != null).OrderBy(o => o.name, StringComparer.Ordinal).ToArray();
+            if (!Directory.Exists(dir)) return new Object[0];
+            return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Select(f => FromFile(f, type)).Where(o => o != null).OrderBy(o => o.name, StringComparer.Ordinal).ToArray();
         }
 
         static Object Match(Object o, Type type)
@@ -145,10 +136,10 @@ namespace UnityEngine
             Object asset = null;
             if (Text.Contains(ext)) asset = Cached("text", () => new TextAsset(File.ReadAllText(file)));
             else if (Audio.Contains(ext)) asset = Cached("audio", () => new AudioClip());
-            else if (Image.Contains(ext))
+            else if (Image.Contains(ext) && type == typeof(Sprite))
             {
                 var tex = (Texture2D)Cached("tex", () => ReadImage(file));
-                asset = type == typeof(Sprite) ? Cached("sprite", () => Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f))) : tex;
+                asset = Cached("sprite", () => Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f)));
             }
             return asset != null && type.IsInstanceOfType(asset) ? asset : null;
         }
@@ -163,14 +154,10 @@ namespace UnityEngine
     }
 
     // ---- renderers, light, audio, camera ----
-    public class Renderer : Component
+    public class SpriteRenderer : Component
     {
         public bool enabled = true;
         public int sortingOrder;
-    }
-
-    public class SpriteRenderer : Renderer
-    {
         public Sprite sprite;
         public Color color = Color.white;
     }
@@ -183,7 +170,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
@@ -199,7 +185,7 @@ namespace UnityEngine
         }
         internal override void EngineEvent(string message)
         {
-            if (message == "Awake" && playOnAwake && clip != null && enabled) isPlaying = true;
+            if (message == "Awake" && clip != null && enabled) isPlaying = true;
         }
     }
 
@@ -224,39 +210,32 @@ namespace UnityEngine
     }
 
     // ---- 2D physics ----
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Impulse }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
         public float mass = 1;
-        public bool simulated = true;
-        public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
-        public void AddForce(Vector2 force, ForceMode2D mode)
-            => velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.deltaTime;
+        public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force / mass;
     }
 
     public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
-        // The shape in world space: a circle (radius) or an axis-aligned box (half size).
-        internal abstract bool Shape(out Vector2 center, out Vector2 half);
+        // The shape in world space: an axis-aligned box (centre and half size).
+        internal abstract void Shape(out Vector2 center, out Vector2 half);
         internal Vector2 Scale => new Vector2(Math.Abs(go.transform.lossyScale.x), Math.Abs(go.transform.lossyScale.y));
-        internal Vector2 Center => (Vector2)go.transform.position + new Vector2(offset.x * Scale.x, offset.y * Scale.y);
+        internal Vector2 Center => go.transform.position;
 
         internal bool Overlaps(Collider2D o)
         {
-            bool ca = Shape(out var pa, out var ha), cb = o.Shape(out var pb, out var hb);
-            if (ca && cb) return Vector2.Distance(pa, pb) <= ha.x + hb.x;
-            if (ca) return CircleBox(pa, ha.x, pb, hb);
-            if (cb) return CircleBox(pb, hb.x, pa, ha);
+            Shape(out var pa, out var ha);
+            o.Shape(out var pb, out var hb);
             return Math.Abs(pa.x - pb.x) <= ha.x + hb.x && Math.Abs(pa.y - pb.y) <= ha.y + hb.y;
         }
         internal bool OverlapsCircle(Vector2 p, float r)
-            => Shape(out var c, out var h) ? Vector2.Distance(c, p) <= r + h.x : CircleBox(p, r, c, h);
-        static bool CircleBox(Vector2 p, float r, Vector2 c, Vector2 h)
         {
+            Shape(out var c, out var h);
             var q = new Vector2(Mathf.Clamp(p.x, c.x - h.x, c.x + h.x), Mathf.Clamp(p.y, c.y - h.y, c.y + h.y));
             return Vector2.Distance(p, q) <= r;
         }
@@ -265,18 +244,9 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = Vector2.one;
-        internal override bool Shape(out Vector2 center, out Vector2 half)
+        internal override void Shape(out Vector2 center, out Vector2 half)
         {
-            center = Center; half = new Vector2(size.x * Scale.x, size.y * Scale.y) / 2; return false;
-        }
-    }
-
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-        internal override bool Shape(out Vector2 center, out Vector2 half)
-        {
-            center = Center; half = new Vector2(radius * Math.Max(Scale.x, Scale.y), 0); return true;
+            center = Center; half = new Vector2(size.x * Scale.x, size.y * Scale.y) / 2;
         }
     }
 
@@ -284,12 +254,11 @@ namespace UnityEngine
     {
         Vector2[] pointsField = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
         public Vector2[] points { get => (Vector2[])pointsField.Clone(); set => pointsField = (Vector2[])value.Clone(); }
-        internal override bool Shape(out Vector2 center, out Vector2 half)
+        internal override void Shape(out Vector2 center, out Vector2 half)
         {
             float x0 = pointsField.Min(p => p.x), x1 = pointsField.Max(p => p.x), y0 = pointsField.Min(p => p.y), y1 = pointsField.Max(p => p.y);
             center = Center + new Vector2((x0 + x1) / 2 * Scale.x, (y0 + y1) / 2 * Scale.y);
             half = new Vector2((x1 - x0) / 2 * Scale.x, (y1 - y0) / 2 * Scale.y);
-            return false;
         }
     }
 
@@ -297,17 +266,15 @@ namespace UnityEngine
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) => OverlapCircleAll(point, radius, DefaultRaycastLayers);
+        // Every object is on the Default layer (0).
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
-            => Engine.Colliders().Where(c => (layerMask & (1 << c.go.layer)) != 0 && c.OverlapsCircle(point, radius)).ToArray();
+            => Engine.Colliders().Where(c => (layerMask & 1) != 0 && c.OverlapsCircle(point, radius)).ToArray();
     }
 
     public struct LayerMask
     {
         static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
         static readonly List<string> names = new();
-        public int value;
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         internal static void Reset() { names.Clear(); names.AddRange(builtIn); while (names.Count < 8) names.Add(null); }
         // The stand-in has no project tag manager: a new layer name takes the next free user layer (8 and up).
         public static int NameToLayer(string name)
@@ -328,7 +295,7 @@ namespace UnityEngine
     }
 
     // ---- scenes ----
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal int scene;
         public bool isDone { get; internal set; }
@@ -339,14 +306,8 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public int buildIndex { get; internal set; }
-    }
-
     public static class SceneManager
     {
-        public static Scene GetActiveScene() => new Scene { buildIndex = Engine.activeScene };
         static bool Known(int i)
         {
             if (Engine.scenes.ContainsKey(i)) return true;

@@ -11,49 +11,23 @@ namespace UnityEngine.EventSystems
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
 
-    public class BaseEventData
-    {
-        protected readonly EventSystem m_EventSystem;
-        public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-    }
-
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public Vector2 position;
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public PointerEventData(EventSystem eventSystem) { }
     }
 
-    public struct RaycastResult
-    {
-        public GameObject gameObject;
-        public BaseRaycaster module;
-        public int depth;
-        public Vector2 screenPosition;
-        public bool isValid => module != null && gameObject != null;
-    }
+    public struct RaycastResult { }
 
-    public abstract class UIBehaviour : MonoBehaviour { }
-
-    public abstract class BaseRaycaster : UIBehaviour
+    public class EventSystem : MonoBehaviour
     {
-        public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
-    }
-
-    public class EventSystem : UIBehaviour
-    {
-        internal static EventSystem currentField;
-        public static EventSystem current
-        {
-            get => Alive(currentField) && currentField.isActiveAndEnabled ? currentField : Engine.FindAll(typeof(EventSystem)).Cast<EventSystem>().FirstOrDefault(e => e.enabled);
-            set => currentField = value;
-        }
+        public static EventSystem current => Engine.FindAll(typeof(EventSystem)).Cast<EventSystem>().FirstOrDefault(e => e.enabled);
 
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
-            foreach (var r in Engine.FindAll(typeof(BaseRaycaster)).Cast<BaseRaycaster>().Where(r => r.enabled).ToArray())
+            foreach (var r in Engine.FindAll(typeof(UI.GraphicRaycaster)).Cast<UI.GraphicRaycaster>().Where(r => r.enabled).ToArray())
                 r.Raycast(eventData, raycastResults);
-            raycastResults.Sort((a, b) => b.depth.CompareTo(a.depth));
         }
     }
 }
@@ -63,17 +37,14 @@ namespace UnityEngine.UI
     using UnityEngine.EventSystems;
 
     [RequireComponent(typeof(RectTransform))]
-    public class Graphic : UIBehaviour
+    public class Graphic : MonoBehaviour
     {
         Color colorField = Color.white;
         public virtual Color color { get => colorField; set => colorField = value; }
-        public bool raycastTarget = true;
         public RectTransform rectTransform => transform as RectTransform;
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
         float fillAmountField = 1;
@@ -81,48 +52,40 @@ namespace UnityEngine.UI
         public virtual bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera) => true;
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
     }
 
-    public class Selectable : UIBehaviour
-    {
-        public bool interactable = true;
-    }
+    public class Button : MonoBehaviour { }
 
-    public class Button : Selectable { }
-
-    public class Slider : Selectable
+    public class Slider : MonoBehaviour
     {
-        public float minValue, maxValue = 1;
         float valueField;
         public float value
         {
             get => valueField;
-            set => valueField = Mathf.Clamp(value, minValue, maxValue);
+            set => valueField = Mathf.Clamp01(value);
         }
     }
 
     public class Canvas : Behaviour { }
 
-    // Hits every raycast-target graphic under its canvas whose screen rectangle (position ± size/2) holds the point.
+    // Hits every enabled graphic under its canvas whose screen rectangle (position ± size/2) holds the point.
     [RequireComponent(typeof(Canvas))]
-    public class GraphicRaycaster : BaseRaycaster
+    public class GraphicRaycaster : MonoBehaviour
     {
-        public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
+        public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
             if (!isActiveAndEnabled) return;
-            int order = 0;
             void Walk(Transform t)
             {
                 if (!t.go.activeInHierarchy) return;
                 foreach (var g in t.go.comps.OfType<Graphic>())
                 {
-                    order++;
-                    if (!g.enabled || !g.raycastTarget || !(t is RectTransform rt) || !rt.ScreenRect().Contains(eventData.position)) continue;
+                    if (!g.enabled || !(t is RectTransform rt) || !rt.ScreenRect().Contains(eventData.position)) continue;
                     if (g is Image img && !img.IsRaycastLocationValid(eventData.position, null)) continue;
-                    resultAppendList.Add(new RaycastResult { gameObject = t.go, module = this, depth = order, screenPosition = eventData.position });
+                    resultAppendList.Add(new RaycastResult());
                 }
                 foreach (var ch in t.children.ToArray()) Walk(ch);
             }
