@@ -18,8 +18,6 @@ public abstract class Boss : MonoBehaviour {
 	protected Rigidbody2D rb2d;
 	protected Transform selfTrans;
 	protected Transform hero;
-	// PanZiAI2D's frames: attack, ranged skill, close skill
-	protected Sprite[] atkState, skillState, closeAttckState;
 
 	public AudioClip atkAudio;
 	public AudioClip[] skillAudios;
@@ -53,9 +51,6 @@ public abstract class Boss : MonoBehaviour {
 		animaSprites = GetComponent<AnimaSprites>();
 		rb2d = GetComponent<Rigidbody2D>();
 		hero = Hero2D.A.transform;
-		atkState = animaSprites.E;
-		skillState = animaSprites.G;
-		closeAttckState = animaSprites.g;
 		currHp = hp;
 	}
 
