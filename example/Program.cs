@@ -1,4 +1,4 @@
-// Starts the game as Unity would: registers the scenes, loads scene 0 and runs the commands read from stdin.
+// Starts the game as Unity would (as on Android with the argument `android` after the save folder): registers the scenes, loads scene 0 and runs the commands read from stdin.
 using System;
 using System.IO;
 using UnityEngine.SceneManagement;
@@ -12,6 +12,7 @@ static class Program
         Host.PersistentDataPath = Path.GetFullPath(args.Length > 0 ? args[0] : "save/");
         Host.Log = Console.WriteLine;
         Scenes.Register();
+        if (args.Length > 1 && args[1] == "android") Scenes.Android();
         SceneManager.LoadScene(0);
         Host.Frame();
         string line;

@@ -21,6 +21,17 @@ public static class Scenes
             Host.RegisterPrefab(path, Host.MakePrefab(path).AddComponent<Text>().gameObject);
     }
 
+    /// <summary>Runs as on Android: the stand-in activity under the class and field names that the game looks up.</summary>
+    public static AndroidActivity Android()
+    {
+        Host.Platform = RuntimePlatform.Android;
+        var activity = new AndroidActivity();
+        var statics = new JavaObject();
+        statics.Fields[Lan.GetXml0039()] = activity;
+        Host.RegisterJavaClass(Lan.GetXml0052(), statics);
+        return activity;
+    }
+
     static void StartMenu()
     {
         var ui = Canvas();

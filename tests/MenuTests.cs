@@ -22,29 +22,12 @@ public class MenuTests
         (MessageToJava.ShopToJava, "shopJava 1"),
     };
 
-    // The stand-in activity on Android: records each call; its signature hash and package name are not the accepted ones.
-    static List<string> Activity(JavaObject[] signatures = null)
+    // Runs as on Android with the stand-in activity from stubs/; returns the calls that it logs (the bridge's have an argument).
+    static List<string> Activity()
     {
         var calls = new List<string>();
-        var act = new JavaObject();
-        foreach (var (_, call) in Sends)
-        {
-            var name = call.Split(' ')[0];
-            act.Methods[name] = a => { calls.Add(name + " " + a[0]); return null; };
-        }
-        var sig = new JavaObject();
-        sig.Methods["GetXml0012"] = a => 123456789;
-        var info = new JavaObject();
-        info.Fields["GetXml0033"] = signatures ?? new[] { sig };
-        var pm = new JavaObject();
-        pm.Fields["GetXml0071"] = 64;
-        pm.Methods["GetXml0051"] = a => { calls.Add("info " + a[0] + " " + a[1]); return info; };
-        act.Methods["GetXml0063"] = a => pm;
-        act.Methods["GetXml0073"] = a => "com.other.game";
-        var statics = new JavaObject();
-        statics.Fields["GetXml0039"] = act;
-        Host.RegisterJavaClass("GetXml0052", statics);
-        Host.Platform = RuntimePlatform.Android;
+        Host.Log = calls.Add;
+        Scenes.Android();
         return calls;
     }
 
@@ -104,7 +87,7 @@ public class MenuTests
             send();
             Assert.Equal(call, calls[^1]);
         }
-        Assert.Equal(Sends.Length, calls.Count);
+        Assert.Equal(Sends.Select(s => s.call), calls.Where(c => c.Contains(' ')));
     }
 
     // Job 2 rules: nothing goes while isCan is set, nor off Android
@@ -118,7 +101,7 @@ public class MenuTests
         GameSetting.isCan = false;
         Host.Platform = RuntimePlatform.WindowsEditor;
         foreach (var (send, _) in Sends) send();
-        Assert.Empty(calls);
+        Assert.Equal(new[] { "moreGame2Java", "startJava" }, calls);
     }
 
     // Job 3
@@ -128,11 +111,12 @@ public class MenuTests
         Game.Start(0);
         var calls = Activity();
         Assert.False(SignatureVerify.IsCorrect());
-        Assert.Equal("info com.other.game 64", calls[0]);
+        Assert.Equal(new[] { "GetXml0063", "GetXml0073", "GetXml0051 " + AndroidActivity.PackageName + " 64" }, calls);
         Assert.False(SignatureVerify.IsCorrectByPackerName());
         SceneManager.LoadScene(0);
-        Host.Frame();
-        Assert.Equal("startJava 0", calls[^1]);
+        Host.Frames(61);
+        Assert.Equal("startJava 0", calls.Last(c => c.Contains(' ')));
+        Assert.Contains("Trying to Invoke method: StartScene.Bp couldn't be called.", calls);
         Assert.False(Host.Quitted);
     }
 
@@ -141,7 +125,7 @@ public class MenuTests
     public void SignatureCheckRefusesNoSignatures()
     {
         Game.Start(0);
-        Activity(new JavaObject[0]);
+        Scenes.Android().Signatures = new byte[0][];
         Assert.False(SignatureVerify.IsCorrect());
     }
 
