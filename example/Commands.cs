@@ -30,7 +30,9 @@ public static class Commands
                     return;
                 case "send" when a.Length >= 3:
                     var go = Find(a[1]);
+                    var button = go == null ? null : go.GetComponent<Button>();
                     if (go == null) Out("no active object " + a[1]);
+                    else if (button != null && !button.enabled) Out(a[1] + "'s Button is disabled: nothing is sent");
                     else if (a.Length == 3) go.SendMessage(a[2]);
                     else
                     {
@@ -58,26 +60,37 @@ public static class Commands
     }
 
     /// <summary>One line per active object that shows something (named parent/name under anything but a canvas): its Text,
-    /// Image (sprite fill), Slider, SpriteRenderer (sprite at x,y).</summary>
+    /// Image (sprite fill), Slider, SpriteRenderer (sprite at x,y), the main camera (at x,y); a colour that isn't white.
+    /// An object that a zero scale (its own or a parent's) hides is left out.</summary>
     static void Screen(string prefix)
     {
         foreach (var go in Host.Objects.ToList())
         {
-            if (!go.activeInHierarchy) continue;
+            if (!go.activeInHierarchy || ZeroScale(go.transform)) continue;
             string s = "";
+            var cam = go.GetComponent<Camera>();
+            if (cam != null && cam == Camera.main) s += $" at {F(go.transform.position.x)},{F(go.transform.position.y)}";
             var t = go.GetComponent<Text>();
             if (t != null && t.enabled) s += $" \"{t.text}\"";
             var i = go.GetComponent<Image>();
-            if (i != null && i.enabled) s += $" [{Name(i.sprite)} {F(i.fillAmount)}]";
+            if (i != null && i.enabled) s += $" [{Name(i.sprite)} {F(i.fillAmount)}]" + Colour(i.color);
             var sl = go.GetComponent<Slider>();
             if (sl != null) s += " slider " + F(sl.value);
             var r = go.GetComponent<SpriteRenderer>();
-            if (r != null && r.enabled) s += $" <{Name(r.sprite)}> at {F(go.transform.position.x)},{F(go.transform.position.y)}";
+            if (r != null && r.enabled) s += $" <{Name(r.sprite)}>{Colour(r.color)} at {F(go.transform.position.x)},{F(go.transform.position.y)}";
             var up = go.transform.parent;
             var label = (up == null || up.GetComponent<Canvas>() != null ? "" : up.name + "/") + go.name;
             if (s != "" && label.StartsWith(prefix)) Out(label + s);
         }
     }
+
+    static bool ZeroScale(Transform t)
+    {
+        for (; t != null; t = t.parent) if (t.localScale.x == 0 || t.localScale.y == 0) return true;
+        return false;
+    }
+
+    static string Colour(Color c) => c == Color.white ? "" : $" colour {F(c.r)},{F(c.g)},{F(c.b)},{F(c.a)}";
 
     static string Name(UnityEngine.Object o) => o == null ? "-" : o.name;
 

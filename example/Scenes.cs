@@ -213,6 +213,7 @@ public static class Scenes
         kn.skillPanel = sw.gameObject;
         kn.shopPanel = shop.gameObject;
         kn.attrPanel = attr;
+        foreach (var w in new[] { sw.gameObject, shop.gameObject, attr }) w.transform.localScale = Vector3.zero; // closed until a tab opens one
 
         var barrel = Thing("Barrel");
         for (int i = 0; i < 2; i++)
@@ -227,11 +228,17 @@ public static class Scenes
             ai.deadSound = Clip();
             ai.barrels = new[] { barrel };
         }
-        Boss<HouZiAI2D>("HouZi", 16);
+        // the level's boss: HouZi in levels 1, 4, 7, 10; HeShang in 2, 5, 8, 11; PanZi in 3, 6, 9, 12
+        switch ((GameSetting.levelId + 2) % 3)
+        {
+            case 1: Boss<HeShangAI2D>("HeShang", 16); break;
+            case 2: Boss<PanZiAI2D>("PanZi", 16); break;
+            default: Boss<HouZiAI2D>("HouZi", 16); break;
+        }
     }
 
-    /// <summary>A boss of the level (the scene holds a HouZi; the other bosses are built the same way).</summary>
-    public static T Boss<T>(string name, float x) where T : Boss
+    /// <summary>A boss of the level, with its bar NAME + "HP".</summary>
+    static T Boss<T>(string name, float x) where T : Boss
     {
         var boss = Body(name, x, -1.2f);
         var bs = boss.GetComponent<AnimaSprites>();

@@ -1,6 +1,7 @@
 // Scene 3, the level: casting, the hero, enemies, bosses, knapsack and guide, items, camera, map and floating text.
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityHost;
 using Xunit;
@@ -304,17 +305,22 @@ public class LevelTests
         Assert.Equal(4, GameManager2D.instance.hitCount);
     }
 
-    // 19: each boss attacks and uses its skills on the hero, takes damage, and its death unlocks the next level, once
+    // 19: each boss, in the levels the scene gives it, attacks and uses its skills on the hero, takes damage, and its death
+    // unlocks the next level, once
     [Theory]
-    [InlineData("HouZi")]
-    [InlineData("HeShang")]
-    [InlineData("PanZi")]
-    public void BossFightsAndPassesLevel(string name)
+    [InlineData("HouZi", 1)]
+    [InlineData("HeShang", 5)]
+    [InlineData("PanZi", 9)]
+    public void BossFightsAndPassesLevel(string name, int level)
     {
-        Game.Start(3);
+        Game.Start(0);
+        GameSetting.levelId = level;
+        SceneManager.LoadScene(3);
+        Host.Frame();
         LevelSystem.LoadLevels();
-        foreach (var o in Host.Objects.Where(o => o.name == "1001" || o.name == "HouZi" && name != o.name)) o.SetActive(false);
-        Boss boss = name == "HeShang" ? Scenes.Boss<HeShangAI2D>(name, 0) : name == "PanZi" ? Scenes.Boss<PanZiAI2D>(name, 0) : Game.Find<Boss>(name);
+        foreach (var o in Host.Objects.Where(o => o.name == "1001")) o.SetActive(false);
+        var boss = Game.Find<Boss>(name);
+        Assert.Equal(1, Host.Objects.Count(o => o.GetComponent<Boss>() != null));
         boss.transform.position = Hero.transform.position + new Vector3(1.2f, 0, 0);
         Assert.True(Until(() => boss.bossState == Boss.BossState.Atk, 120));
         Assert.True(Until(() => Hp < 200, 60) || boss is PanZiAI2D);
@@ -330,8 +336,8 @@ public class LevelTests
         boss.TakeDamage(10);
         Assert.Equal(0.3f, Mathf.Abs(boss.transform.position.x - x), 3);
         Assert.Equal(money + 100, GameManager2D.instance.money);
-        Assert.False(LevelSystem.LoadLevels()[1].unlock);
-        Assert.True(Until(() => LevelSystem.LoadLevels()[1].unlock, 120));
+        Assert.False(LevelSystem.LoadLevels()[level].unlock);
+        Assert.True(Until(() => LevelSystem.LoadLevels()[level].unlock, 120));
         Assert.False(boss.enabled);
         Assert.Equal(2, GameManager2D.instance.hitCount);
     }
