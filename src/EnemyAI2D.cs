@@ -493,17 +493,19 @@ public class EnemyAI2D : MonoBehaviour
                 doOnce = true;
             }
         }
-        else if (anima.spriteIndex == animaSprites.atkSprites.Length - 1)
+        else if (anima.spriteIndex == animaSprites.atkSprites.Length - 1 && !doOnceDie)
         {
             anima.Stop();
 
             // The fade to half alpha over 0.2 s waits 1 s and then repeats 3 times, about 1.6 s in
-            // all, before the object is destroyed.
+            // all, before the object is destroyed. doOnceDie starts it once, though the last frame
+            // stays.
             var tw = sr.DOFade(0.5f, 0.2f);
             tw.SetDelay(1);
             tw.SetLoops(3, LoopType.Restart);
 
             tw.OnComplete(DestroyForDie);
+            doOnceDie = true;
         }
     }
 
@@ -518,8 +520,9 @@ public class EnemyAI2D : MonoBehaviour
     #region 物理计算
     public void TakeDamage(int value)
     {
-        // Hits that arrive while a stagger is playing are dropped, not queued.
-        if (!isDamage)
+        // Hits that arrive while a stagger is playing are dropped, not queued, and so are hits once
+        // dead.
+        if (!isDamage && !isDie)
         {
             isDamage = true;
             CheckHP(value);

@@ -100,8 +100,8 @@ public class HeShangAI2D : Boss {
 				if (dis < atkRange + 1.0f && Ixlezo.GetDisY(hero.position, selfTrans.position) < atkRangeY) {
 					// atkPower is cast before doubling: 7.5 gives 14.
 					Hero2D.A.TakeBigDamage((int)atkPower * 2);
+					attackOver = true;
 				}
-				attackOver = true;
 			}
 			if (mAnimator.spriteIndex == 9) {
 				velocity.x = 0;

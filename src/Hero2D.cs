@@ -83,7 +83,7 @@ public class Hero2D : MonoBehaviour {
 	public int qt;
 	/// <summary>
 	/// Holds one entry per attack press since the combo last ended. Its count picks the combo step,
-	/// and it is cleared on the last frame of the current attack animation.
+	/// and it is cleared on the last frame of the current attack animation, or on landing.
 	/// </summary>
 	List<int> atkQueue = new List<int>();
 
@@ -240,6 +240,8 @@ public class Hero2D : MonoBehaviour {
 				rk.transform.localPosition = new Vector3(0, 0, 0);
 				isJumping = false;
 				D = false;
+				qt = 0;
+				atkQueue.Clear();
 				rigid.velocity = Vector2.zero;
 			}
 		}
@@ -299,8 +301,9 @@ public class Hero2D : MonoBehaviour {
 		}
 		if (Input.GetKeyUp(KeyCode.D)) {
 			H = false;
-			qz = 0;
-			
+			if (!isBossHit) {
+				qz = 0;
+			}
 		}
 		if (Input.GetKey(KeyCode.A)) {
 			h = true;
@@ -521,7 +524,7 @@ public class Hero2D : MonoBehaviour {
 		}
 
 		// g limits the overlap test to once per swing. It is set only when the circle found
-		// something, and it is cleared on each new press or skill.
+		// something, and it is cleared on each new press or skill and before skill 1's second hit.
 		if (g) {
 			return;
 		}
@@ -824,10 +827,11 @@ public class Hero2D : MonoBehaviour {
 		J = false;
 		animaController.Play(pz.G, 25);
 		
-		// Clearing soundPlayed just before frames 3, 7 and 14 lets each of those frames play its
-		// sound.
+		// Clearing soundPlayed and g just before frames 3, 7 and 14 lets each of those frames play its
+		// sound, and frames 3 and 7 each hit.
 		if (animaController.spriteIndex == 2 || animaController.spriteIndex == 6 || animaController.spriteIndex == 13) {
 			soundPlayed = false;
+			g = false;
 		}
 		if (animaController.spriteIndex == 1) {
 			PlaySound(rq[0]);

@@ -180,14 +180,17 @@ public class HouZiAI2D : Boss
         selfTrans.Translate(Vector3.right * distanceX * Time.deltaTime);
         if (selfTrans.position.x < hero.position.x) SetDrict(1);
         else SetDrict(-1);
-        // The flag attackOver is only cleared on the last value, so at most one of the three hit values 2,
-        // 4 or 6 lands per cast.
+        // The flag attackOver is set by a hit and only cleared on the last value, so at most one of the
+        // three hit values 2, 4 or 6 lands per cast, and a miss leaves the later values to try.
         if (mAnimator.spriteIndex == 2 || mAnimator.spriteIndex == 4 || mAnimator.spriteIndex == 6)
         {
             if (!attackOver)
             {
-                if (dis < atkRange) Hero2D.A.TakeBigDamage((int)atkPower);
-                attackOver = true;
+                if (dis < atkRange)
+                {
+                    Hero2D.A.TakeBigDamage((int)atkPower);
+                    attackOver = true;
+                }
             }
         }
         else if (mAnimator.spriteIndex == animaSprites.H.Length - 1)

@@ -17,8 +17,9 @@ public class Map : MonoBehaviour
         {
             transform.GetChild(i).GetComponent<SpriteRenderer>().color = c;
         }
-        // 调用协程
-        StartCoroutine(Restore());
+        // 调用协程 (white is what Restore sets, so it starts no further restore)
+        if (c != Color.white)
+            StartCoroutine(Restore());
     }
     /// <summary>
     /// 1恢复背景颜色协程

@@ -10,7 +10,7 @@ public class OnEasyTouchDrag : MonoBehaviour {
 		EasyJoystick.On_JoystickMoveEnd += OnJoystickMoveEnd;
     }
    
-    void OnDestroy()
+    void OnDisable()
 	{
         EasyJoystick.On_JoystickMoveStart -= OnJoystickMove;
         EasyJoystick.On_JoystickMoveEnd -= OnJoystickMoveEnd;

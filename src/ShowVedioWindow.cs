@@ -67,7 +67,7 @@ public class ShowVedioWindow : MonoBehaviour {
 	{
 		if(Random.Range(0,2)==1)
 		{
-			ReliveFromJava(Lan.GetXml0034());
+			ReliveFromJava(Lan.GetXml0026());
 		}
 		else
 		{

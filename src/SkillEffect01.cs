@@ -34,7 +34,7 @@ public class SkillEffect01 : MonoBehaviour {
         }
         if (isRotate)
         {
-            trans.localEulerAngles = new Vector3(0,0,900)* Time.deltaTime;
+            trans.localEulerAngles += new Vector3(0,0,900)* Time.deltaTime;
         }
         
 	}

@@ -22,10 +22,12 @@ public class UIIxlezoAnimation : MonoBehaviour {
 
 	void FixedUpdate()
 	{
+		int lastIndex=currIndex;
 		Play(IxleZoAnimations,aSpeed);
 		if(isPlayLoop)
 		{
-			if(currIndex==IxleZoAnimations.Length-1)
+			// A play is counted once, on the step that reaches the last frame.
+			if(currIndex==IxleZoAnimations.Length-1 && lastIndex!=currIndex)
 			{
 				animationPlayCount--;
 				if(animationPlayCount==0)

@@ -161,6 +161,7 @@ namespace UnityHost
                     if (c.destroyed) continue;
                     if (now && !c.awoken) Awaken(c);
                     else if (now && c is Behaviour b && b.enabled && c.awoken) Message(c, "OnEnable");
+                    else if (!now && c is Behaviour d && d.enabled && c.awoken) Message(c, "OnDisable");
                     if (!now && c is MonoBehaviour mb) StopCoroutines(mb);
                 }
                 foreach (var ch in n.transform.children.ToArray()) Visit(ch.go, false);
@@ -232,6 +233,7 @@ namespace UnityHost
 
         static void KillComponent(Component c)
         {
+            if (c.awoken && !c.go.prefab && c is Behaviour b && b.enabled && c.go.activeInHierarchy) Message(c, "OnDisable");
             if (c.awoken && !c.go.prefab) Message(c, "OnDestroy");
             c.destroyed = true;
         }

@@ -74,6 +74,17 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
         public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
+        // Back to the angles Euler takes, each from 0 to 360.
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                static float Deg(double r) => (float)((r * 180 / Math.PI + 360) % 360);
+                return new Vector3(Deg(Math.Asin(Math.Clamp(2 * (w * x - y * z), -1f, 1f))),
+                    Deg(Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y))),
+                    Deg(Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z))));
+            }
+        }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,

@@ -141,7 +141,7 @@ namespace UnityEngine
             {
                 if (value == enabledField) return;
                 enabledField = value;
-                if (value && go != null && awoken && !go.prefab && go.activeInHierarchy) Engine.Message(this, "OnEnable");
+                if (go != null && awoken && !go.prefab && go.activeInHierarchy) Engine.Message(this, value ? "OnEnable" : "OnDisable");
             }
         }
         public bool isActiveAndEnabled => enabledField && go != null && go.activeInHierarchy;
@@ -173,7 +173,7 @@ namespace UnityEngine
             get => parentField == null ? localRotationField : parentField.rotation * localRotationField;
             set => localRotationField = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value;
         }
-        public Vector3 localEulerAngles { set => localRotationField = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles { get => localRotationField.eulerAngles; set => localRotationField = Quaternion.Euler(value); }
         public Vector3 localScale { get => localScaleField; set => localScaleField = value; }
         public Vector3 lossyScale => parentField == null ? localScaleField : Vector3.Scale(parentField.lossyScale, localScaleField);
 

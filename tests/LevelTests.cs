@@ -131,6 +131,13 @@ public class LevelTests
     public void HeroSkillsSpendMpAndThrowEffects()
     {
         Game.Start(3);
+        var foe = GameObject.Find("1001");
+        foe.transform.position = Hero.transform.position + new Vector3(1, 0, 0);
+        var taker = foe.AddComponent<PartsTests.HitTaker>();
+        Tap(KeyCode.U);
+        Host.Frames(45);
+        Assert.Equal(Hero.qb.B * 3 * 2, taker.got);
+        Hero.AddMP(20);
         Tap(KeyCode.I);
         Assert.True(Seen("Bullet(Clone)", 60));
         var bullet = GameObject.Find("Bullet(Clone)").transform;
@@ -277,7 +284,8 @@ public class LevelTests
         e.TakeBigDamage(60);
         Assert.Equal(money + 10, GameManager2D.instance.money);
         var body = e.transform.Find("body").GetComponent<SpriteRenderer>();
-        Assert.True(Until(() => body.color.a < 1));
+        Assert.True(Until(() => body.color.a < 0.6f));
+        Assert.True(Until(() => body.color.a > 0.9f));
         Assert.True(Until(() => e == null && bar == null));
     }
 
@@ -299,9 +307,13 @@ public class LevelTests
         e.TakeDamage(10);
         Assert.Equal(70, e.hp);
         Assert.True(Until(() => !e.isDamage));
+        var money = GameManager2D.instance.money;
         e.TakeBigDamage(70);
         e.TakeBigDamage(70);
         Assert.Equal(0, e.hp);
+        Assert.True(Until(() => !e.isDamage));
+        e.TakeDamage(10);
+        Assert.Equal(money + e.dropMoney, GameManager2D.instance.money);
         Assert.Equal(4, GameManager2D.instance.hitCount);
     }
 
@@ -410,6 +422,10 @@ public class LevelTests
         Assert.Equal(Color.red, bg.color);
         Host.Frames(10);
         Assert.Equal(Color.white, bg.color);
+        Host.Frames(30);
+        Map.A.SetBgColor(Color.black);
+        Host.Frames(100);
+        Assert.Equal(Color.black, bg.color);
     }
 
     // 23: floating text under "ak" at the point's screen position, tweened by its type, gone after 0.8 s

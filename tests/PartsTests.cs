@@ -74,9 +74,12 @@ public class PartsTests
         Assert.Equal(2, a.currIndex);
         a.Start();
         a.isPlayLoop = true;
+        a.animationPlayCount = 2;
         Host.Frames(3);
         Assert.True(go != null);
         Host.Frames(10);
+        Assert.True(go != null);
+        Host.Frames(20);
         Assert.True(go == null);
         Assert.Equal(3, a.currIndex);
     }
@@ -161,6 +164,11 @@ public class PartsTests
         Assert.Equal(-7, back.position.x, 1);
         Assert.Equal(0, plain.got);
         Assert.Equal(Hero2D.A.qb.B * 2, enemy.got);
+        var spin = Object.Instantiate(Hero2D.A.rj[3]).GetComponent<SkillEffect01>();
+        spin.isMove = false;
+        spin.isRotate = true;
+        Host.Frames(6);
+        Assert.Equal(90, spin.transform.localEulerAngles.z, 1);
     }
 
     // 25: HiddenColor shows the treasure colour for the secret, the trash colour for another, the light's own for none
