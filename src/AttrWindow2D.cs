@@ -5,14 +5,14 @@ using UnityEngine.UI;
 /// The attribute window: the hero's HP, MP, attack and defence.
 /// </summary>
 public class AttrWindow2D : MonoBehaviour {
-	public static AttrWindow2D A;
+	public static AttrWindow2D instance;
 	public Text hpText;
 	public Text mpText;
 	public Text atkText;
 	public Text defText;
 
 	private void Awake() {
-		A = this;
+		instance = this;
 	}
 
 	public void SetAttr(HeroInfo info) {

@@ -50,7 +50,7 @@ public abstract class Boss : MonoBehaviour {
 		mAnimator = GetComponent<AnimaController>();
 		animaSprites = GetComponent<AnimaSprites>();
 		rb2d = GetComponent<Rigidbody2D>();
-		hero = Hero2D.A.transform;
+		hero = Hero2D.instance.transform;
 		currHp = hp;
 	}
 
@@ -74,7 +74,7 @@ public abstract class Boss : MonoBehaviour {
 		mAnimator.Play(animaSprites.A, 10f);
 		FaceHero();
 		// idle while paused or once the hero is dead
-		if (GameSetting.pausing || Hero2D.A.qa == Hero2D.HeroState.f) {
+		if (GameSetting.pausing || Hero2D.instance.qa == Hero2D.HeroState.f) {
 			return;
 		}
 		atkTimer += Time.deltaTime;

@@ -15,7 +15,7 @@ public class BossEffect : MonoBehaviour {
 
 	void OnTriggerEnter2D(Collider2D col) {
 		if (col.tag == Tags.Hero) {
-			Hero2D.A.TakeBigDamage(damage);
+			Hero2D.instance.TakeBigDamage(damage);
 		}
 	}
 }

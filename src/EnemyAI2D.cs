@@ -95,7 +95,7 @@ public class EnemyAI2D : MonoBehaviour
         screenMaxX = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x;
         anima = GetComponent<AnimaController>();
         animaSprites = GetComponent<AnimaSprites>();
-        hero = Hero2D.A.transform;
+        hero = Hero2D.instance.transform;
         LoadSprites();
     }
 
@@ -223,7 +223,7 @@ public class EnemyAI2D : MonoBehaviour
             }
             else if (dis <= followRange)
             {
-                if (Hero2D.A.qa == Hero2D.HeroState.f)
+                if (Hero2D.instance.qa == Hero2D.HeroState.f)
                 {
                     state = EnemyAIState.Idle;
                 }

@@ -16,7 +16,7 @@ public class GameManager2D : MonoSingleton<GameManager2D> {
 	public GameObject reliveWindow;
 
 	void Start() {
-		money = HeroInfoManager2D.A.GetHeroInfo().D;
+		money = HeroInfoManager2D.instance.GetHeroInfo().D;
 	}
 
 	public void CostMoney(int value) {
@@ -28,7 +28,7 @@ public class GameManager2D : MonoSingleton<GameManager2D> {
 	}
 
 	public void SaveMyMoneyToXml() {
-		HeroInfoManager2D.A.SetMoneyToXML(money);
+		HeroInfoManager2D.instance.SetMoneyToXML(money);
 	}
 
 	public void AddHitCount() {

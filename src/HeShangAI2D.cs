@@ -26,7 +26,7 @@ public class HeShangAI2D : Boss {
 		} else if (mAnimator.spriteIndex == 2) {
 			if (!attackOver) {
 				if (Ixlezo.GetDisY(hero.position, selfTrans.position) < atkRangeY) {
-					Hero2D.A.TakeDamage(atkPower);
+					Hero2D.instance.TakeDamage(atkPower);
 				}
 				attackOver = true;
 			}
@@ -99,7 +99,7 @@ public class HeShangAI2D : Boss {
 			if (!attackOver) {
 				if (dis < atkRange + 1.0f && Ixlezo.GetDisY(hero.position, selfTrans.position) < atkRangeY) {
 					// atkPower is cast before doubling: 7.5 gives 14.
-					Hero2D.A.TakeBigDamage((int)atkPower * 2);
+					Hero2D.instance.TakeBigDamage((int)atkPower * 2);
 					attackOver = true;
 				}
 			}
@@ -138,7 +138,7 @@ public class HeShangAI2D : Boss {
 			}
 			// Unlike Skill1, this check has no vertical distance test.
 			if (dis < atkRange + 1.0f && !attackOver) {
-				Hero2D.A.TakeBigDamage((int)atkPower * 2);
+				Hero2D.instance.TakeBigDamage((int)atkPower * 2);
 				attackOver = true;
 			}
 		} else if (mAnimator.spriteIndex == animaSprites.g.Length - 1) {

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// effect from the next frame.
 /// </summary>
 public class Hero2D : MonoBehaviour {
-	public static Hero2D A;
+	public static Hero2D instance;
 	
 	/*
 	 *角色动画控制
@@ -118,7 +118,7 @@ public class Hero2D : MonoBehaviour {
 	AudioClip extraClip;
 
 	private void Awake() {
-		A = this;
+		instance = this;
 	}
 	
 	/*
@@ -132,7 +132,7 @@ public class Hero2D : MonoBehaviour {
 		atkSprites = pz.E;
 
 		//默认英雄属性
-		qb = HeroInfoManager2D.A.GetHeroInfo();
+		qb = HeroInfoManager2D.instance.GetHeroInfo();
 		hp = qb.ry;
 		mp = qb.rz;
 		hpMax = qb.ry;
@@ -776,7 +776,7 @@ public class Hero2D : MonoBehaviour {
 		qj.text = hp + ba.v() + hpMax;
 		qk.text = mp + ba.v() + mpMax;
 		
-		AttrWindow2D.A.SetAttr(qb);
+		AttrWindow2D.instance.SetAttr(qb);
 	}
 	
 	//设置初始属性
@@ -881,7 +881,7 @@ public class Hero2D : MonoBehaviour {
 		animaController.Play(pz.H, 15);
 		if (animaController.spriteIndex == 1) {
 			PlaySound(rn[1]);
-			Map.A.SetBgColor(Color.black);
+			Map.instance.SetBgColor(Color.black);
 		} else if (animaController.spriteIndex == 2) {
 			soundPlayed = false;
 		}
@@ -912,7 +912,7 @@ public class Hero2D : MonoBehaviour {
 			}
 		} else if (animaController.spriteIndex == pz.H.Length - 1) {
 			// Restores the background that was darkened on frame 1.
-			Map.A.SetBgColor(Color.white);
+			Map.instance.SetBgColor(Color.white);
 			qo = false;
 			qp = false;
 			qq = false;

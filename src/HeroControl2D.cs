@@ -6,11 +6,11 @@ using UnityEngine;
 /// Update.
 /// </summary>
 public class HeroControl2D : MonoBehaviour {
-	public static HeroControl2D A;
+	public static HeroControl2D instance;
 	public SkillShortcut2D[] rw;
 	
 	private void Awake() {
-		A = this;
+		instance = this;
 	}
 	
 	// Use this for initialization
@@ -22,7 +22,7 @@ public class HeroControl2D : MonoBehaviour {
 	 *在HeroControl2D.cs里的按钮点击事件来触发
 	 */
 	public void OnAtkClick() {
-		Hero2D.A.J = true;
+		Hero2D.instance.J = true;
 		//判断是否引导，当前步骤
 		if (GameManager2D.instance.isFirstPlay) {
 			Course2D.instance.OnCompele(1);
@@ -43,11 +43,11 @@ public class HeroControl2D : MonoBehaviour {
 			Course2D.instance.OnCompele(2);
 		}
 		switch (skillId) {
-			case 2001: Hero2D.A.j = true;
+			case 2001: Hero2D.instance.j = true;
 				break;
-			case 2002: Hero2D.A.K = true;
+			case 2002: Hero2D.instance.K = true;
 				break;
-			case 2003: Hero2D.A.k = true;
+			case 2003: Hero2D.instance.k = true;
 				break;
 		}
 	}

@@ -2,13 +2,13 @@ using UnityEngine;
 using System.Xml;
 
 public class HeroInfoManager2D : MonoBehaviour {
-	public static HeroInfoManager2D A;
+	public static HeroInfoManager2D instance;
 	public XmlNodeList sc;
 	
 	public HeroInfo sd = new HeroInfo();
 	
 	private void Awake() {
-		A = this;
+		instance = this;
 		InitHeroIfno();
 	}
 	
@@ -47,7 +47,7 @@ public class HeroInfoManager2D : MonoBehaviour {
 	public void SaveHeroInfoToXml() {
 		// Saves only HP, MP, attack and defence; money is saved through SetMoneyToXML. ToString
 		// uses the current culture, matching the parse on load.
-		HeroInfo info = Hero2D.A.qb;
+		HeroInfo info = Hero2D.instance.qb;
 		XmlManager.SetXml(ba.Bc(), ba.j(), ba.Q(), info.ry.ToString());
 		XmlManager.SetXml(ba.Bc(), ba.j(), ba.BD(), info.rz.ToString());
 		XmlManager.SetXml(ba.Bc(), ba.j(), ba.q(), info.B.ToString());

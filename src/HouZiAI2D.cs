@@ -39,7 +39,7 @@ public class HouZiAI2D : Boss
             // several calls.
             if (Ixlezo.GetDisY(hero.position, selfTrans.position) < atkRangeY && !attackOver)//攻击范围检测
             {
-                Hero2D.A.TakeDamage(atkPower);
+                Hero2D.instance.TakeDamage(atkPower);
                 attackOver = true;
             }
         }
@@ -98,7 +98,7 @@ public class HouZiAI2D : Boss
             if (!playAudio)
             {
                 GameManager2D.PlaySound(skillAudios[0]);
-                if (dis < atkRange) Hero2D.A.TakeDamage(atkPower);
+                if (dis < atkRange) Hero2D.instance.TakeDamage(atkPower);
                 playAudio = true;
             }
         }
@@ -106,7 +106,7 @@ public class HouZiAI2D : Boss
         {
             if (!playAudio)
             {
-                if (dis < atkRange) Hero2D.A.TakeDamage(atkPower);
+                if (dis < atkRange) Hero2D.instance.TakeDamage(atkPower);
                 GameManager2D.PlaySound(skillAudios[0]);
                 playAudio = true;
 
@@ -117,7 +117,7 @@ public class HouZiAI2D : Boss
             if (!playAudio)
             {
                 // The third hit has a wider reach, two more than atkRange, and deals big damage.
-                if (dis < atkRange + 2) Hero2D.A.TakeBigDamage((int)atkPower);
+                if (dis < atkRange + 2) Hero2D.instance.TakeBigDamage((int)atkPower);
                 GameManager2D.PlaySound(skillAudios[0]);
                 playAudio = true;
             }
@@ -154,9 +154,9 @@ public class HouZiAI2D : Boss
                 GameObject Laser = Instantiate(skillPrefabs[0], selfTrans.position, Quaternion.Euler(new Vector3(attackDir, 0, attackDir))) as GameObject;
                 // Range is measured from the spawned laser, and a hit deals twice atkPower as big damage.
                 if (Vector2.Distance(hero.position, Laser.transform.position) < atkRange + 2)
-                    Hero2D.A.TakeBigDamage((int)atkPower * 2);
+                    Hero2D.instance.TakeBigDamage((int)atkPower * 2);
                 GameManager2D.PlaySound(skillAudios[0]);
-                Map.A.SetBgColor(Color.black);
+                Map.instance.SetBgColor(Color.black);
                 move = true;
             }
         }
@@ -188,7 +188,7 @@ public class HouZiAI2D : Boss
             {
                 if (dis < atkRange)
                 {
-                    Hero2D.A.TakeBigDamage((int)atkPower);
+                    Hero2D.instance.TakeBigDamage((int)atkPower);
                     attackOver = true;
                 }
             }

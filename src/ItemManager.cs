@@ -21,7 +21,7 @@ public class ItemManager : MonoBehaviour
     {
         // 4按下t
         if (Input.GetKeyDown(KeyCode.T))
-            SpawnRandomItem(Hero2D.A.transform.position);
+            SpawnRandomItem(Hero2D.instance.transform.position);
     }
     /// <summary>
     /// 5随机生成道具

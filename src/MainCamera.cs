@@ -6,7 +6,7 @@ using DG.Tweening;
 public class MainCamera : MonoBehaviour
 {
     // 1静态对象
-    public static MainCamera A;
+    public static MainCamera instance;
 
     Transform target;
     Transform _camera;
@@ -17,7 +17,7 @@ public class MainCamera : MonoBehaviour
 
     void Awake()
     {
-        A = this;
+        instance = this;
     }
     void Start()
     {

@@ -5,10 +5,10 @@ using UnityEngine;
 /// </summary>
 public class Map : MonoBehaviour
 {
-    public static Map A;
+    public static Map instance;
     void Awake()
     {
-        A = this;
+        instance = this;
     }
     public void SetBgColor(Color c)
     {

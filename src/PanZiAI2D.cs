@@ -65,7 +65,7 @@ public class PanZiAI2D : Boss {
 			{
 				GameObject skill=Instantiate(skillPrefabs[0],attackPos.position,Quaternion.Euler(0f,0f,180f-attackDir)) as GameObject;
 				skill.GetComponent<BossEffect>().speed=movespeed*2f;
-				MainCamera.A.Shake();
+				MainCamera.instance.Shake();
 				move=true;
 			}
 		}

@@ -45,7 +45,7 @@ public class SkillEffect01 : MonoBehaviour {
 		{
 			// Only colliders tagged Tags.Enemy are hit; damage is qb.B times skillHurt, e.g.
 			// qb.B 50 and skillHurt 2 send 100.
-			col.gameObject.SendMessage(ba.Ba(),Hero2D.A.qb.B*skillHurt);
+			col.gameObject.SendMessage(ba.Ba(),Hero2D.instance.qb.B*skillHurt);
 		}
 	}
 }

@@ -42,7 +42,7 @@ public class SkillItem2D : MonoBehaviour {
 		// stored data.
 		if (skillInfo._skillLockState==1) {
 
-			HeroControl2D.A.SetSkillToShortcut(skillInfo._skillId,true);
+			HeroControl2D.instance.SetSkillToShortcut(skillInfo._skillId,true);
 			isLock=true;
 			txt_btnName.text=ba.aJ();
 		}
@@ -61,7 +61,7 @@ public class SkillItem2D : MonoBehaviour {
 	{
 		if(!isLock)
 		{
-			HeroControl2D.A.SetSkillToShortcut(skillInfo._skillId,true);
+			HeroControl2D.instance.SetSkillToShortcut(skillInfo._skillId,true);
 			isLock=true;
 			txt_btnName.text=ba.aJ();
 			SkillManager2D.instance.SetSKillLockState(skillInfo._skillId,true);
@@ -73,7 +73,7 @@ public class SkillItem2D : MonoBehaviour {
 			}
 		}
 		else{
-			HeroControl2D.A.SetSkillToShortcut(skillInfo._skillId,false);
+			HeroControl2D.instance.SetSkillToShortcut(skillInfo._skillId,false);
 			isLock=false;
 			txt_btnName.text=ba.aj();
 			SkillManager2D.instance.SetSKillLockState(skillInfo._skillId,false);

@@ -101,19 +101,19 @@ public class SkillShortcut2D : MonoBehaviour {
 			return;
 		}
 
-		if(!Hero2D.A.d)
+		if(!Hero2D.instance.d)
 		{
 			return;
 		}
 
-		if(Hero2D.A.qa==Hero2D.HeroState.FreezeSkill || Hero2D.A.qa==Hero2D.HeroState.DizzSkill)
+		if(Hero2D.instance.qa==Hero2D.HeroState.FreezeSkill || Hero2D.instance.qa==Hero2D.HeroState.DizzSkill)
 		{
 			return;
 		}
 
 		// Without enough mana the overlay is filled but onCD stays false, so the overlay stays
 		// full until a cast succeeds.
-		if(!Hero2D.A.canSkill((int)MPConsumtion))
+		if(!Hero2D.instance.canSkill((int)MPConsumtion))
 		{
 
 			img_publicCD.fillAmount=1;
@@ -126,6 +126,6 @@ public class SkillShortcut2D : MonoBehaviour {
 		currCDTime=workingTime;
 		img_publicCD.fillAmount=1;
 
-		HeroControl2D.A.OnSkillClick(skillId);
+		HeroControl2D.instance.OnSkillClick(skillId);
 	}
 }

@@ -8,7 +8,7 @@ using Xunit;
 
 public class LevelTests
 {
-    static Hero2D Hero => Hero2D.A;
+    static Hero2D Hero => Hero2D.instance;
     static float Hp => Hero.qh.value * 200;
     static float Mp => Hero.qi.value * 100;
     static Image Cd(string slot) => GameObject.Find(slot).transform.Find(ba.BK()).GetComponent<Image>();
@@ -41,7 +41,7 @@ public class LevelTests
     public void ShortcutCastsSkill()
     {
         Game.Start(3);
-        HeroControl2D.A.SetSkillToShortcut(2002, true);
+        HeroControl2D.instance.SetSkillToShortcut(2002, true);
         Tap(KeyCode.Alpha1);
         Assert.True(Cd("Skill1").fillAmount > 0.99f);
         Host.Frames(2);
@@ -61,7 +61,7 @@ public class LevelTests
         Tap(KeyCode.Alpha1);
         Host.Frames(2);
         Assert.Equal(0, Cd("Skill1").fillAmount);
-        HeroControl2D.A.SetSkillToShortcut(2003, true);
+        HeroControl2D.instance.SetSkillToShortcut(2003, true);
         Hero.CostMP(80);
         Tap(KeyCode.Alpha1);
         Host.Frames(60);
@@ -368,12 +368,12 @@ public class LevelTests
             for (int j = 0; j < 3; j++) Assert.Equal(i == j ? Vector3.one : Vector3.zero, panels[j].transform.localScale);
         }
         var guide = Game.Find<Course2D>("Course2D").steps;
-        HeroControl2D.A.OnSkillClick(2001);
+        HeroControl2D.instance.OnSkillClick(2001);
         Assert.True(guide[0].activeSelf);
-        HeroControl2D.A.OnAtkClick();
+        HeroControl2D.instance.OnAtkClick();
         Assert.False(guide[0].activeSelf);
         Assert.True(guide[1].activeSelf);
-        HeroControl2D.A.OnSkillClick(2001);
+        HeroControl2D.instance.OnSkillClick(2001);
         Assert.False(guide[1].activeSelf);
         Assert.False(GameManager2D.instance.isFirstPlay);
     }
@@ -411,19 +411,19 @@ public class LevelTests
         Assert.InRange(cam.position.x, 17, 17.3f);
         Assert.InRange(t.position.x, 21, cam.position.x + 4.1f);
         Vector3 p = cam.position;
-        MainCamera.A.Shake();
+        MainCamera.instance.Shake();
         Host.Frame();
         Assert.NotEqual(p, cam.position);
         Host.Frames(40);
         Assert.Equal(p.x, cam.position.x, 2);
         var bg = GameObject.Find("Bg1").GetComponent<SpriteRenderer>();
-        Map.A.SetBgColor(Color.red);
+        Map.instance.SetBgColor(Color.red);
         Host.Frames(110);
         Assert.Equal(Color.red, bg.color);
         Host.Frames(10);
         Assert.Equal(Color.white, bg.color);
         Host.Frames(30);
-        Map.A.SetBgColor(Color.black);
+        Map.instance.SetBgColor(Color.black);
         Host.Frames(100);
         Assert.Equal(Color.black, bg.color);
     }

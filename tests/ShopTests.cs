@@ -28,19 +28,19 @@ public class ShopTests
     public void HeroTableIsReadAndKept()
     {
         Game.Start(3);
-        var h = HeroInfoManager2D.A.GetHeroInfo();
+        var h = HeroInfoManager2D.instance.GetHeroInfo();
         Assert.Equal((200f, 100f, 20f, 10f, 1, 500), (h.ry, h.rz, h.B, h.b, h.sa, h.D));
-        Assert.Same(h, Hero2D.A.qb);
+        Assert.Same(h, Hero2D.instance.qb);
         Assert.Equal(500, GameManager2D.instance.money);
         (h.ry, h.rz, h.B, h.b, h.D) = (250, 120, 25.5f, 12, 999);
-        HeroInfoManager2D.A.SaveHeroInfoToXml();
+        HeroInfoManager2D.instance.SaveHeroInfoToXml();
         Reload();
-        h = HeroInfoManager2D.A.GetHeroInfo();
+        h = HeroInfoManager2D.instance.GetHeroInfo();
         Assert.Equal((250f, 120f, 25.5f, 12f, 500), (h.ry, h.rz, h.B, h.b, h.D));
-        HeroInfoManager2D.A.SetMoneyToXML(77);
+        HeroInfoManager2D.instance.SetMoneyToXML(77);
         Reload();
         Assert.Equal(77, GameManager2D.instance.money);
-        Assert.Equal(250f, HeroInfoManager2D.A.GetHeroInfo().ry);
+        Assert.Equal(250f, HeroInfoManager2D.instance.GetHeroInfo().ry);
     }
 
     // Job 10
@@ -114,7 +114,7 @@ public class ShopTests
         Reload();
         var item = Owned().Single();
         Assert.Equal(("Skill3", ba.aJ()), (item.txt_skillName.text, item.txt_btnName.text));
-        var rw = HeroControl2D.A.rw;
+        var rw = HeroControl2D.instance.rw;
         Assert.Equal((2003, false, true), (rw[0].skillId, rw[0].canUse, rw[1].canUse));
         Shop()[2].OnBuyClick();
         Assert.Equal("GetXml0046", Dialogue.instance.text.text);
@@ -128,7 +128,7 @@ public class ShopTests
         Game.Start(3);
         Shop()[1].OnBuyClick();
         var item = Owned().Single();
-        var rw = HeroControl2D.A.rw;
+        var rw = HeroControl2D.instance.rw;
         item.OnLockClick();
         Assert.Equal((2002, false, true), (rw[0].skillId, rw[0].canUse, rw[1].canUse));
         Assert.Equal(ba.aJ(), item.txt_btnName.text);
@@ -148,7 +148,7 @@ public class ShopTests
         GameManager2D.instance.money = 1000;
         foreach (var i in Shop().Take(3)) i.OnBuyClick();
         var skills = Owned();
-        var rw = HeroControl2D.A.rw;
+        var rw = HeroControl2D.instance.rw;
         skills[0].OnLockClick();
         skills[1].OnLockClick();
         skills[0].OnLockClick();
