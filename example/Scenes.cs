@@ -138,12 +138,12 @@ public static class Scenes
         var sv = rv.AddComponent<ShowVedioWindow>();
         sv.countTimeText = Txt("Count", rv.transform, "5");
         sv.tipText = Txt("Tip", rv.transform);
-        string[] gg = { "Ok", "No", "Relive", "Menu", "Again", "Back" };
-        sv.gg = new GameObject[6];
+        string[] names = { "Ok", "No", "Relive", "Menu", "Again", "Back" };
+        sv.buttons = new GameObject[6];
         for (int i = 0; i < 6; i++)
         {
-            sv.gg[i] = Txt(gg[i], rv.transform, gg[i]).gameObject;
-            sv.gg[i].SetActive(i < 2);
+            sv.buttons[i] = Txt(names[i], rv.transform, names[i]).gameObject;
+            sv.buttons[i].SetActive(i < 2);
         }
         (sv.loadAnim = Img("LoadAnim", rv.transform).gameObject).SetActive(false);
         var gm = Go("GameManager").AddComponent<GameManager2D>();
@@ -167,27 +167,27 @@ public static class Scenes
         ps.E = Frames("atkA", 8); ps.e = Frames("atkB", 8); ps.F = Frames("atkC", 10);
         ps.c = Frames("fall", 16); ps.G = Frames("skillA", 16); ps.g = Frames("skillB", 10); ps.H = Frames("skillC", 10);
         var h = hero.AddComponent<Hero2D>();
-        h.pz = ps;
-        h.E = true; // grounded
-        h.qh = Add<Slider>("HeroHP", ui);
-        h.qi = Add<Slider>("HeroMP", ui);
-        h.qj = Txt("HeroHPText", ui);
-        h.qk = Txt("HeroMPText", ui);
-        h.ri = Go("ri", hero.transform, 0.8f, 0.3f).transform;
-        h.rk = Go("rk", hero.transform);
-        h.rj = new[] { Effect("Slash"), Effect("BigSlash"), Effect("Hit"), Shot("Bullet", 8), Shot("Wave", 6) };
-        h.rl = hero.AddComponent<AudioSource>();
-        h.rm = Clips(1); h.rn = Clips(2); h.rq = Clips(5); h.rt = Clips(2);
-        h.ro = h.rp = h.rr = h.rs = h.ru = Clip();
+        h.animaSprites = ps;
+        h.isGround = true; // grounded
+        h.hpSlider = Add<Slider>("HeroHP", ui);
+        h.mpSlider = Add<Slider>("HeroMP", ui);
+        h.hpText = Txt("HeroHPText", ui);
+        h.mpText = Txt("HeroMPText", ui);
+        h.attackPos = Go("AttackPos", hero.transform, 0.8f, 0.3f).transform;
+        h.shadow = Go("Shadow", hero.transform);
+        h.effectPrefabs = new[] { Effect("Slash"), Effect("BigSlash"), Effect("Hit"), Shot("Bullet", 8), Shot("Wave", 6) };
+        h.audioSource = hero.AddComponent<AudioSource>();
+        h.rm = Clips(1); h.swingAudios = Clips(2); h.skillAudios = Clips(5); h.hitAudios = Clips(2);
+        h.skill3Audio = h.rp = h.dieAudio = h.hurtAudio = h.bigHitAudio = Clip();
 
         var hc = Go("HeroControl", ui).AddComponent<HeroControl2D>();
         KeyCode[] keys = { KeyCode.Alpha1, KeyCode.Alpha2, KeyCode.Alpha3 };
-        hc.rw = new SkillShortcut2D[3];
+        hc.shortcuts = new SkillShortcut2D[3];
         for (int i = 0; i < 3; i++)
         {
             var sc = Img("Skill" + (i + 1), ui, Spr("slot")).gameObject;
             Img(ba.BK(), sc.transform, Spr("cd"));
-            (hc.rw[i] = sc.AddComponent<SkillShortcut2D>()).myShortcut = keys[i];
+            (hc.shortcuts[i] = sc.AddComponent<SkillShortcut2D>()).myShortcut = keys[i];
         }
 
         var sw = Go("Skills", kn.transform).AddComponent<SkillWindow2D>();

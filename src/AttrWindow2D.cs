@@ -16,9 +16,9 @@ public class AttrWindow2D : MonoBehaviour {
 	}
 
 	public void SetAttr(HeroInfo info) {
-		hpText.text = info.ry.ToString();
-		mpText.text = info.rz.ToString();
-		atkText.text = info.B.ToString();
-		defText.text = info.b.ToString();
+		hpText.text = info.hp.ToString();
+		mpText.text = info.mp.ToString();
+		atkText.text = info.exAtk.ToString();
+		defText.text = info.def.ToString();
 	}
 }

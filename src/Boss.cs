@@ -74,7 +74,7 @@ public abstract class Boss : MonoBehaviour {
 		mAnimator.Play(animaSprites.A, 10f);
 		FaceHero();
 		// idle while paused or once the hero is dead
-		if (GameSetting.pausing || Hero2D.instance.qa == Hero2D.HeroState.f) {
+		if (GameSetting.pausing || Hero2D.instance.myHeroState == Hero2D.HeroState.f) {
 			return;
 		}
 		atkTimer += Time.deltaTime;

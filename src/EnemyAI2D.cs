@@ -223,7 +223,7 @@ public class EnemyAI2D : MonoBehaviour
             }
             else if (dis <= followRange)
             {
-                if (Hero2D.instance.qa == Hero2D.HeroState.f)
+                if (Hero2D.instance.myHeroState == Hero2D.HeroState.f)
                 {
                     state = EnemyAIState.Idle;
                 }

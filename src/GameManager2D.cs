@@ -16,7 +16,7 @@ public class GameManager2D : MonoSingleton<GameManager2D> {
 	public GameObject reliveWindow;
 
 	void Start() {
-		money = HeroInfoManager2D.instance.GetHeroInfo().D;
+		money = HeroInfoManager2D.instance.GetHeroInfo().money;
 	}
 
 	public void CostMoney(int value) {

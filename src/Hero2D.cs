@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Player singleton, assigned in Awake. Update first runs the handler for state qa, then derives
+/// Player singleton, assigned in Awake. Update first runs the handler for myHeroState, then derives
 /// the next state from flags set by keyboard, joystick or HeroControl2D buttons, so a press takes
 /// effect from the next frame.
 /// </summary>
@@ -14,7 +14,7 @@ public class Hero2D : MonoBehaviour {
 	 *角色动画控制
 	 */
 	AnimaController animaController;
-	public AnimaSprites pz;				//角色动画图片集合
+	public AnimaSprites animaSprites;				//角色动画图片集合
 
 	/*
 	 * 角色状态控制
@@ -25,12 +25,12 @@ public class Hero2D : MonoBehaviour {
 	/// Update handles A idle, a walk, B combo, c contact hurt, D boss hit, d/E/e skills 1 to 3, and
 	/// f death. C and b have no handler, so only the airborne code runs for them.
 	/// </summary>
-	public HeroState qa = HeroState.A;
+	public HeroState myHeroState = HeroState.A;
 
 	/*
 	 *角色属性
 	 */
-	public HeroInfo qb = new HeroInfo();
+	public HeroInfo hero2Dvar = new HeroInfo();
 
 	float hp;
 	float mp;							//MP
@@ -45,10 +45,10 @@ public class Hero2D : MonoBehaviour {
 	/*
 	 *状态显示
 	 */
-	public Slider qh;
-	public Slider qi;
-	public Text qj;
-	public Text qk;
+	public Slider hpSlider;
+	public Slider mpSlider;
+	public Text hpText;
+	public Text mpText;
 	
 	/*
 	 *角色使用技能状态
@@ -56,43 +56,43 @@ public class Hero2D : MonoBehaviour {
 	bool isDead;						//死亡状态
 	bool isHurt;						//接触怪物受到伤害状态
 	bool isBossHit;						//接收BOSS攻击
-	public bool qo;
-	public bool qp;
-	public bool qq;
-	public bool D, E;
+	public bool isSkill1;
+	public bool isSkill2;
+	public bool isSkill3;
+	public bool isAtk, isGround;
 	bool isJumping, effectSpawned;
 	bool soundPlayed;
-	public bool G, g;
+	public bool faceLeft, hasHit;
 
 	/*
 	 *角色操作状态
 	 */
-	public bool d= true;
+	public bool canMove= true;
 
 	/*
 	 *角色操控
 	 */
-	public bool H, h, I, i;
-	public bool J;
-	public bool j;
-	public bool K;
-	public bool k;
+	public bool moveRight, moveLeft, moveUp, moveDown;
+	public bool atkPressed;
+	public bool skill1Pressed;
+	public bool skill2Pressed;
+	public bool skill3Pressed;
 	
 	EasyJoystick joystick;
 	//普攻触发和执行的次数
-	public int qt;
+	public int atkCount;
 	/// <summary>
 	/// Holds one entry per attack press since the combo last ended. Its count picks the combo step,
 	/// and it is cleared on the last frame of the current attack animation, or on landing.
 	/// </summary>
 	List<int> atkQueue = new List<int>();
 
-	public float qu = 6, qv = 4;
+	public float jumpForce = 6, moveSpeed = 4;
 
 	float jumpStartY;
-	public Vector2 qx;
-	public float qy = 10;
-	public float qz;
+	public Vector2 shadowPos;
+	public float gravity = 10;
+	public float speedX;
 	float atkRange = 1.8f;
 	float effectAngle;
 	float bulletAngle;
@@ -102,19 +102,19 @@ public class Hero2D : MonoBehaviour {
 	Sprite[] atkSprites;Transform heroTransform;
 
 	Rigidbody2D rigid;
-	public Transform ri;
-	public GameObject[] rj;
-	public GameObject rk;
-	public AudioSource rl;
+	public Transform attackPos;
+	public GameObject[] effectPrefabs;
+	public GameObject shadow;
+	public AudioSource audioSource;
 	public AudioClip[] rm;
-	public AudioClip[] rn;
-	public AudioClip ro;
+	public AudioClip[] swingAudios;
+	public AudioClip skill3Audio;
 	public AudioClip rp;
-	public AudioClip[] rq;
-	public AudioClip rr;
-	public AudioClip rs;
-	public AudioClip[] rt;
-	public AudioClip ru;
+	public AudioClip[] skillAudios;
+	public AudioClip dieAudio;
+	public AudioClip hurtAudio;
+	public AudioClip[] hitAudios;
+	public AudioClip bigHitAudio;
 	AudioClip extraClip;
 
 	private void Awake() {
@@ -129,19 +129,19 @@ public class Hero2D : MonoBehaviour {
 		animaController = heroTransform.GetComponent<AnimaController>();
 		rigid = heroTransform.GetComponent<Rigidbody2D>();
 		joystick = GameObject.Find(ba.BA()).GetComponent<EasyJoystick>();
-		atkSprites = pz.E;
+		atkSprites = animaSprites.E;
 
 		//默认英雄属性
-		qb = HeroInfoManager2D.instance.GetHeroInfo();
-		hp = qb.ry;
-		mp = qb.rz;
-		hpMax = qb.ry;
-		mpMax = qb.rz;
-		// These are fixed at Start from base attack: for example, B of 20 gives 60, 80 and 100.
+		hero2Dvar = HeroInfoManager2D.instance.GetHeroInfo();
+		hp = hero2Dvar.hp;
+		mp = hero2Dvar.mp;
+		hpMax = hero2Dvar.hp;
+		mpMax = hero2Dvar.mp;
+		// These are fixed at Start from base attack: for example, an exAtk of 20 gives 60, 80 and 100.
 		// SetStartInfo does not recompute them.
-		skill1Damage = (int)(qb.B * 3);
-		skill2Damage = (int)(qb.B * 4);
-		skill3Damage = (int)(qb.B * 5);
+		skill1Damage = (int)(hero2Dvar.exAtk * 3);
+		skill2Damage = (int)(hero2Dvar.exAtk * 4);
+		skill3Damage = (int)(hero2Dvar.exAtk * 5);
 		skill1Cost = SkillManager2D.instance.GetSkillInfoById(2001)._skillConsumptionMp;
 		skill2Cost = SkillManager2D.instance.GetSkillInfoById(2002)._skillConsumptionMp;
 		skill3Cost = SkillManager2D.instance.GetSkillInfoById(2003)._skillConsumptionMp;
@@ -150,7 +150,7 @@ public class Hero2D : MonoBehaviour {
 	}
 	
 	void Update() {
-		switch (qa) {
+		switch (myHeroState) {
 			case HeroState.A:
 				OnIdle();
 				break;
@@ -183,64 +183,64 @@ public class Hero2D : MonoBehaviour {
 			CheckHP((int)hp);
 		}
 
-		// While control is locked (d false), the hero is forced idle and input is not read, unless
+		// While control is locked (canMove false), the hero is forced idle and input is not read, unless
 		// GameSetting.B is set.
-		if (!GameSetting.B && !d) {
-			qa = HeroState.A;
+		if (!GameSetting.B && !canMove) {
+			myHeroState = HeroState.A;
 			return;
 		}
 
 		if (isDead) {
-			qa = HeroState.f;
+			myHeroState = HeroState.f;
 		} else {
 			//角色可控
 			var velocity = rigid.velocity;
-			// E marks the hero as grounded. The checks run in priority order: contact hurt, boss
+			// isGround marks the hero as grounded. The checks run in priority order: contact hurt, boss
 			// hit, combo, then skills 1 to 3.
-			if (E) {
+			if (isGround) {
 				OnHeroControl();
 				if (isHurt) {
-					qa = HeroState.c;
+					myHeroState = HeroState.c;
 				} else if (isBossHit) {
-					qa = HeroState.D;
-				} else if (D) {
-					qa = HeroState.B;
-				} else if (qo) {
-					qa = HeroState.d;
-				} else if (qp) {
-					qa = HeroState.E;
-				} else if (qq) {
-					qa = HeroState.e;
+					myHeroState = HeroState.D;
+				} else if (isAtk) {
+					myHeroState = HeroState.B;
+				} else if (isSkill1) {
+					myHeroState = HeroState.d;
+				} else if (isSkill2) {
+					myHeroState = HeroState.E;
+				} else if (isSkill3) {
+					myHeroState = HeroState.e;
 				}
 			}
 		}
 		
 		//起跳和降落动作
-		if (!E) {
-			// While airborne, gravity is applied by hand at qy per second, and horizontal speed is
-			// replaced by qz each frame. Falling back to the take-off height snaps the hero there
+		if (!isGround) {
+			// While airborne, gravity is applied by hand at gravity per second, and horizontal speed is
+			// replaced by speedX each frame. Falling back to the take-off height snaps the hero there
 			// and ends both the jump and any combo.
 			Vector2 velocity = rigid.velocity;
-			velocity.y -= qy * Time.deltaTime;
-			// rk keeps the height recorded at take-off while following the hero's x.
-			rk.transform.position = new Vector2(transform.localPosition.x, qx.y);
+			velocity.y -= gravity * Time.deltaTime;
+			// shadow keeps the height recorded at take-off while following the hero's x.
+			shadow.transform.position = new Vector2(transform.localPosition.x, shadowPos.y);
 
 			TrunDiction();
 
-			if (J) {
-				J = false;
+			if (atkPressed) {
+				atkPressed = false;
 				effectSpawned = false;
 				soundPlayed = false;
-				qa = HeroState.C;
+				myHeroState = HeroState.C;
 			}
 
-			rigid.velocity = new Vector2(qz, velocity.y);
+			rigid.velocity = new Vector2(speedX, velocity.y);
 			if (heroTransform.localPosition.y <= jumpStartY) {
 				heroTransform.localPosition = new Vector2(heroTransform.localPosition.x, jumpStartY);
-				rk.transform.localPosition = new Vector3(0, 0, 0);
+				shadow.transform.localPosition = new Vector3(0, 0, 0);
 				isJumping = false;
-				D = false;
-				qt = 0;
+				isAtk = false;
+				atkCount = 0;
 				atkQueue.Clear();
 				rigid.velocity = Vector2.zero;
 			}
@@ -249,9 +249,9 @@ public class Hero2D : MonoBehaviour {
 		// Grounded state is re-evaluated only below y 0.5, so above that it keeps its last value.
 		if (heroTransform.position.y < 0.5f) {
 			if (isJumping) {
-				E = false;
+				isGround = false;
 			} else {
-				E = true;
+				isGround = true;
 			}
 		}
 
@@ -265,90 +265,90 @@ public class Hero2D : MonoBehaviour {
 			heroTransform.localPosition = new Vector2(heroTransform.position.x, -2f);
 		}
 
-		// The joystick sets the facing flags and sets qz to ±4. A centred stick zeroes qz except
+		// The joystick sets the facing flags and sets speedX to ±4. A centred stick zeroes speedX except
 		// during a boss hit, so the knockback speed from OnLanding survives.
 		if (joystick.JoystickAxis.x > 0) {
-			H = true;
-			h = false;
-			qz = 4;
+			moveRight = true;
+			moveLeft = false;
+			speedX = 4;
 		}
 		if (joystick.JoystickAxis.x < 0) {
-			h = true;
-			H = false;
-			qz = -4;
+			moveLeft = true;
+			moveRight = false;
+			speedX = -4;
 		}
 		if (joystick.JoystickAxis.x == 0) {
-			H = false;
-			h = false;
+			moveRight = false;
+			moveLeft = false;
 			if (!isBossHit) {
-				qz = 0;
+				speedX = 0;
 			}
 		}
 		//飞行控制
 		if (joystick.JoystickAxis.y > 0.3f) {
-			I = true;
+			moveUp = true;
 		} else if (joystick.JoystickAxis.y < -0.3f) {
-			i = true;
+			moveDown = true;
 		} else {
-			I = false;
-			i = false;
+			moveUp = false;
+			moveDown = false;
 		}
 
 		// Keys are read after the joystick, so a held key overrides the stick in the same frame.
 		if (Input.GetKey(KeyCode.D)) {
-			H = true;
-			qz = 4;
+			moveRight = true;
+			speedX = 4;
 		}
 		if (Input.GetKeyUp(KeyCode.D)) {
-			H = false;
+			moveRight = false;
 			if (!isBossHit) {
-				qz = 0;
+				speedX = 0;
 			}
 		}
 		if (Input.GetKey(KeyCode.A)) {
-			h = true;
-			qz = -4;
+			moveLeft = true;
+			speedX = -4;
 		}
 		if (Input.GetKeyUp(KeyCode.A)) {
-			h = false;
+			moveLeft = false;
 			if (!isBossHit) {
-				qz = 0;
+				speedX = 0;
 			}
 		}
 		if (Input.GetKey(KeyCode.W)) {
-			I = true;
+			moveUp = true;
 		}
 		if (Input.GetKeyUp(KeyCode.W)) {
-			I = false;
+			moveUp = false;
 		}
 		if (Input.GetKey(KeyCode.S)) {
-			i = true;
+			moveDown = true;
 		}
 		if (Input.GetKeyUp(KeyCode.S)) {
-			i = false;
+			moveDown = false;
 		}
 		
 		if (Input.GetKeyDown(KeyCode.J)) {
-			J = true;
+			atkPressed = true;
 		}
 		if (Input.GetKeyDown(KeyCode.U)) {
-			j = true;
+			skill1Pressed = true;
 		}
 		if (Input.GetKeyDown(KeyCode.I)) {
-			K = true;
+			skill2Pressed = true;
 		}
 		if (Input.GetKeyDown(KeyCode.O)) {
-			k = true;
+			skill3Pressed = true;
 		}
 		
 		// A localScale.x of -1 means facing left. Effect and bullet rotations flip by 180 to
 		// match.
 		if (heroTransform.localScale.x == -1) {
-			G = true;
+			faceLeft = true;
 			bulletAngle = 180;
 			effectAngle = 180;
 		} else {
-			G = false;
+			faceLeft = false;
 			bulletAngle = 0;
 			effectAngle = 0;
 		}
@@ -360,124 +360,124 @@ public class Hero2D : MonoBehaviour {
 	void OnHeroControl() {
 		// Movement happens only outside a combo and when no skill runs. The attack and skill
 		// requests below are still accepted.
-		if (!D) {
-			if (qo||qp||qq) {
+		if (!isAtk) {
+			if (isSkill1||isSkill2||isSkill3) {
 				return;
 			}
-			if (!d) {
+			if (!canMove) {
 				return;
 			}
-			if (H) {
-				heroTransform.Translate(Vector3.right * qv * Time.deltaTime);
-				qa = HeroState.a;
+			if (moveRight) {
+				heroTransform.Translate(Vector3.right * moveSpeed * Time.deltaTime);
+				myHeroState = HeroState.a;
 				SetDirction(1);
 			}
-			if (h) {
-				heroTransform.Translate(Vector3.left * qv * Time.deltaTime);
-				qa = HeroState.a;
+			if (moveLeft) {
+				heroTransform.Translate(Vector3.left * moveSpeed * Time.deltaTime);
+				myHeroState = HeroState.a;
 				SetDirction(-1);
 			}
-			if (!h && !H) {
-				qa = HeroState.A;
+			if (!moveLeft && !moveRight) {
+				myHeroState = HeroState.A;
 			}
 
-			if (I) {
-				heroTransform.Translate(Vector3.up * qv * 0.8f * Time.deltaTime);
-				qa = HeroState.a;
+			if (moveUp) {
+				heroTransform.Translate(Vector3.up * moveSpeed * 0.8f * Time.deltaTime);
+				myHeroState = HeroState.a;
 			}
-			if (i) {
-				heroTransform.Translate(Vector3.down * qv * 0.8f *Time.deltaTime);
-				qa = HeroState.a;
+			if (moveDown) {
+				heroTransform.Translate(Vector3.down * moveSpeed * 0.8f *Time.deltaTime);
+				myHeroState = HeroState.a;
 			}
 		}
 
 		// Presses made during a combo also count, extending it to the next step.
-		if (J) {
+		if (atkPressed) {
 			soundPlayed = false;
-			D = true;
+			isAtk = true;
 			effectSpawned = false;
-			g = false;
-			qt++;
-			atkQueue.Add(qt);
-			J = false;
+			hasHit = false;
+			atkCount++;
+			atkQueue.Add(atkCount);
+			atkPressed = false;
 		}
 
 		// A skill needs enough MP and no other skill active, and MP is charged at activation. A
 		// request that fails stays set and fires once MP suffices.
-		if (j && canSkill(skill1Cost)&&!qo&&!qp&&!qq) {
-			qo = true;
-			j = false;
+		if (skill1Pressed && canSkill(skill1Cost)&&!isSkill1&&!isSkill2&&!isSkill3) {
+			isSkill1 = true;
+			skill1Pressed = false;
 
 			soundPlayed = false;
 			effectSpawned = false;
-			g = false;
+			hasHit = false;
 			CostMP(skill1Cost);
 		}
-		if (K && canSkill(skill2Cost)&&!qo&&!qp&&!qq) {
-			qp = true;
-			K = false;
+		if (skill2Pressed && canSkill(skill2Cost)&&!isSkill1&&!isSkill2&&!isSkill3) {
+			isSkill2 = true;
+			skill2Pressed = false;
 
 			soundPlayed = false;
 			effectSpawned = false;
-			g = false;
+			hasHit = false;
 			CostMP(skill2Cost);
 		}
-		if (k && canSkill(skill3Cost) && !qo && !qp && !qq) {
-			qq = true;
-			k = false;
+		if (skill3Pressed && canSkill(skill3Cost) && !isSkill1 && !isSkill2 && !isSkill3) {
+			isSkill3 = true;
+			skill3Pressed = false;
 
 			soundPlayed = false;
 			effectSpawned = false;
-			g = false;
+			hasHit = false;
 			CostMP(skill3Cost);
 		}
 	}
 	
 	void OnIdle() {
-		animaController.Play(pz.A, 10);
+		animaController.Play(animaSprites.A, 10);
 	}
 	
 	void OnWalk() {
-		animaController.Play(pz.C, 10);
+		animaController.Play(animaSprites.C, 10);
 	}
 	
 	void OnAtk() {
 		if (isBossHit) {
 			//攻击时如果受到攻击则被攻击打断攻击
-			qa = HeroState.D;
+			myHeroState = HeroState.D;
 		}
 
 		// The combo ends when the current animation reaches its last frame. Queue, counter and
 		// speed are then reset.
 		if (animaController.spriteIndex == atkFrameCount - 1) {
-			D = false;
+			isAtk = false;
 			soundPlayed = false;
-			qa = HeroState.A;
-			qt = 0;
+			myHeroState = HeroState.A;
+			atkCount = 0;
 			atkQueue.Clear();
 			atkSpeed = 10;
 		}
 		
 		if (atkQueue.Count == 1) {
-			atkSprites = pz.E;
-			atkFrameCount = pz.E.Length;
+			atkSprites = animaSprites.E;
+			atkFrameCount = animaSprites.E.Length;
 			atkSpeed = 10;
 		}
-		// Step 2 swaps to pz.e only once the first swing is half through: an 8-frame pz.E switches
+		// Step 2 swaps to the second attack only once the first swing is half through: an 8-frame first attack switches
 		// at frame 4.
 		if (atkQueue.Count == 2) {
 			atkSpeed = 10;
-			if (animaController.spriteIndex >= pz.E.Length / 2) {
-				atkSprites = pz.e;
-				atkFrameCount = pz.e.Length;
+			if (animaController.spriteIndex >= animaSprites.E.Length / 2) {
+				atkSprites = animaSprites.e;
+				atkFrameCount = animaSprites.e.Length;
 			}
 		}
-		// Third and later presses play pz.F, and the combo frames speed up to 18.
+		// Third and later presses play the third attack, and the combo frames speed up to 18.
 		if (atkQueue.Count >= 3) {
 			atkSpeed = 18;
-			if (animaController.spriteIndex >= pz.e.Length / 2) {
-				atkSprites = pz.F;
-				atkFrameCount = pz.F.Length;
+			if (animaController.spriteIndex >= animaSprites.e.Length / 2) {
+				atkSprites = animaSprites.F;
+				atkFrameCount = animaSprites.F.Length;
 			}
 		}
 
@@ -486,25 +486,25 @@ public class Hero2D : MonoBehaviour {
 		// PlaySound plays only once until soundPlayed is cleared, so frame 2 re-arms it for the
 		// hit sound.
 		if (animaController.spriteIndex == 1) {
-			PlaySound(rn[0]);
+			PlaySound(swingAudios[0]);
 		}
 		if (animaController.spriteIndex == 2) {
 			soundPlayed = false;
 		}
 
-		// The hit frame differs per animation: 3 for pz.E, 4 for pz.e, 6 for pz.F.
-		if (animaController.spriteIndex == 3 && atkSprites == pz.E) {
-			MakeAtk(qb.B);
-			PlaySound(rt[Random.Range(0, rt.Length)]);
+		// The hit frame differs per animation: 3 for the first attack, 4 for the second, 6 for the third.
+		if (animaController.spriteIndex == 3 && atkSprites == animaSprites.E) {
+			MakeAtk(hero2Dvar.exAtk);
+			PlaySound(hitAudios[Random.Range(0, hitAudios.Length)]);
 		}
-		if (animaController.spriteIndex == 4 && atkSprites == pz.e) {
-			MakeAtk(qb.B);
-			PlaySound(rt[Random.Range(0, rt.Length)]);
+		if (animaController.spriteIndex == 4 && atkSprites == animaSprites.e) {
+			MakeAtk(hero2Dvar.exAtk);
+			PlaySound(hitAudios[Random.Range(0, hitAudios.Length)]);
 		}
 		
-		if (animaController.spriteIndex == 6 && atkSprites == pz.F) {
-			MakeAtk(qb.B);
-			PlaySound(ru);
+		if (animaController.spriteIndex == 6 && atkSprites == animaSprites.F) {
+			MakeAtk(hero2Dvar.exAtk);
+			PlaySound(bigHitAudio);
 		}
 
 		TrunDiction();
@@ -515,7 +515,7 @@ public class Hero2D : MonoBehaviour {
 	/// </summary>
 	void MakeAtk(int value) {
 		float atkr=0;
-		if (qa == HeroState.d) {
+		if (myHeroState == HeroState.d) {
 			atkr = atkRange+2.5f;
 		} else if (atkQueue.Count <= 3) {
 			atkr = atkRange;
@@ -523,15 +523,15 @@ public class Hero2D : MonoBehaviour {
 			atkr = atkRange + 1;
 		}
 
-		// g limits the overlap test to once per swing. It is set only when the circle found
+		// hasHit limits the overlap test to once per swing. It is set only when the circle found
 		// something, and it is cleared on each new press or skill and before skill 1's second hit.
-		if (g) {
+		if (hasHit) {
 			return;
 		}
 		Collider2D[] cols = Physics2D.OverlapCircleAll(heroTransform.position, atkr);
 		
 		if (cols.Length > 0) {
-			g = true;
+			hasHit = true;
 			for (int i = 0; i < cols.Length; i++) {
 				float dis = Vector2.Distance(heroTransform.position, cols[i].transform.position);
 				// A positive disx means the target is left of the hero. Only targets on the facing
@@ -540,29 +540,29 @@ public class Hero2D : MonoBehaviour {
 				if (cols[i].tag == Tags.Enemy) {
 					// In skill 1, every tagged target in range also gets skill1Damage, whichever
 					// way the hero faces.
-					if (qo) {
+					if (isSkill1) {
 						cols[i].gameObject.SendMessage(ba.Ba(), skill1Damage);
 					}
 
-					if (G) {
+					if (faceLeft) {
 						if (disx > 0 && dis < atkr) {
-							Instantiate(rj[2], cols[i].transform.position + new Vector3(0, 0.8f, 0), Quaternion.Euler(0f,0f,effectAngle));
+							Instantiate(effectPrefabs[2], cols[i].transform.position + new Vector3(0, 0.8f, 0), Quaternion.Euler(0f,0f,effectAngle));
 							// From the fourth press on, a different message is sent. Here >= 4 and
 							// > 3 agree for integer counts.
 							if (atkQueue.Count >= 4) {
-								cols[i].gameObject.SendMessage(ba.Ba(), qb.B);
+								cols[i].gameObject.SendMessage(ba.Ba(), hero2Dvar.exAtk);
 							} else {
-								cols[i].gameObject.SendMessage(ba.BB(), qb.B);
+								cols[i].gameObject.SendMessage(ba.BB(), hero2Dvar.exAtk);
 							}
 						}
 					} else {
 						if (disx < 0 && dis < atkr) {
-							Instantiate(rj[2], cols[i].transform.position + new Vector3(0, 0.8f, 0), Quaternion.Euler(0f, 0f, effectAngle));
+							Instantiate(effectPrefabs[2], cols[i].transform.position + new Vector3(0, 0.8f, 0), Quaternion.Euler(0f, 0f, effectAngle));
 							if (atkQueue.Count > 3) {
-								cols[i].gameObject.SendMessage(ba.Ba(), qb.B);
+								cols[i].gameObject.SendMessage(ba.Ba(), hero2Dvar.exAtk);
 							}
 							else {
-								cols[i].gameObject.SendMessage(ba.BB(), qb.B);
+								cols[i].gameObject.SendMessage(ba.BB(), hero2Dvar.exAtk);
 							}
 						}
 					}
@@ -570,18 +570,18 @@ public class Hero2D : MonoBehaviour {
 			}
 		}
 		//不播放普通攻击特效
-		if (qo) {
+		if (isSkill1) {
 			return;
 		}
-		// One slash effect is spawned per swing, using the larger prefab rj[1] after more than
+		// One slash effect is spawned per swing, using the larger prefab effectPrefabs[1] after more than
 		// three presses.
 		if (!effectSpawned) {
 			effectSpawned = true;
 			if (atkQueue.Count <= 3) {
-				Instantiate(rj[0], ri.position, Quaternion.Euler(0f,0f, effectAngle));
+				Instantiate(effectPrefabs[0], attackPos.position, Quaternion.Euler(0f,0f, effectAngle));
 			}
 			else {
-				Instantiate(rj[1], ri.position, Quaternion.Euler(0f, 0f, effectAngle));
+				Instantiate(effectPrefabs[1], attackPos.position, Quaternion.Euler(0f, 0f, effectAngle));
 			}
 		}
 	}
@@ -591,18 +591,18 @@ public class Hero2D : MonoBehaviour {
 	}
 	
 	void OnDamage() {
-		animaController.Play(pz.D, 10);
-		// G true means facing left, so the nudge pushes the hero backwards.
+		animaController.Play(animaSprites.D, 10);
+		// faceLeft true means facing left, so the nudge pushes the hero backwards.
 		if (animaController.spriteIndex == 1) {
-			if (G) {
+			if (faceLeft) {
 				heroTransform.position += new Vector3(0.01f, 0, 0);
 			} else {
 				heroTransform.position -= new Vector3(0.01f, 0, 0);
 			}
 		}
-		else if (animaController.spriteIndex == pz.D.Length - 1) {
+		else if (animaController.spriteIndex == animaSprites.D.Length - 1) {
 			isHurt = false;
-			qa = HeroState.A;
+			myHeroState = HeroState.A;
 		}
 	}
 	
@@ -621,32 +621,32 @@ public class Hero2D : MonoBehaviour {
 	/// </summary>
 	void OnLanding() {
 		Vector2 velocity = rigid.velocity;
-		animaController.Play(pz.c, 10);
+		animaController.Play(animaSprites.c, 10);
 		//触发的时候是否执行落地
 		if (animaController.spriteIndex == 1) {
 			//跳跃高度
 
 			if (!isJumping) {
-				if (G) {
-					qz = 5;
+				if (faceLeft) {
+					speedX = 5;
 				} else {
-					qz = -5;
+					speedX = -5;
 				}
 				
-				// With qu at 6, the upward impulse is 10.
-				rigid.AddForce(new Vector2(qz, qu + 4), ForceMode2D.Impulse);
+				// With jumpForce at 6, the upward impulse is 10.
+				rigid.AddForce(new Vector2(speedX, jumpForce + 4), ForceMode2D.Impulse);
 				isJumping = true;
 				//记录跳跃前高度
 				jumpStartY = heroTransform.localPosition.y;
 				
-				qx = rk.transform.position;
-				qa = HeroState.b;
+				shadowPos = shadow.transform.position;
+				myHeroState = HeroState.b;
 			}
-		} else if (animaController.spriteIndex == pz.c.Length - 1) {
-			animaController.A.sprite = pz.c[pz.c.Length - 1];
+		} else if (animaController.spriteIndex == animaSprites.c.Length - 1) {
+			animaController.A.sprite = animaSprites.c[animaSprites.c.Length - 1];
 			animaController.Stop();
 
-			d = false;
+			canMove = false;
 			if (!isDead) {
 				// Control returns after 0.5 s through the method named by ba.aT().
 				Invoke(ba.aT(), 0.5f);
@@ -657,7 +657,7 @@ public class Hero2D : MonoBehaviour {
 	}
 	
 	void GetUp() {
-		d = true;
+		canMove = true;
 		animaController.Start();
 		isBossHit = false;
 	}
@@ -674,18 +674,18 @@ public class Hero2D : MonoBehaviour {
 		UpdateInfo();
 		
 		isDead = false;
-		d = true;
-		qa = HeroState.A;
+		canMove = true;
+		myHeroState = HeroState.A;
 		
 		isHurt = false;
-		qo = false;
-		qp = false;
-		qq = false;
-		j = false;
-		K = false;
-		k = false;
+		isSkill1 = false;
+		isSkill2 = false;
+		isSkill3 = false;
+		skill1Pressed = false;
+		skill2Pressed = false;
+		skill3Pressed = false;
 		isBossHit = false;
-		J = false;
+		atkPressed = false;
 		
 		animaController.Start();
 	}
@@ -694,7 +694,7 @@ public class Hero2D : MonoBehaviour {
 	public void TakeDamage(float value) {
 		// The hero takes no damage during a skill. isHurt blocks further contact hits until the
 		// hurt animation ends.
-		if (qo || qp || qq) {
+		if (isSkill1 || isSkill2 || isSkill3) {
 			return;
 		}
 
@@ -705,13 +705,13 @@ public class Hero2D : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Defence is a percentage cut: a value of 50 with b at 20 gives 40. A b of 100 or more gives
+	/// Defence is a percentage cut: a value of 50 with def at 20 gives 40. A def of 100 or more gives
 	/// 0, which is shown in green. A dead hero takes nothing.
 	/// </summary>
 	void CheckHP(int value) {
 		if (hp > 0) {
 			//防御减伤
-			value = (int)(value * (1 - qb.b * 0.01f));
+			value = (int)(value * (1 - hero2Dvar.def * 0.01f));
 			value = Ixlezo.ClampMin(value, 0);
 			CostHP(value);
 			if (value == 0) {
@@ -720,18 +720,18 @@ public class Hero2D : MonoBehaviour {
 				Tips.DrawTextForHero(ba.at()+value, (Vector2)(transform.position + new Vector3(0, 0.5f, 0)), TweenType.B);
 			}
 
-			GameManager2D.PlaySound(rs);
+			GameManager2D.PlaySound(hurtAudio);
 			
 			if (hp <= 0) {
 				isDead = true;
-				GameManager2D.PlaySound(rr);
+				GameManager2D.PlaySound(dieAudio);
 			}
 		}
 	}
 	
 	//触发BOSS攻击的大伤害
 	public void TakeBigDamage(int value) {
-		if (qo || qp || qq) {
+		if (isSkill1 || isSkill2 || isSkill3) {
 			return;
 		}
 		// Unlike contact damage, every boss hit lands, even while the hero is already knocked
@@ -751,10 +751,10 @@ public class Hero2D : MonoBehaviour {
 	
 	//默认朝向
 	void TrunDiction() {
-		if (h) {
+		if (moveLeft) {
 			SetDirction(-1);
 		}
-		if (H) {
+		if (moveRight) {
 			SetDirction(1);
 		}
 	}
@@ -770,21 +770,21 @@ public class Hero2D : MonoBehaviour {
 	}
 	
 	public void UpdateInfo() {
-		qh.value = hp / hpMax;
-		qi.value = mp / mpMax;
+		hpSlider.value = hp / hpMax;
+		mpSlider.value = mp / mpMax;
 		
-		qj.text = hp + ba.v() + hpMax;
-		qk.text = mp + ba.v() + mpMax;
+		hpText.text = hp + ba.v() + hpMax;
+		mpText.text = mp + ba.v() + mpMax;
 		
-		AttrWindow2D.instance.SetAttr(qb);
+		AttrWindow2D.instance.SetAttr(hero2Dvar);
 	}
 	
 	//设置初始属性
 	public void SetStartInfo(HeroInfo info) {
 		// Current HP and MP keep their values; only the maxima and the display change.
-		qb = info;
-		hpMax = info.ry;
-		mpMax = info.rz;
+		hero2Dvar = info;
+		hpMax = info.hp;
+		mpMax = info.mp;
 		UpdateInfo();
 	}
 	
@@ -814,7 +814,7 @@ public class Hero2D : MonoBehaviour {
 	
 	void PlaySound(AudioClip _audio) {
 		if (GameSetting.isPlayeSounds && !soundPlayed) {
-			rl.PlayOneShot(_audio);
+			audioSource.PlayOneShot(_audio);
 			soundPlayed = true;
 		}
 	}
@@ -824,52 +824,52 @@ public class Hero2D : MonoBehaviour {
 	 */
 	void OnSkill1() {
 		TrunDiction();
-		J = false;
-		animaController.Play(pz.G, 25);
+		atkPressed = false;
+		animaController.Play(animaSprites.G, 25);
 		
-		// Clearing soundPlayed and g just before frames 3, 7 and 14 lets each of those frames play its
+		// Clearing soundPlayed and hasHit just before frames 3, 7 and 14 lets each of those frames play its
 		// sound, and frames 3 and 7 each hit.
 		if (animaController.spriteIndex == 2 || animaController.spriteIndex == 6 || animaController.spriteIndex == 13) {
 			soundPlayed = false;
-			g = false;
+			hasHit = false;
 		}
 		if (animaController.spriteIndex == 1) {
-			PlaySound(rq[0]);
+			PlaySound(skillAudios[0]);
 		} else if (animaController.spriteIndex == 3) {
-			MakeAtk(qb.B * 3);
-			PlaySound(rq[0]);
+			MakeAtk(hero2Dvar.exAtk * 3);
+			PlaySound(skillAudios[0]);
 		} else if (animaController.spriteIndex == 7) {
-			MakeAtk(qb.B * 3);
-			PlaySound(rq[0]);
+			MakeAtk(hero2Dvar.exAtk * 3);
+			PlaySound(skillAudios[0]);
 		} else if (animaController.spriteIndex == 14) {
-			PlaySound(rq[0]);
-		} else if (animaController.spriteIndex == pz.G.Length - 1) {
-			qo = false;
-			qp = false;
-			qq = false;
+			PlaySound(skillAudios[0]);
+		} else if (animaController.spriteIndex == animaSprites.G.Length - 1) {
+			isSkill1 = false;
+			isSkill2 = false;
+			isSkill3 = false;
 			soundPlayed = false;
 		}
 	}
 	
 	//子弹
 	void OnSkill2() {
-		J = false;
-		animaController.Play(pz.g, 15);
+		atkPressed = false;
+		animaController.Play(animaSprites.g, 15);
 		if (animaController.spriteIndex == 1) {
-			PlaySound(rn[1]);
+			PlaySound(swingAudios[1]);
 		} else if (animaController.spriteIndex == 2) {
 			soundPlayed = false;
 		} else if (animaController.spriteIndex == 5) {
-			PlaySound(rq[3]);
+			PlaySound(skillAudios[3]);
 		} else if (animaController.spriteIndex == 7) {
 			if (!effectSpawned) {
-				Instantiate(rj[3], ri.transform.position + new Vector3(0.3f, -1.4f, 0), Quaternion.Euler(bulletAngle,0,bulletAngle));
+				Instantiate(effectPrefabs[3], attackPos.transform.position + new Vector3(0.3f, -1.4f, 0), Quaternion.Euler(bulletAngle,0,bulletAngle));
 				effectSpawned = true;
 			}
-		} else if (animaController.spriteIndex == pz.g.Length - 1) {
-			qo = false;
-			qp = false;
-			qq = false;
+		} else if (animaController.spriteIndex == animaSprites.g.Length - 1) {
+			isSkill1 = false;
+			isSkill2 = false;
+			isSkill3 = false;
 			soundPlayed = false;
 		}
 	}
@@ -877,45 +877,45 @@ public class Hero2D : MonoBehaviour {
 	//范围
 	void OnSkill3() {
 		var velocity = rigid.velocity;
-		J = false;
-		animaController.Play(pz.H, 15);
+		atkPressed = false;
+		animaController.Play(animaSprites.H, 15);
 		if (animaController.spriteIndex == 1) {
-			PlaySound(rn[1]);
+			PlaySound(swingAudios[1]);
 			Map.instance.SetBgColor(Color.black);
 		} else if (animaController.spriteIndex == 2) {
 			soundPlayed = false;
 		}
 		if (animaController.spriteIndex == 3) {
-			PlaySound(ro);
+			PlaySound(skill3Audio);
 		} else if (animaController.spriteIndex == 4) {
 			soundPlayed = false;
 		} else if (animaController.spriteIndex == 6) {
-			// Frame 6 jumps with twice the current horizontal speed. qq stays set, so the skill
+			// Frame 6 jumps with twice the current horizontal speed. isSkill3 stays set, so the skill
 			// state resumes after landing.
 			if (!isJumping) {
-				rigid.velocity = new Vector2(velocity.x * 2, qu);
+				rigid.velocity = new Vector2(velocity.x * 2, jumpForce);
 				isJumping = true;
 				jumpStartY = heroTransform.localPosition.y;
-				qx = rk.transform.position;
-				qa = HeroState.b;
+				shadowPos = shadow.transform.position;
+				myHeroState = HeroState.b;
 			}
 		} else if (animaController.spriteIndex == 7) {
 			if (!effectSpawned) {
 
-				GameObject skEffect0 = Instantiate(rj[4], heroTransform.position + new Vector3(-0.5f, 1.4f, 0), Quaternion.Euler(180f, 0f, 180f)) as GameObject;
-				GameObject skEffect1 = Instantiate(rj[4], heroTransform.position + new Vector3(0.5f, 1.4f, 0), Quaternion.Euler(0, 0f, 0)) as GameObject;
-				PlaySound(rq[4]);
-				// A second pair of rj[4] effects follows after 0.1 s, via the method named by
+				GameObject skEffect0 = Instantiate(effectPrefabs[4], heroTransform.position + new Vector3(-0.5f, 1.4f, 0), Quaternion.Euler(180f, 0f, 180f)) as GameObject;
+				GameObject skEffect1 = Instantiate(effectPrefabs[4], heroTransform.position + new Vector3(0.5f, 1.4f, 0), Quaternion.Euler(0, 0f, 0)) as GameObject;
+				PlaySound(skillAudios[4]);
+				// A second pair of effectPrefabs[4] effects follows after 0.1 s, via the method named by
 				// ba.Bb().
 				Invoke(ba.Bb(), 0.1f);
 				effectSpawned = true;
 			}
-		} else if (animaController.spriteIndex == pz.H.Length - 1) {
+		} else if (animaController.spriteIndex == animaSprites.H.Length - 1) {
 			// Restores the background that was darkened on frame 1.
 			Map.instance.SetBgColor(Color.white);
-			qo = false;
-			qp = false;
-			qq = false;
+			isSkill1 = false;
+			isSkill2 = false;
+			isSkill3 = false;
 			effectSpawned = false;
 		}
 	}
@@ -924,8 +924,8 @@ public class Hero2D : MonoBehaviour {
 	/// This pair spawns 0.4 lower than the first pair, with speed set to 8.
 	/// </summary>
 	void Skill3Effect() {
-		GameObject skEffect0 = Instantiate(rj[4], heroTransform.position + new Vector3(-0.5f, 1f, 0), Quaternion.Euler(180f, 0f, 180f)) as GameObject;
-		GameObject skEffect1 = Instantiate(rj[4], heroTransform.position + new Vector3(0.5f, 1f, 0), Quaternion.Euler(0, 0f, 0)) as GameObject;
+		GameObject skEffect0 = Instantiate(effectPrefabs[4], heroTransform.position + new Vector3(-0.5f, 1f, 0), Quaternion.Euler(180f, 0f, 180f)) as GameObject;
+		GameObject skEffect1 = Instantiate(effectPrefabs[4], heroTransform.position + new Vector3(0.5f, 1f, 0), Quaternion.Euler(0, 0f, 0)) as GameObject;
 		skEffect0.GetComponent<SkillEffect01>().speed = 8;
 		skEffect1.GetComponent<SkillEffect01>().speed = 8;
 	}

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class HeroControl2D : MonoBehaviour {
 	public static HeroControl2D instance;
-	public SkillShortcut2D[] rw;
+	public SkillShortcut2D[] shortcuts;
 	
 	private void Awake() {
 		instance = this;
@@ -22,7 +22,7 @@ public class HeroControl2D : MonoBehaviour {
 	 *在HeroControl2D.cs里的按钮点击事件来触发
 	 */
 	public void OnAtkClick() {
-		Hero2D.instance.J = true;
+		Hero2D.instance.atkPressed = true;
 		//判断是否引导，当前步骤
 		if (GameManager2D.instance.isFirstPlay) {
 			Course2D.instance.OnCompele(1);
@@ -43,11 +43,11 @@ public class HeroControl2D : MonoBehaviour {
 			Course2D.instance.OnCompele(2);
 		}
 		switch (skillId) {
-			case 2001: Hero2D.instance.j = true;
+			case 2001: Hero2D.instance.skill1Pressed = true;
 				break;
-			case 2002: Hero2D.instance.K = true;
+			case 2002: Hero2D.instance.skill2Pressed = true;
 				break;
-			case 2003: Hero2D.instance.k = true;
+			case 2003: Hero2D.instance.skill3Pressed = true;
 				break;
 		}
 	}
@@ -58,15 +58,15 @@ public class HeroControl2D : MonoBehaviour {
 	/// </summary>
 	public void SetSkillToShortcut(Int32 skillId, Boolean isLock) {
 		if (!isLock) {
-			for (Int32 i = 0; i < rw.Length; i++) {
-				if (rw[i].skillId == skillId) {
-					rw[i].SetSkillToButton(skillId, false);
+			for (Int32 i = 0; i < shortcuts.Length; i++) {
+				if (shortcuts[i].skillId == skillId) {
+					shortcuts[i].SetSkillToButton(skillId, false);
 				}
 			}
 		} else {
-			for (Int32 i = 0; i < rw.Length; i++) {
-				if (rw[i].canUse) {
-					rw[i].SetSkillToButton(skillId, true);
+			for (Int32 i = 0; i < shortcuts.Length; i++) {
+				if (shortcuts[i].canUse) {
+					shortcuts[i].SetSkillToButton(skillId, true);
 					break;
 				}
 			}

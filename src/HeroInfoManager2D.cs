@@ -3,9 +3,9 @@ using System.Xml;
 
 public class HeroInfoManager2D : MonoBehaviour {
 	public static HeroInfoManager2D instance;
-	public XmlNodeList sc;
+	public XmlNodeList xmlHero;
 	
-	public HeroInfo sd = new HeroInfo();
+	public HeroInfo heroInfo = new HeroInfo();
 	
 	private void Awake() {
 		instance = this;
@@ -18,40 +18,40 @@ public class HeroInfoManager2D : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Each matching element overwrites sd, so the last one wins. Values parse with the current
+	/// Each matching element overwrites heroInfo, so the last one wins. Values parse with the current
 	/// culture, and an absent attribute makes Parse throw.
 	/// </summary>
 	private void InitHeroIfno() {
-		sc = XmlManager.GetXml(ba.Bc(), ba.j());
-		foreach (XmlElement element in sc) {
-			sd.ry = float.Parse(element.GetAttribute(ba.Q()));
-			sd.rz = float.Parse(element.GetAttribute(ba.BD()));
-			sd.B = float.Parse(element.GetAttribute(ba.q()));
-			sd.b = float.Parse(element.GetAttribute(ba.Bd()));
-			sd.sa = int.Parse(element.GetAttribute(ba.BE()));
-			sd.sb = int.Parse(element.GetAttribute(ba.Be()));
-			sd.C = int.Parse(element.GetAttribute(ba.BF()));
-			sd.c = int.Parse(element.GetAttribute(ba.Bf()));
-			sd.D = int.Parse(element.GetAttribute(ba.BG()));
+		xmlHero = XmlManager.GetXml(ba.Bc(), ba.j());
+		foreach (XmlElement element in xmlHero) {
+			heroInfo.hp = float.Parse(element.GetAttribute(ba.Q()));
+			heroInfo.mp = float.Parse(element.GetAttribute(ba.BD()));
+			heroInfo.exAtk = float.Parse(element.GetAttribute(ba.q()));
+			heroInfo.def = float.Parse(element.GetAttribute(ba.Bd()));
+			heroInfo.sa = int.Parse(element.GetAttribute(ba.BE()));
+			heroInfo.sb = int.Parse(element.GetAttribute(ba.Be()));
+			heroInfo.C = int.Parse(element.GetAttribute(ba.BF()));
+			heroInfo.c = int.Parse(element.GetAttribute(ba.Bf()));
+			heroInfo.money = int.Parse(element.GetAttribute(ba.BG()));
 		}
 	}
 	
 	/// <summary>
-	/// Returns the shared instance, so Hero2D.qb and sd are the same object.
+	/// Returns the shared instance, so Hero2D.hero2Dvar and heroInfo are the same object.
 	/// </summary>
 	public HeroInfo GetHeroInfo() {
-		return sd;
+		return heroInfo;
 	}
 	
 	//更新并保存玩家属性到XML
 	public void SaveHeroInfoToXml() {
 		// Saves only HP, MP, attack and defence; money is saved through SetMoneyToXML. ToString
 		// uses the current culture, matching the parse on load.
-		HeroInfo info = Hero2D.instance.qb;
-		XmlManager.SetXml(ba.Bc(), ba.j(), ba.Q(), info.ry.ToString());
-		XmlManager.SetXml(ba.Bc(), ba.j(), ba.BD(), info.rz.ToString());
-		XmlManager.SetXml(ba.Bc(), ba.j(), ba.q(), info.B.ToString());
-		XmlManager.SetXml(ba.Bc(), ba.j(), ba.Bd(), info.b.ToString());
+		HeroInfo info = Hero2D.instance.hero2Dvar;
+		XmlManager.SetXml(ba.Bc(), ba.j(), ba.Q(), info.hp.ToString());
+		XmlManager.SetXml(ba.Bc(), ba.j(), ba.BD(), info.mp.ToString());
+		XmlManager.SetXml(ba.Bc(), ba.j(), ba.q(), info.exAtk.ToString());
+		XmlManager.SetXml(ba.Bc(), ba.j(), ba.Bd(), info.def.ToString());
 	}
 	
 	public void SetMoneyToXML(int money) {

@@ -18,7 +18,7 @@ public class ShopItem2D : MonoBehaviour {
 		m_Image.sprite=Resources.Load<Sprite>(Lan.GetXml0025()+mSkillInfo._skillId);
 		m_Text.text=mSkillInfo.skillName;
 		m_Id=mSkillInfo._skillId;
-		m_coin=mSkillInfo._skillDescribe;
+		m_coin=mSkillInfo._skillBuyMoney;
 		// A skill that is already bought is added to the skill window here, so owned skills show
 		// up without buying them again.
 		if(mSkillInfo._skillBuyState==1)
@@ -51,7 +51,7 @@ public class ShopItem2D : MonoBehaviour {
 		default:
 			break;
 		}
-		price.text = Lan.GetXml0064() + num + Lan.GetXml0076() + mSkillInfo._skillCDTime + Lan.GetXml0061() + mSkillInfo._skillDescribe;
+		price.text = Lan.GetXml0064() + num + Lan.GetXml0076() + mSkillInfo._skillCDTime + Lan.GetXml0061() + mSkillInfo._skillBuyMoney;
 
 	}
 

@@ -10,7 +10,7 @@ public class ShowVedioWindow : MonoBehaviour {
 	private bool isClick=false;
 	public Text countTimeText;
 	public Text tipText;
-	public GameObject[] gg;
+	public GameObject[] buttons;
 	public GameObject loadAnim;
 
 	public string xml0="Watching Video Ads can revive";
@@ -34,7 +34,7 @@ public class ShowVedioWindow : MonoBehaviour {
 
 	/// <summary>
 	/// Ticks once a second while no video has loaded. Starting from 5, it shows 4, 3 and 2. At 1 it
-	/// stops, shows the failure tip and gg[3]. Once the video loads, ticking stops.
+	/// stops, shows the failure tip and buttons[3]. Once the video loads, ticking stops.
 	/// </summary>
 	void OnCount()
 	{
@@ -55,7 +55,7 @@ public class ShowVedioWindow : MonoBehaviour {
 			else if(CountTime==1)
 			{
 				tipText.text=xml2;
-				gg[3].SetActive(true);
+				buttons[3].SetActive(true);
 				countTimeText.enabled=false;
 			}		
 			
@@ -88,14 +88,14 @@ public class ShowVedioWindow : MonoBehaviour {
 	public void ReliveFromJava(string key)
 	{
 		if(key==Lan.GetXml0026()){
-			gg[2].SetActive(true);
+			buttons[2].SetActive(true);
 			tipText.text=xml3;
 			countTimeText.enabled=false;
 
 		}else if(key==Lan.GetXml0034())
 		{
-			gg[4].SetActive(true);
-			gg[5].SetActive(true);
+			buttons[4].SetActive(true);
+			buttons[5].SetActive(true);
 			countTimeText.enabled=false;
 			tipText.text=xml4;
 			isClick=false;
@@ -111,10 +111,10 @@ public class ShowVedioWindow : MonoBehaviour {
 		{
 			CountTime=5;
 			countTimeText.enabled=true;
-			gg[0].SetActive(false);
-			gg[1].SetActive(false);
-			gg[4].SetActive(false);
-			gg[5].SetActive(false);
+			buttons[0].SetActive(false);
+			buttons[1].SetActive(false);
+			buttons[4].SetActive(false);
+			buttons[5].SetActive(false);
 			isClick=true;
 			vedioWasLoad=false;
 			OnCount();

@@ -43,9 +43,9 @@ public class SkillEffect01 : MonoBehaviour {
 	{
 		if(col.tag==Tags.Enemy)
 		{
-			// Only colliders tagged Tags.Enemy are hit; damage is qb.B times skillHurt, e.g.
-			// qb.B 50 and skillHurt 2 send 100.
-			col.gameObject.SendMessage(ba.Ba(),Hero2D.instance.qb.B*skillHurt);
+			// Only colliders tagged Tags.Enemy are hit; damage is exAtk times skillHurt, e.g.
+			// exAtk 50 and skillHurt 2 send 100.
+			col.gameObject.SendMessage(ba.Ba(),Hero2D.instance.hero2Dvar.exAtk*skillHurt);
 		}
 	}
 }

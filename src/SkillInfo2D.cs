@@ -17,5 +17,5 @@ public class SkillInfo2D {
 	
 	public int _skillCDTime;
 
-	public int _skillDescribe;
+	public int _skillBuyMoney;
 }

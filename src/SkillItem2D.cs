@@ -36,7 +36,7 @@ public class SkillItem2D : MonoBehaviour {
 			break;
 		}
 
-		txt_skillInfo.text=ba.ah()+level+ba.aI()+skillInfo._skillCDTime+ba.ai()+skillInfo._skillDescribe;
+		txt_skillInfo.text=ba.ah()+level+ba.aI()+skillInfo._skillCDTime+ba.ai()+skillInfo._skillBuyMoney;
 
 		// A saved lock state of 1 re-equips the skill when the item is built, so shortcuts follow
 		// stored data.

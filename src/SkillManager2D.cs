@@ -32,7 +32,7 @@ public class SkillManager2D : MonoBehaviour {
 			sInfo.skillName=element.GetAttribute(ba.ae());
 			sInfo._skillConsumptionMp=int.Parse(element.GetAttribute(ba.Bi()));
 			sInfo._skillCDTime=int.Parse(element.GetAttribute(ba.BJ()));
-			sInfo._skillDescribe=int.Parse(element.GetAttribute(ba.Bj()));
+			sInfo._skillBuyMoney=int.Parse(element.GetAttribute(ba.Bj()));
 			
 			skillDict.Add(sInfo._skillId,sInfo);
 		}

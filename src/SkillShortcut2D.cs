@@ -101,12 +101,12 @@ public class SkillShortcut2D : MonoBehaviour {
 			return;
 		}
 
-		if(!Hero2D.instance.d)
+		if(!Hero2D.instance.canMove)
 		{
 			return;
 		}
 
-		if(Hero2D.instance.qa==Hero2D.HeroState.FreezeSkill || Hero2D.instance.qa==Hero2D.HeroState.DizzSkill)
+		if(Hero2D.instance.myHeroState==Hero2D.HeroState.FreezeSkill || Hero2D.instance.myHeroState==Hero2D.HeroState.DizzSkill)
 		{
 			return;
 		}

@@ -9,8 +9,8 @@ using Xunit;
 public class LevelTests
 {
     static Hero2D Hero => Hero2D.instance;
-    static float Hp => Hero.qh.value * 200;
-    static float Mp => Hero.qi.value * 100;
+    static float Hp => Hero.hpSlider.value * 200;
+    static float Mp => Hero.mpSlider.value * 100;
     static Image Cd(string slot) => GameObject.Find(slot).transform.Find(ba.BK()).GetComponent<Image>();
 
     static void Tap(KeyCode k)
@@ -66,7 +66,7 @@ public class LevelTests
         Tap(KeyCode.Alpha1);
         Host.Frames(60);
         Assert.Equal(1, Cd("Skill1").fillAmount);
-        Assert.False(Hero.k || Hero.qq);
+        Assert.False(Hero.skill3Pressed || Hero.isSkill3);
         Assert.Equal(20, Mp, 3);
         Hero.AddMP(80);
         Tap(KeyCode.Alpha1);
@@ -74,7 +74,7 @@ public class LevelTests
         Tap(KeyCode.Alpha1);
         Host.Frames(2);
         Assert.Equal(70, Mp, 3);
-        Assert.False(Hero.k);
+        Assert.False(Hero.skill3Pressed);
     }
 
     // 14: keys and the joystick move and turn the hero inside the walking band
@@ -100,7 +100,7 @@ public class LevelTests
         Host.Press(KeyCode.S);
         Host.Frames(60);
         Assert.Equal(-2f, t.position.y, 3);
-        Assert.Equal(Hero2D.HeroState.a, Hero.qa);
+        Assert.Equal(Hero2D.HeroState.a, Hero.myHeroState);
     }
 
     // 15: attack presses play the combo's steps, spawn the slashes and hit an enemy in reach
@@ -136,7 +136,7 @@ public class LevelTests
         var taker = foe.AddComponent<PartsTests.HitTaker>();
         Tap(KeyCode.U);
         Host.Frames(45);
-        Assert.Equal(Hero.qb.B * 3 * 2, taker.got);
+        Assert.Equal(Hero.hero2Dvar.exAtk * 3 * 2, taker.got);
         Hero.AddMP(20);
         Tap(KeyCode.I);
         Assert.True(Seen("Bullet(Clone)", 60));
@@ -169,14 +169,14 @@ public class LevelTests
         Hero.CostMP(95);
         Tap(KeyCode.U);
         Host.Frames(5);
-        Assert.True(Hero.j && !Hero.qo);
+        Assert.True(Hero.skill1Pressed && !Hero.isSkill1);
         Hero.AddMP(45);
         Host.Frame();
-        Assert.True(Hero.qo);
+        Assert.True(Hero.isSkill1);
         Assert.Equal(40, Mp, 3);
         Tap(KeyCode.I);
         Host.Frames(5);
-        Assert.True(Hero.K && !Hero.qp);
+        Assert.True(Hero.skill2Pressed && !Hero.isSkill2);
     }
 
     static Text[] Floating() => GameObject.Find(ba.ak()).GetComponentsInChildren<Text>();
@@ -189,7 +189,7 @@ public class LevelTests
         var t = Hero.transform;
         Hero.TakeDamage(50);
         Assert.Equal(155, Hp, 2);
-        Assert.Equal("155" + ba.v() + "200", Hero.qj.text);
+        Assert.Equal("155" + ba.v() + "200", Hero.hpText.text);
         Assert.Equal(ba.at() + 45, Floating().Single().text);
         Assert.Equal(Color.red, Floating().Single().color);
         Host.Frames(60);
@@ -198,18 +198,18 @@ public class LevelTests
         Host.Frames(20);
         Assert.True(t.position.x < p.x - 0.3f && t.position.y > p.y);
         Assert.Equal(137, Hp, 2);
-        Hero.qb.b = 0;
+        Hero.hero2Dvar.def = 0;
         Tap(KeyCode.R);
         Assert.Equal(0, Hp);
         Assert.True(Until(() => GameObject.Find("Revive") != null, 120));
         var win = Game.Find<ShowVedioWindow>("Revive");
         win.ReliveFromJava(Lan.GetXml0026());
-        Assert.True(win.gg[2].activeSelf);
+        Assert.True(win.buttons[2].activeSelf);
         Assert.Equal(win.xml3, win.tipText.text);
         Hero.OnRelive();
         Assert.Equal(200, Hp, 2);
         Assert.Equal(100, Mp, 2);
-        Assert.Equal(Hero2D.HeroState.A, Hero.qa);
+        Assert.Equal(Hero2D.HeroState.A, Hero.myHeroState);
     }
 
     // 17 rules: defence cuts damage (100 or more: 0, in green); a skill makes the hero immune; a dead hero takes nothing
@@ -217,17 +217,17 @@ public class LevelTests
     public void DamageRules()
     {
         Game.Start(3);
-        Hero.qb.b = 100;
+        Hero.hero2Dvar.def = 100;
         Hero.TakeBigDamage(80);
         Assert.Equal(200, Hp);
         Assert.Equal(ba.BC(), Floating().Single().text);
         Assert.Equal(Color.green, Floating().Single().color);
-        Hero.qb.b = 50;
-        Hero.qo = true;
+        Hero.hero2Dvar.def = 50;
+        Hero.isSkill1 = true;
         Hero.TakeDamage(80);
         Hero.TakeBigDamage(80);
         Assert.Equal(200, Hp);
-        Hero.qo = false;
+        Hero.isSkill1 = false;
         Hero.TakeBigDamage(80);
         Hero.TakeBigDamage(80);
         Assert.Equal(120, Hp, 2);
@@ -247,19 +247,19 @@ public class LevelTests
         win.OnOkClick();
         Assert.Equal(win.xml1, win.tipText.text);
         Assert.Equal("4", win.countTimeText.text);
-        Assert.False(win.gg[0].activeSelf);
+        Assert.False(win.buttons[0].activeSelf);
         Host.Frames(121);
         Assert.Equal("2", win.countTimeText.text);
         Host.Frames(60);
         Assert.Equal(win.xml2, win.tipText.text);
-        Assert.True(win.gg[3].activeSelf);
+        Assert.True(win.buttons[3].activeSelf);
         Assert.False(win.countTimeText.enabled);
         win.ReliveFromJava(Lan.GetXml0034());
         Assert.Equal(win.xml4, win.tipText.text);
-        Assert.True(win.gg[4].activeSelf && win.gg[5].activeSelf);
+        Assert.True(win.buttons[4].activeSelf && win.buttons[5].activeSelf);
         win.OnOkClick();
         Assert.Equal(win.xml1, win.tipText.text);
-        Assert.False(win.gg[4].activeSelf);
+        Assert.False(win.buttons[4].activeSelf);
     }
 
     // 18: an enemy loads its frames, its bar follows it; it chases and hits the hero; it takes damage, dies, pays, fades and is gone

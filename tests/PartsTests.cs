@@ -157,14 +157,14 @@ public class PartsTests
         Game.Start(3);
         var plain = Target("Untagged", 0.6f);
         var enemy = Target(Tags.Enemy, 2.5f);
-        var shot = Object.Instantiate(Hero2D.instance.rj[3], new Vector3(0, 3, 0), Quaternion.identity).transform;
-        var back = Object.Instantiate(Hero2D.instance.rj[3], new Vector3(-5, 3, 0), Quaternion.Euler(0, 0, 180)).transform;
+        var shot = Object.Instantiate(Hero2D.instance.effectPrefabs[3], new Vector3(0, 3, 0), Quaternion.identity).transform;
+        var back = Object.Instantiate(Hero2D.instance.effectPrefabs[3], new Vector3(-5, 3, 0), Quaternion.Euler(0, 0, 180)).transform;
         Host.Frames(15);
         Assert.Equal(2, shot.position.x, 1);
         Assert.Equal(-7, back.position.x, 1);
         Assert.Equal(0, plain.got);
-        Assert.Equal(Hero2D.instance.qb.B * 2, enemy.got);
-        var spin = Object.Instantiate(Hero2D.instance.rj[3]).GetComponent<SkillEffect01>();
+        Assert.Equal(Hero2D.instance.hero2Dvar.exAtk * 2, enemy.got);
+        var spin = Object.Instantiate(Hero2D.instance.effectPrefabs[3]).GetComponent<SkillEffect01>();
         spin.isMove = false;
         spin.isRotate = true;
         Host.Frames(6);

@@ -11,7 +11,7 @@ public class ShopTests
 {
     static ShopItem2D[] Shop() => GameObject.Find("ShopContent").GetComponentsInChildren<ShopItem2D>();
     static SkillItem2D[] Owned() => GameObject.Find("SkillContent").GetComponentsInChildren<SkillItem2D>();
-    static int SavedMoney() => new GameObject("Reader").AddComponent<HeroInfoManager2D>().GetHeroInfo().D;
+    static int SavedMoney() => new GameObject("Reader").AddComponent<HeroInfoManager2D>().GetHeroInfo().money;
 
     // The skill table's saved attribute for a skill, as the game reads the table.
     static string Saved(int id, string attr) => XmlManager.GetXml(ba.Bg(), ba.BH()).Cast<XmlElement>()
@@ -29,18 +29,18 @@ public class ShopTests
     {
         Game.Start(3);
         var h = HeroInfoManager2D.instance.GetHeroInfo();
-        Assert.Equal((200f, 100f, 20f, 10f, 1, 500), (h.ry, h.rz, h.B, h.b, h.sa, h.D));
-        Assert.Same(h, Hero2D.instance.qb);
+        Assert.Equal((200f, 100f, 20f, 10f, 1, 500), (h.hp, h.mp, h.exAtk, h.def, h.sa, h.money));
+        Assert.Same(h, Hero2D.instance.hero2Dvar);
         Assert.Equal(500, GameManager2D.instance.money);
-        (h.ry, h.rz, h.B, h.b, h.D) = (250, 120, 25.5f, 12, 999);
+        (h.hp, h.mp, h.exAtk, h.def, h.money) = (250, 120, 25.5f, 12, 999);
         HeroInfoManager2D.instance.SaveHeroInfoToXml();
         Reload();
         h = HeroInfoManager2D.instance.GetHeroInfo();
-        Assert.Equal((250f, 120f, 25.5f, 12f, 500), (h.ry, h.rz, h.B, h.b, h.D));
+        Assert.Equal((250f, 120f, 25.5f, 12f, 500), (h.hp, h.mp, h.exAtk, h.def, h.money));
         HeroInfoManager2D.instance.SetMoneyToXML(77);
         Reload();
         Assert.Equal(77, GameManager2D.instance.money);
-        Assert.Equal(250f, HeroInfoManager2D.instance.GetHeroInfo().ry);
+        Assert.Equal(250f, HeroInfoManager2D.instance.GetHeroInfo().hp);
     }
 
     // Job 10
@@ -51,7 +51,7 @@ public class ShopTests
         var sm = SkillManager2D.instance;
         Assert.Equal(new[] { 2001, 2002, 2003, 2004 }, sm.skillDict.Keys);
         var s = sm.GetSkillInfoById(2002);
-        Assert.Equal(("Skill2", 0, 0, 20, 3, 200), (s.skillName, s._skillBuyState, s._skillLockState, s._skillConsumptionMp, s._skillCDTime, s._skillDescribe));
+        Assert.Equal(("Skill2", 0, 0, 20, 3, 200), (s.skillName, s._skillBuyState, s._skillLockState, s._skillConsumptionMp, s._skillCDTime, s._skillBuyMoney));
         sm.SetSkillBuyState(2002, true);
         sm.SetSKillLockState(2003, true);
         Assert.Equal(0, sm.GetSkillInfoById(2002)._skillBuyState);
@@ -114,8 +114,8 @@ public class ShopTests
         Reload();
         var item = Owned().Single();
         Assert.Equal(("Skill3", ba.aJ()), (item.txt_skillName.text, item.txt_btnName.text));
-        var rw = HeroControl2D.instance.rw;
-        Assert.Equal((2003, false, true), (rw[0].skillId, rw[0].canUse, rw[1].canUse));
+        var shortcuts = HeroControl2D.instance.shortcuts;
+        Assert.Equal((2003, false, true), (shortcuts[0].skillId, shortcuts[0].canUse, shortcuts[1].canUse));
         Shop()[2].OnBuyClick();
         Assert.Equal("GetXml0046", Dialogue.instance.text.text);
         Assert.Equal(500, GameManager2D.instance.money);
@@ -128,14 +128,14 @@ public class ShopTests
         Game.Start(3);
         Shop()[1].OnBuyClick();
         var item = Owned().Single();
-        var rw = HeroControl2D.instance.rw;
+        var shortcuts = HeroControl2D.instance.shortcuts;
         item.OnLockClick();
-        Assert.Equal((2002, false, true), (rw[0].skillId, rw[0].canUse, rw[1].canUse));
+        Assert.Equal((2002, false, true), (shortcuts[0].skillId, shortcuts[0].canUse, shortcuts[1].canUse));
         Assert.Equal(ba.aJ(), item.txt_btnName.text);
         var locked = Saved(2002, ba.BI());
         Assert.NotEqual("0", locked);
         item.OnLockClick();
-        Assert.True(rw[0].canUse);
+        Assert.True(shortcuts[0].canUse);
         Assert.Equal(ba.aj(), item.txt_btnName.text);
         Assert.NotEqual(locked, Saved(2002, ba.BI()));
     }
@@ -148,12 +148,12 @@ public class ShopTests
         GameManager2D.instance.money = 1000;
         foreach (var i in Shop().Take(3)) i.OnBuyClick();
         var skills = Owned();
-        var rw = HeroControl2D.instance.rw;
+        var shortcuts = HeroControl2D.instance.shortcuts;
         skills[0].OnLockClick();
         skills[1].OnLockClick();
         skills[0].OnLockClick();
         skills[2].OnLockClick();
-        Assert.Equal(new[] { 2003, 2002 }, rw.Take(2).Select(r => r.skillId));
-        Assert.Equal(new[] { false, false, true }, rw.Select(r => r.canUse));
+        Assert.Equal(new[] { 2003, 2002 }, shortcuts.Take(2).Select(r => r.skillId));
+        Assert.Equal(new[] { false, false, true }, shortcuts.Select(r => r.canUse));
     }
 }
