@@ -163,9 +163,9 @@ public static class Scenes
         hero.AddComponent<BoxCollider2D>().size = new Vector2(1, 2);
         hero.AddComponent<AnimaController>();
         var ps = hero.AddComponent<AnimaSprites>();
-        ps.A = Frames("idle", 8); ps.C = Frames("walk", 8); ps.D = Frames("hurt", 8);
-        ps.E = Frames("atkA", 8); ps.e = Frames("atkB", 8); ps.F = Frames("atkC", 10);
-        ps.c = Frames("fall", 16); ps.G = Frames("skillA", 16); ps.g = Frames("skillB", 10); ps.H = Frames("skillC", 10);
+        ps.idleSprites = Frames("idle", 8); ps.walkSprites = Frames("walk", 8); ps.damageSprites = Frames("hurt", 8);
+        ps.atkSprites = Frames("atkA", 8); ps.atk2Sprites = Frames("atkB", 8); ps.atk3Sprites = Frames("atkC", 10);
+        ps.fallSprites = Frames("fall", 16); ps.skill1Sprites = Frames("skillA", 16); ps.skill2Sprites = Frames("skillB", 10); ps.skill3Sprites = Frames("skillC", 10);
         var h = hero.AddComponent<Hero2D>();
         h.animaSprites = ps;
         h.isGround = true; // grounded
@@ -242,8 +242,8 @@ public static class Scenes
     {
         var boss = Body(name, x, -1.2f);
         var bs = boss.GetComponent<AnimaSprites>();
-        bs.A = Frames("bIdle", 8); bs.C = Frames("bWalk", 8); bs.c = Frames("bDie", 8); bs.E = Frames("bAtk", 8);
-        bs.G = Frames("bSkillA", 10); bs.g = Frames("bSkillB", 10); bs.H = Frames("bSkillC", 10);
+        bs.idleSprites = Frames("bIdle", 8); bs.walkSprites = Frames("bWalk", 8); bs.fallSprites = Frames("bDie", 8); bs.atkSprites = Frames("bAtk", 8);
+        bs.skill1Sprites = Frames("bSkillA", 10); bs.skill2Sprites = Frames("bSkillB", 10); bs.skill3Sprites = Frames("bSkillC", 10);
         var b = boss.AddComponent<T>();
         b.atkPower = 20;
         b.atkAudio = Clip();

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class AnimaController : MonoBehaviour {
 
-	public SpriteRenderer A;
+	public SpriteRenderer spriteRenderer;
 
 	public int spriteIndex;
 
@@ -17,7 +17,7 @@ public class AnimaController : MonoBehaviour {
 	bool isStop = false;
 
 	void Awake() {
-		A = GetComponentInChildren<SpriteRenderer>();
+		spriteRenderer = GetComponentInChildren<SpriteRenderer>();
 	}
 
 	public void Play(Sprite[] sprites, float fps) {
@@ -37,7 +37,7 @@ public class AnimaController : MonoBehaviour {
 		if (spriteIndex >= sprites.Length) {
 			spriteIndex = 0;
 		}
-		A.sprite = sprites[spriteIndex];
+		spriteRenderer.sprite = sprites[spriteIndex];
 	}
 
 	public void Stop() {

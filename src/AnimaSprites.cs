@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The frames of a character: A..H for the hero and the bosses, the named ones for EnemyAI2D.
+/// The frames of a character: the hero, a boss or an enemy (EnemyAI2D loads idle, damage, attack,
+/// die and walk).
 /// </summary>
 public class AnimaSprites : MonoBehaviour {
-	public Sprite[] A, C, D, E, e, F, c, G, g, H;
-	public Sprite[] idleSprites, ad, atkSprites, dieSprites, walkSprites;
+	public Sprite[] idleSprites, walkSprites, damageSprites, atkSprites, atk2Sprites, atk3Sprites, fallSprites, skill1Sprites, skill2Sprites, skill3Sprites;
+	public Sprite[] dieSprites;
 }

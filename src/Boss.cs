@@ -71,7 +71,7 @@ public abstract class Boss : MonoBehaviour {
 	}
 
 	void OnIdle() {
-		mAnimator.Play(animaSprites.A, 10f);
+		mAnimator.Play(animaSprites.idleSprites, 10f);
 		FaceHero();
 		// idle while paused or once the hero is dead
 		if (GameSetting.pausing || Hero2D.instance.myHeroState == Hero2D.HeroState.f) {
@@ -94,7 +94,7 @@ public abstract class Boss : MonoBehaviour {
 	}
 
 	void OnWalk() {
-		mAnimator.Play(animaSprites.C, 10f);
+		mAnimator.Play(animaSprites.walkSprites, 10f);
 		FaceHero();
 		Vector2 dir = (hero.position - selfTrans.position).normalized;
 		selfTrans.Translate(dir * movespeed * Time.deltaTime);
@@ -128,8 +128,8 @@ public abstract class Boss : MonoBehaviour {
 	}
 
 	void OnDie() {
-		mAnimator.Play(animaSprites.c, 10f);
-		if (mAnimator.spriteIndex == animaSprites.c.Length - 1) {
+		mAnimator.Play(animaSprites.fallSprites, 10f);
+		if (mAnimator.spriteIndex == animaSprites.fallSprites.Length - 1) {
 			mAnimator.Stop();
 			enabled = false;
 			GameManager2D.instance.OnBossDie();

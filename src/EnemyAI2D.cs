@@ -126,7 +126,7 @@ public class EnemyAI2D : MonoBehaviour
                 walkList.Add(i);
         }
         animaSprites.idleSprites = new Sprite[idleList.Count];
-        animaSprites.ad = new Sprite[damageList.Count];
+        animaSprites.damageSprites = new Sprite[damageList.Count];
         animaSprites.atkSprites = new Sprite[atkList.Count];
         animaSprites.dieSprites = new Sprite[dieList.Count];
         animaSprites.walkSprites = new Sprite[walkList.Count];
@@ -136,7 +136,7 @@ public class EnemyAI2D : MonoBehaviour
         }
         for (int i = 0; i < damageList.Count; i++)
         {
-            animaSprites.ad[i] = sprites[damageList[i]];
+            animaSprites.damageSprites[i] = sprites[damageList[i]];
         }
         for (int i = 0; i < atkList.Count; i++)
         {
@@ -396,7 +396,7 @@ public class EnemyAI2D : MonoBehaviour
         }
         else
         {
-            anima.Play(animaSprites.ad, 10f);
+            anima.Play(animaSprites.damageSprites, 10f);
             if (selfTrans.position.x < hero.position.x)
             {
                 SetDrict(1);
@@ -408,7 +408,7 @@ public class EnemyAI2D : MonoBehaviour
                 selfTrans.position += new Vector3(0.03f, 0, 0);
             }
             //动画结束了
-            if (anima.spriteIndex == animaSprites.ad.Length - 1)
+            if (anima.spriteIndex == animaSprites.damageSprites.Length - 1)
             {
                 // Clearing isDamage here is what lets TakeDamage accept the next hit.
                 isDamage = false;

@@ -12,7 +12,7 @@ public class HeShangAI2D : Boss {
 	
 	public override void OnAtk() {
 		base.OnAtk();
-		mAnimator.Play(animaSprites.E, 10);
+		mAnimator.Play(animaSprites.atkSprites, 10);
 		if (mAnimator.spriteIndex == 1) {
 			if (selfTrans.position.x < hero.position.x) {
 				SetDrict(1);
@@ -30,7 +30,7 @@ public class HeShangAI2D : Boss {
 				}
 				attackOver = true;
 			}
-		} else if (mAnimator.spriteIndex == animaSprites.E.Length - 1) {
+		} else if (mAnimator.spriteIndex == animaSprites.atkSprites.Length - 1) {
 			bossState = Boss.BossState.Idle;
 			atkTimer = 0;
 			playAudio = false;
@@ -60,7 +60,7 @@ public class HeShangAI2D : Boss {
 	}
 	
 	public void Skill1() {
-		mAnimator.Play(animaSprites.G, 10);
+		mAnimator.Play(animaSprites.skill1Sprites, 10);
 		var velocity = rb2d.velocity;
 		if (mAnimator.spriteIndex == 1) {
 			if (!playAudio) {
@@ -106,7 +106,7 @@ public class HeShangAI2D : Boss {
 			if (mAnimator.spriteIndex == 9) {
 				velocity.x = 0;
 			}
-		} else if (mAnimator.spriteIndex == animaSprites.G.Length - 1) {
+		} else if (mAnimator.spriteIndex == animaSprites.skill1Sprites.Length - 1) {
 			bossState = Boss.BossState.Idle;
 			attackOver = false;
 			playAudio = false;
@@ -123,7 +123,7 @@ public class HeShangAI2D : Boss {
 	}
 	
 	public void Skill2() {
-		mAnimator.Play(animaSprites.g, 10);
+		mAnimator.Play(animaSprites.skill2Sprites, 10);
 		if (mAnimator.spriteIndex == 1) {
 			if (!playAudio) {
 				GameManager2D.PlaySound(atkAudio);
@@ -141,7 +141,7 @@ public class HeShangAI2D : Boss {
 				Hero2D.instance.TakeBigDamage((int)atkPower * 2);
 				attackOver = true;
 			}
-		} else if (mAnimator.spriteIndex == animaSprites.g.Length - 1) {
+		} else if (mAnimator.spriteIndex == animaSprites.skill2Sprites.Length - 1) {
 			bossState = Boss.BossState.Idle;
 			playAudio = false;
 			attackOver = false;

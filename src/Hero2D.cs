@@ -129,7 +129,7 @@ public class Hero2D : MonoBehaviour {
 		animaController = heroTransform.GetComponent<AnimaController>();
 		rigid = heroTransform.GetComponent<Rigidbody2D>();
 		joystick = GameObject.Find(ba.BA()).GetComponent<EasyJoystick>();
-		atkSprites = animaSprites.E;
+		atkSprites = animaSprites.atkSprites;
 
 		//默认英雄属性
 		hero2Dvar = HeroInfoManager2D.instance.GetHeroInfo();
@@ -434,11 +434,11 @@ public class Hero2D : MonoBehaviour {
 	}
 	
 	void OnIdle() {
-		animaController.Play(animaSprites.A, 10);
+		animaController.Play(animaSprites.idleSprites, 10);
 	}
 	
 	void OnWalk() {
-		animaController.Play(animaSprites.C, 10);
+		animaController.Play(animaSprites.walkSprites, 10);
 	}
 	
 	void OnAtk() {
@@ -459,25 +459,25 @@ public class Hero2D : MonoBehaviour {
 		}
 		
 		if (atkQueue.Count == 1) {
-			atkSprites = animaSprites.E;
-			atkFrameCount = animaSprites.E.Length;
+			atkSprites = animaSprites.atkSprites;
+			atkFrameCount = animaSprites.atkSprites.Length;
 			atkSpeed = 10;
 		}
 		// Step 2 swaps to the second attack only once the first swing is half through: an 8-frame first attack switches
 		// at frame 4.
 		if (atkQueue.Count == 2) {
 			atkSpeed = 10;
-			if (animaController.spriteIndex >= animaSprites.E.Length / 2) {
-				atkSprites = animaSprites.e;
-				atkFrameCount = animaSprites.e.Length;
+			if (animaController.spriteIndex >= animaSprites.atkSprites.Length / 2) {
+				atkSprites = animaSprites.atk2Sprites;
+				atkFrameCount = animaSprites.atk2Sprites.Length;
 			}
 		}
 		// Third and later presses play the third attack, and the combo frames speed up to 18.
 		if (atkQueue.Count >= 3) {
 			atkSpeed = 18;
-			if (animaController.spriteIndex >= animaSprites.e.Length / 2) {
-				atkSprites = animaSprites.F;
-				atkFrameCount = animaSprites.F.Length;
+			if (animaController.spriteIndex >= animaSprites.atk2Sprites.Length / 2) {
+				atkSprites = animaSprites.atk3Sprites;
+				atkFrameCount = animaSprites.atk3Sprites.Length;
 			}
 		}
 
@@ -493,16 +493,16 @@ public class Hero2D : MonoBehaviour {
 		}
 
 		// The hit frame differs per animation: 3 for the first attack, 4 for the second, 6 for the third.
-		if (animaController.spriteIndex == 3 && atkSprites == animaSprites.E) {
+		if (animaController.spriteIndex == 3 && atkSprites == animaSprites.atkSprites) {
 			MakeAtk(hero2Dvar.exAtk);
 			PlaySound(hitAudios[Random.Range(0, hitAudios.Length)]);
 		}
-		if (animaController.spriteIndex == 4 && atkSprites == animaSprites.e) {
+		if (animaController.spriteIndex == 4 && atkSprites == animaSprites.atk2Sprites) {
 			MakeAtk(hero2Dvar.exAtk);
 			PlaySound(hitAudios[Random.Range(0, hitAudios.Length)]);
 		}
 		
-		if (animaController.spriteIndex == 6 && atkSprites == animaSprites.F) {
+		if (animaController.spriteIndex == 6 && atkSprites == animaSprites.atk3Sprites) {
 			MakeAtk(hero2Dvar.exAtk);
 			PlaySound(bigHitAudio);
 		}
@@ -591,7 +591,7 @@ public class Hero2D : MonoBehaviour {
 	}
 	
 	void OnDamage() {
-		animaController.Play(animaSprites.D, 10);
+		animaController.Play(animaSprites.damageSprites, 10);
 		// faceLeft true means facing left, so the nudge pushes the hero backwards.
 		if (animaController.spriteIndex == 1) {
 			if (faceLeft) {
@@ -600,7 +600,7 @@ public class Hero2D : MonoBehaviour {
 				heroTransform.position -= new Vector3(0.01f, 0, 0);
 			}
 		}
-		else if (animaController.spriteIndex == animaSprites.D.Length - 1) {
+		else if (animaController.spriteIndex == animaSprites.damageSprites.Length - 1) {
 			isHurt = false;
 			myHeroState = HeroState.A;
 		}
@@ -621,7 +621,7 @@ public class Hero2D : MonoBehaviour {
 	/// </summary>
 	void OnLanding() {
 		Vector2 velocity = rigid.velocity;
-		animaController.Play(animaSprites.c, 10);
+		animaController.Play(animaSprites.fallSprites, 10);
 		//触发的时候是否执行落地
 		if (animaController.spriteIndex == 1) {
 			//跳跃高度
@@ -642,8 +642,8 @@ public class Hero2D : MonoBehaviour {
 				shadowPos = shadow.transform.position;
 				myHeroState = HeroState.b;
 			}
-		} else if (animaController.spriteIndex == animaSprites.c.Length - 1) {
-			animaController.A.sprite = animaSprites.c[animaSprites.c.Length - 1];
+		} else if (animaController.spriteIndex == animaSprites.fallSprites.Length - 1) {
+			animaController.spriteRenderer.sprite = animaSprites.fallSprites[animaSprites.fallSprites.Length - 1];
 			animaController.Stop();
 
 			canMove = false;
@@ -825,7 +825,7 @@ public class Hero2D : MonoBehaviour {
 	void OnSkill1() {
 		TrunDiction();
 		atkPressed = false;
-		animaController.Play(animaSprites.G, 25);
+		animaController.Play(animaSprites.skill1Sprites, 25);
 		
 		// Clearing soundPlayed and hasHit just before frames 3, 7 and 14 lets each of those frames play its
 		// sound, and frames 3 and 7 each hit.
@@ -843,7 +843,7 @@ public class Hero2D : MonoBehaviour {
 			PlaySound(skillAudios[0]);
 		} else if (animaController.spriteIndex == 14) {
 			PlaySound(skillAudios[0]);
-		} else if (animaController.spriteIndex == animaSprites.G.Length - 1) {
+		} else if (animaController.spriteIndex == animaSprites.skill1Sprites.Length - 1) {
 			isSkill1 = false;
 			isSkill2 = false;
 			isSkill3 = false;
@@ -854,7 +854,7 @@ public class Hero2D : MonoBehaviour {
 	//子弹
 	void OnSkill2() {
 		atkPressed = false;
-		animaController.Play(animaSprites.g, 15);
+		animaController.Play(animaSprites.skill2Sprites, 15);
 		if (animaController.spriteIndex == 1) {
 			PlaySound(swingAudios[1]);
 		} else if (animaController.spriteIndex == 2) {
@@ -866,7 +866,7 @@ public class Hero2D : MonoBehaviour {
 				Instantiate(effectPrefabs[3], attackPos.transform.position + new Vector3(0.3f, -1.4f, 0), Quaternion.Euler(bulletAngle,0,bulletAngle));
 				effectSpawned = true;
 			}
-		} else if (animaController.spriteIndex == animaSprites.g.Length - 1) {
+		} else if (animaController.spriteIndex == animaSprites.skill2Sprites.Length - 1) {
 			isSkill1 = false;
 			isSkill2 = false;
 			isSkill3 = false;
@@ -878,7 +878,7 @@ public class Hero2D : MonoBehaviour {
 	void OnSkill3() {
 		var velocity = rigid.velocity;
 		atkPressed = false;
-		animaController.Play(animaSprites.H, 15);
+		animaController.Play(animaSprites.skill3Sprites, 15);
 		if (animaController.spriteIndex == 1) {
 			PlaySound(swingAudios[1]);
 			Map.instance.SetBgColor(Color.black);
@@ -910,7 +910,7 @@ public class Hero2D : MonoBehaviour {
 				Invoke(ba.Bb(), 0.1f);
 				effectSpawned = true;
 			}
-		} else if (animaController.spriteIndex == animaSprites.H.Length - 1) {
+		} else if (animaController.spriteIndex == animaSprites.skill3Sprites.Length - 1) {
 			// Restores the background that was darkened on frame 1.
 			Map.instance.SetBgColor(Color.white);
 			isSkill1 = false;

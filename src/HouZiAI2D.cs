@@ -22,7 +22,7 @@ public class HouZiAI2D : Boss
         base.OnAtk();
         // The value 1 turns the boss toward the hero and plays the sound once, 3 checks the hit,
         // and the last value resets state.
-        mAnimator.Play(animaSprites.A, 10);
+        mAnimator.Play(animaSprites.idleSprites, 10);
         if (mAnimator.spriteIndex == 1)
         {
             if (!playAudio)
@@ -43,7 +43,7 @@ public class HouZiAI2D : Boss
                 attackOver = true;
             }
         }
-        else if (mAnimator.spriteIndex == animaSprites.A.Length - 1)//最后才启动计时器
+        else if (mAnimator.spriteIndex == animaSprites.idleSprites.Length - 1)//最后才启动计时器
         {
             // Both guard flags are cleared here, so the next swing can sound and hit again.
             FinishCloseAtk();
@@ -86,7 +86,7 @@ public class HouZiAI2D : Boss
     /// </summary>
     public void Skill1()
     {
-        mAnimator.Play(animaSprites.G, 10);
+        mAnimator.Play(animaSprites.skill1Sprites, 10);
         float distanceX = hero.position.x - selfTrans.position.x;
         if (mAnimator.spriteIndex == 1)
         {
@@ -122,7 +122,7 @@ public class HouZiAI2D : Boss
                 playAudio = true;
             }
         }
-        else if (mAnimator.spriteIndex == animaSprites.G.Length - 1)
+        else if (mAnimator.spriteIndex == animaSprites.skill1Sprites.Length - 1)
         {
 
             bossState = BossState.Idle;
@@ -137,7 +137,7 @@ public class HouZiAI2D : Boss
     /// </summary>
     public void Skill2()
     {
-        mAnimator.Play(animaSprites.g, 10);
+        mAnimator.Play(animaSprites.skill2Sprites, 10);
         if (mAnimator.spriteIndex == 1)
         {
 
@@ -145,7 +145,7 @@ public class HouZiAI2D : Boss
         else if (mAnimator.spriteIndex == 3)
         {
         }
-        else if (mAnimator.spriteIndex == animaSprites.g.Length - 2)
+        else if (mAnimator.spriteIndex == animaSprites.skill2Sprites.Length - 2)
         {
             // Flag move makes the laser spawn only once on the second-to-last value. It is cleared on
             // the last value.
@@ -160,7 +160,7 @@ public class HouZiAI2D : Boss
                 move = true;
             }
         }
-        else if (mAnimator.spriteIndex == animaSprites.g.Length - 1)
+        else if (mAnimator.spriteIndex == animaSprites.skill2Sprites.Length - 1)
         {
             bossState = BossState.Idle;
             move = false;
@@ -173,7 +173,7 @@ public class HouZiAI2D : Boss
     /// </summary>
     public void Skill3()
     {
-        mAnimator.Play(animaSprites.H, 10);
+        mAnimator.Play(animaSprites.skill3Sprites, 10);
         float distanceX = hero.position.x - selfTrans.position.x;
         // Moves by the gap times deltaTime. For example, a gap of 4 at 60 fps closes about 0.067
         // units per frame, so it slows as it nears.
@@ -193,7 +193,7 @@ public class HouZiAI2D : Boss
                 }
             }
         }
-        else if (mAnimator.spriteIndex == animaSprites.H.Length - 1)
+        else if (mAnimator.spriteIndex == animaSprites.skill3Sprites.Length - 1)
         {
             bossState = BossState.Idle;
             FinishCloseAtk();

@@ -18,7 +18,7 @@ public class PanZiAI2D : Boss {
 	public override void OnAtk()
 	{
 		base.OnAtk();
-		mAnimator.Play(animaSprites.E, 10f);
+		mAnimator.Play(animaSprites.atkSprites, 10f);
 		if(mAnimator.spriteIndex==1)
 		{
 			if(!playAudio)
@@ -27,7 +27,7 @@ public class PanZiAI2D : Boss {
 				playAudio=true;
 			}
 		}
-		else if(mAnimator.spriteIndex==animaSprites.E.Length-1)
+		else if(mAnimator.spriteIndex==animaSprites.atkSprites.Length-1)
 		{
 			FinishCloseAtk();
 		}
@@ -53,7 +53,7 @@ public class PanZiAI2D : Boss {
 	void Skill1()
 	{
 		Debug.Log(Lan.GetXml0087());
-		mAnimator.Play(animaSprites.G, 10f);
+		mAnimator.Play(animaSprites.skill1Sprites, 10f);
 		if(mAnimator.spriteIndex==1)
 		{
 		}
@@ -69,7 +69,7 @@ public class PanZiAI2D : Boss {
 				move=true;
 			}
 		}
-		else if(mAnimator.spriteIndex==animaSprites.G.Length-1)
+		else if(mAnimator.spriteIndex==animaSprites.skill1Sprites.Length-1)
 		{
 			FinishSkill();
 		}
@@ -81,7 +81,7 @@ public class PanZiAI2D : Boss {
 		// Velocity is read at the start and written back at the end. It only changes on the final
 		// frame, where x is zeroed.
 		Vector3 v3=(Vector3)rb2d.velocity;
-		mAnimator.Play(animaSprites.g,10f);
+		mAnimator.Play(animaSprites.skill2Sprites,10f);
 		if(mAnimator.spriteIndex==1)
 		{
 		}
@@ -98,7 +98,7 @@ public class PanZiAI2D : Boss {
 				move=true;
 			}
 		}
-		else if(mAnimator.spriteIndex==animaSprites.g.Length-1)
+		else if(mAnimator.spriteIndex==animaSprites.skill2Sprites.Length-1)
 		{
 			FinishSkill();
 			v3.x=0f;

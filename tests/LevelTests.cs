@@ -269,7 +269,7 @@ public class LevelTests
         Game.Start(3);
         var e = Game.Find<EnemyAI2D>("1001");
         var ps = e.GetComponent<AnimaSprites>();
-        Assert.Equal(new[] { "def0", "Daa0", "atk0", "Die0", "wlk7" }, new[] { ps.idleSprites[0], ps.ad[0], ps.atkSprites[0], ps.dieSprites[0], ps.walkSprites[7] }.Select(s => s.name));
+        Assert.Equal(new[] { "def0", "Daa0", "atk0", "Die0", "wlk7" }, new[] { ps.idleSprites[0], ps.damageSprites[0], ps.atkSprites[0], ps.dieSprites[0], ps.walkSprites[7] }.Select(s => s.name));
         var bar = GameObject.Find("UIArea").transform.GetChild(0);
         Assert.Equal(Camera.main.WorldToScreenPoint(e.transform.position + Vector3.up), bar.position);
         e.transform.position = new Vector3(-1.2f, -1.2f, 0);
