@@ -4,8 +4,8 @@ using UnityEngine.UI;
 /// <summary>
 /// Base of the bosses, as EnemyAI2D is for a plain enemy: idles, walks to the hero, attacks in reach
 /// (OnAtk) and now and then uses a skill (OnSkill). A subclass's OnAtk and OnSkill play their frames
-/// and set bossState back to Idle on the last one. The base plays animaSprites A (idle), C (walk)
-/// and c (death), as Hero2D does.
+/// and set bossState back to Idle on the last one. The base plays the idle, walk and fall frames
+/// (death), as Hero2D does.
 /// </summary>
 public abstract class Boss : MonoBehaviour {
 
@@ -89,7 +89,7 @@ public abstract class Boss : MonoBehaviour {
 		} else {
 			bossState = BossState.Walk;
 		}
-		// the next action starts at its first frame, even on the idle frames (HouZiAI2D attacks on A)
+		// the next action starts at its first frame, even on the idle frames (HouZiAI2D attacks on them)
 		mAnimator.spriteIndex = 0;
 	}
 

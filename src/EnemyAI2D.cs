@@ -106,23 +106,23 @@ public class EnemyAI2D : MonoBehaviour
         // name, so an object named 1002(Clone) loads Enemies/1002.
         sprites = Resources.LoadAll<Sprite>($"Enemies/{enemyID}");
 
-        string[] my = new string[sprites.Length];
+        string[] names = new string[sprites.Length];
 
-        for (int i = 0; i < my.Length; i++)
+        for (int i = 0; i < names.Length; i++)
         {
-            my[i] = sprites[i].name;
+            names[i] = sprites[i].name;
             // Sprites are grouped by their first three characters, case-sensitive. A name shorter
             // than three characters makes Substring throw, and names with other prefixes are
             // ignored.
-            if (my[i].Substring(0, 3) == "def")
+            if (names[i].Substring(0, 3) == "def")
                 idleList.Add(i);
-            if (my[i].Substring(0, 3) == "Daa")
+            if (names[i].Substring(0, 3) == "Daa")
                 damageList.Add(i);
-            if (my[i].Substring(0, 3) == "atk")
+            if (names[i].Substring(0, 3) == "atk")
                 atkList.Add(i);
-            if (my[i].Substring(0, 3) == "Die")
+            if (names[i].Substring(0, 3) == "Die")
                 dieList.Add(i);
-            if (my[i].Substring(0, 3) == "wlk")
+            if (names[i].Substring(0, 3) == "wlk")
                 walkList.Add(i);
         }
         animaSprites.idleSprites = new Sprite[idleList.Count];

@@ -31,7 +31,7 @@ public class HeShangAI2D : Boss {
 				attackOver = true;
 			}
 		} else if (mAnimator.spriteIndex == animaSprites.atkSprites.Length - 1) {
-			bossState = Boss.BossState.Idle;
+			bossState = BossState.Idle;
 			atkTimer = 0;
 			playAudio = false;
 			attackOver = false;
@@ -43,18 +43,18 @@ public class HeShangAI2D : Boss {
 		if (!isSkillChosen) {
 			// Range(0, 2) returns 0 or 1, giving an even choice that is kept until the skill's
 			// last frame.
-			if (UnityEngine.Random.Range(0, 2) == 1) {
-				skillState = HeShangAI2D.SkillState.Skill1;
+			if (Random.Range(0, 2) == 1) {
+				skillState = SkillState.Skill1;
 			} else {
-				skillState = HeShangAI2D.SkillState.Skill2;
+				skillState = SkillState.Skill2;
 			}
 			isSkillChosen = true;
 		}
 		
 		switch (skillState) {
-			case HeShangAI2D.SkillState.Skill1: Skill1();
+			case SkillState.Skill1: Skill1();
 				break;
-			case HeShangAI2D.SkillState.Skill2: Skill2();
+			case SkillState.Skill2: Skill2();
 				break;
 		}
 	}
@@ -80,8 +80,7 @@ public class HeShangAI2D : Boss {
 		} else if (mAnimator.spriteIndex >= 5 && mAnimator.spriteIndex <= 9) {
 			// Frames 5 to 9 chase the hero. Horizontal speed equals the x gap and is recomputed
 			// each frame, so the boss slows as it closes in. Frame 9 stops it.
-			float disX = 0;
-			disX = hero.position.x - selfTrans.position.x;
+			float disX = hero.position.x - selfTrans.position.x;
 			if (disX > 0) {
 				SetDrict(1);
 			} else {
@@ -107,7 +106,7 @@ public class HeShangAI2D : Boss {
 				velocity.x = 0;
 			}
 		} else if (mAnimator.spriteIndex == animaSprites.skill1Sprites.Length - 1) {
-			bossState = Boss.BossState.Idle;
+			bossState = BossState.Idle;
 			attackOver = false;
 			playAudio = false;
 			isSkillChosen = false;
@@ -142,7 +141,7 @@ public class HeShangAI2D : Boss {
 				attackOver = true;
 			}
 		} else if (mAnimator.spriteIndex == animaSprites.skill2Sprites.Length - 1) {
-			bossState = Boss.BossState.Idle;
+			bossState = BossState.Idle;
 			playAudio = false;
 			attackOver = false;
 			isSkillChosen = false;

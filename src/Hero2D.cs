@@ -194,7 +194,6 @@ public class Hero2D : MonoBehaviour {
 			myHeroState = HeroState.f;
 		} else {
 			//角色可控
-			var velocity = rigid.velocity;
 			// isGround marks the hero as grounded. The checks run in priority order: contact hurt, boss
 			// hit, combo, then skills 1 to 3.
 			if (isGround) {
@@ -620,7 +619,6 @@ public class Hero2D : MonoBehaviour {
 	/// control.
 	/// </summary>
 	void OnLanding() {
-		Vector2 velocity = rigid.velocity;
 		animaController.Play(animaSprites.fallSprites, 10);
 		//触发的时候是否执行落地
 		if (animaController.spriteIndex == 1) {
@@ -715,9 +713,9 @@ public class Hero2D : MonoBehaviour {
 			value = Ixlezo.ClampMin(value, 0);
 			CostHP(value);
 			if (value == 0) {
-				Tips.DrawTextForHero(ba.BC(), (Vector2)(transform.position + new Vector3(0, 0.5f, 0)), TweenType.B, Color.green);
+				Tips.DrawTextForHero(ba.BC(), transform.position + new Vector3(0, 0.5f, 0), TweenType.B, Color.green);
 			} else {
-				Tips.DrawTextForHero(ba.at()+value, (Vector2)(transform.position + new Vector3(0, 0.5f, 0)), TweenType.B);
+				Tips.DrawTextForHero(ba.at()+value, transform.position + new Vector3(0, 0.5f, 0), TweenType.B);
 			}
 
 			GameManager2D.PlaySound(hurtAudio);
@@ -902,8 +900,8 @@ public class Hero2D : MonoBehaviour {
 		} else if (animaController.spriteIndex == 7) {
 			if (!effectSpawned) {
 
-				GameObject skEffect0 = Instantiate(effectPrefabs[4], heroTransform.position + new Vector3(-0.5f, 1.4f, 0), Quaternion.Euler(180f, 0f, 180f)) as GameObject;
-				GameObject skEffect1 = Instantiate(effectPrefabs[4], heroTransform.position + new Vector3(0.5f, 1.4f, 0), Quaternion.Euler(0, 0f, 0)) as GameObject;
+				Instantiate(effectPrefabs[4], heroTransform.position + new Vector3(-0.5f, 1.4f, 0), Quaternion.Euler(180f, 0f, 180f));
+				Instantiate(effectPrefabs[4], heroTransform.position + new Vector3(0.5f, 1.4f, 0), Quaternion.Euler(0, 0f, 0));
 				PlaySound(skillAudios[4]);
 				// A second pair of effectPrefabs[4] effects follows after 0.1 s, via the method named by
 				// ba.Bb().
@@ -924,8 +922,8 @@ public class Hero2D : MonoBehaviour {
 	/// This pair spawns 0.4 lower than the first pair, with speed set to 8.
 	/// </summary>
 	void Skill3Effect() {
-		GameObject skEffect0 = Instantiate(effectPrefabs[4], heroTransform.position + new Vector3(-0.5f, 1f, 0), Quaternion.Euler(180f, 0f, 180f)) as GameObject;
-		GameObject skEffect1 = Instantiate(effectPrefabs[4], heroTransform.position + new Vector3(0.5f, 1f, 0), Quaternion.Euler(0, 0f, 0)) as GameObject;
+		GameObject skEffect0 = Instantiate(effectPrefabs[4], heroTransform.position + new Vector3(-0.5f, 1f, 0), Quaternion.Euler(180f, 0f, 180f));
+		GameObject skEffect1 = Instantiate(effectPrefabs[4], heroTransform.position + new Vector3(0.5f, 1f, 0), Quaternion.Euler(0, 0f, 0));
 		skEffect0.GetComponent<SkillEffect01>().speed = 8;
 		skEffect1.GetComponent<SkillEffect01>().speed = 8;
 	}

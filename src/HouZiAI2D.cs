@@ -87,7 +87,6 @@ public class HouZiAI2D : Boss
     public void Skill1()
     {
         mAnimator.Play(animaSprites.skill1Sprites, 10);
-        float distanceX = hero.position.x - selfTrans.position.x;
         if (mAnimator.spriteIndex == 1)
         {
         }
@@ -151,7 +150,7 @@ public class HouZiAI2D : Boss
             // the last value.
             if (!move)
             {
-                GameObject Laser = Instantiate(skillPrefabs[0], selfTrans.position, Quaternion.Euler(new Vector3(attackDir, 0, attackDir))) as GameObject;
+                GameObject Laser = Instantiate(skillPrefabs[0], selfTrans.position, Quaternion.Euler(new Vector3(attackDir, 0, attackDir)));
                 // Range is measured from the spawned laser, and a hit deals twice atkPower as big damage.
                 if (Vector2.Distance(hero.position, Laser.transform.position) < atkRange + 2)
                     Hero2D.instance.TakeBigDamage((int)atkPower * 2);

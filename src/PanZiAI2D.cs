@@ -63,7 +63,7 @@ public class PanZiAI2D : Boss {
 			// calls.
 			if(!move)
 			{
-				GameObject skill=Instantiate(skillPrefabs[0],attackPos.position,Quaternion.Euler(0f,0f,180f-attackDir)) as GameObject;
+				GameObject skill=Instantiate(skillPrefabs[0],attackPos.position,Quaternion.Euler(0f,0f,180f-attackDir));
 				skill.GetComponent<BossEffect>().speed=movespeed*2f;
 				MainCamera.instance.Shake();
 				move=true;
@@ -80,7 +80,7 @@ public class PanZiAI2D : Boss {
 		Debug.Log(Lan.GetXml0097());
 		// Velocity is read at the start and written back at the end. It only changes on the final
 		// frame, where x is zeroed.
-		Vector3 v3=(Vector3)rb2d.velocity;
+		Vector3 v3=rb2d.velocity;
 		mAnimator.Play(animaSprites.skill2Sprites,10f);
 		if(mAnimator.spriteIndex==1)
 		{
@@ -92,7 +92,7 @@ public class PanZiAI2D : Boss {
 		{
 			if(!move)
 			{
-				GameObject skill=Instantiate(skillPrefabs[1],attackPos.position+new Vector3(0f,-1f,0f),Quaternion.Euler(180f-attackDir,0f,180f-attackDir)) as GameObject;
+				GameObject skill=Instantiate(skillPrefabs[1],attackPos.position+new Vector3(0f,-1f,0f),Quaternion.Euler(180f-attackDir,0f,180f-attackDir));
 				skill.GetComponent<BossEffect>().speed=movespeed*2f;
 				print(v3.x);
 				move=true;
