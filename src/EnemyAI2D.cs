@@ -212,7 +212,7 @@ public class EnemyAI2D : MonoBehaviour
         {
             //计算距离
             dis = Vector2.Distance(selfTrans.position, hero.position);
-            //1自己受伤的过程
+            //自己受伤的过程
             if (isDamage)
             {
                 state = EnemyAIState.Damage;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>
-/// CG1 图片不规则区域
+/// 图片不规则区域
 /// </summary>
 public class ImagePlus : Image
 {

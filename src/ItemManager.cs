@@ -1,17 +1,17 @@
 using UnityEngine;
 /// <summary>
-/// CG33 道具管理
+/// 道具管理
 /// </summary>
 public class ItemManager : MonoBehaviour
 {
-    // 1静态对象
+    // 静态对象
     public static ItemManager Instance;
     /// <summary>
-    /// 2道具数组
+    /// 道具数组
     /// </summary>
     public GameObject[] items;
     
-    // 3awake初始对象
+    // awake初始对象
     void Awake()
     {
         // The last instance to wake becomes Instance.
@@ -19,12 +19,12 @@ public class ItemManager : MonoBehaviour
     }
     void Update()
     {
-        // 4按下t
+        // 按下t
         if (Input.GetKeyDown(KeyCode.T))
             SpawnRandomItem(Hero2D.instance.transform.position);
     }
     /// <summary>
-    /// 5随机生成道具
+    /// 随机生成道具
     /// </summary>
     public void SpawnRandomItem(Vector3 pos)
     {
@@ -32,7 +32,7 @@ public class ItemManager : MonoBehaviour
         Instantiate(items[Random.Range(0, items.Length)], pos, Quaternion.identity);
     }
     /// <summary>
-    /// 6生成指定道具
+    /// 生成指定道具
     /// </summary>
     public void SpwanItem(Vector3 pos, int i)
     {

@@ -1,24 +1,24 @@
 using UnityEngine;
 /// <summary>
-/// CG23 背包
+/// 背包
 /// </summary>
 public class Knapsack : MonoBehaviour
 {
     /// <summary>
-    /// 1装备UI对象
+    /// 装备UI对象
     /// </summary>
     public GameObject skillPanel;
     /// <summary>
-    /// 2商店UI对象
+    /// 商店UI对象
     /// </summary>
     public GameObject shopPanel;
     /// <summary>
-    /// 3属性UI对象
+    /// 属性UI对象
     /// </summary>
     public GameObject attrPanel;
 
     /// <summary>
-    /// 4装备对象缩放为原来的大小，其它两个为0
+    /// 装备对象缩放为原来的大小，其它两个为0
     /// </summary>
     public void OnTurnSkillWindow()
     {
@@ -34,7 +34,7 @@ public class Knapsack : MonoBehaviour
         }
     }
     /// <summary>
-    /// 5商店对象缩放为原来的大小，其它两个为0
+    /// 商店对象缩放为原来的大小，其它两个为0
     /// </summary>
     public void OnTurnShopWindow()
     {
@@ -48,7 +48,7 @@ public class Knapsack : MonoBehaviour
 
     }
     /// <summary>
-    /// 6属性对象缩放为原来的大小，其它两个为0
+    /// 属性对象缩放为原来的大小，其它两个为0
     /// </summary>
     public void OnTurnAttrWindow()
     {

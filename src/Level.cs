@@ -1,20 +1,20 @@
 using UnityEngine;
 /// <summary>
-/// CG36 关卡UI
+/// 关卡UI
 /// </summary>
 public class Level
 {
     /// <summary>
-    /// 1id
+    /// id
     /// </summary>
     public string id;
     /// <summary>
-    /// 2name
+    /// name
     /// </summary>
     public string name;
 
     /// <summary>
-    /// 3是否解锁
+    /// 是否解锁
     /// </summary>
     public bool unlock;
 }

@@ -1,12 +1,12 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 /// <summary>
-/// CG36 关卡事件类
+/// 关卡事件类
 /// </summary>
 public class LevelEvent : MonoBehaviour
 {
     /// <summary>
-    /// 1关卡UI
+    /// 关卡UI
     /// </summary>
     public Level level;
 
@@ -16,14 +16,14 @@ public class LevelEvent : MonoBehaviour
 
     }
     /// <summary>
-    /// 2实例化
+    /// 实例化
     /// </summary>
     public void SetLevelInfo(Level l)
     {
         level = l;
     }
     /// <summary>
-    /// 3传送场景，变更动画
+    /// 传送场景，变更动画
     /// </summary>
     public void OnClick()
     {

@@ -4,36 +4,36 @@ using System.Collections.Generic;
 using DG.Tweening;
 
 /// <summary>
-/// CG36 关卡管理
+/// 关卡管理
 /// </summary>
 public class LevelManager : MonoBehaviour
 {
     /// <summary>
-    /// 2关卡列表
+    /// 关卡列表
     /// </summary>
     List<Level> list;
 
     /// <summary>
-    /// 3关卡UI数组
+    /// 关卡UI数组
     /// </summary>
     public Button[] levelBtn;
 
     /// <summary>
-    /// 5可关卡sprite
+    /// 可关卡sprite
     /// </summary>
     public Sprite unlock_sprite;
     /// <summary>
-    /// 6不可关卡sprite
+    /// 不可关卡sprite
     /// </summary>
     public Sprite block_sprite;
 
     /// <summary>
-    /// 7可关卡BOSSsprite
+    /// 可关卡BOSSsprite
     /// </summary>
     public Sprite[] unblock_sprites;
 
     /// <summary>
-    /// 8不可关卡BOSSsprite
+    /// 不可关卡BOSSsprite
     /// </summary>
     public Sprite[] block_sprites;
 
@@ -42,7 +42,7 @@ public class LevelManager : MonoBehaviour
         DataBind();
     }
     /// <summary>
-    /// 2数据绑定
+    /// 数据绑定
     /// </summary>
     void DataBind()
     {

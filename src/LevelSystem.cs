@@ -3,16 +3,16 @@ using System.Xml;
 using System.Collections.Generic;
 
 /// <summary>
-/// CG36 关卡系统工具类
+/// 关卡系统工具类
 /// </summary>
 public static class LevelSystem
 {
     /// <summary>
-    /// 1关卡数据名
+    /// 关卡数据名
     /// </summary>
     public static string levelData = "level_01";
     /// <summary>
-    /// 2加载关卡，返回Level对象集合
+    /// 加载关卡，返回Level对象集合
     /// </summary>
     public static List<Level> LoadLevels()
     {
@@ -61,7 +61,7 @@ public static class LevelSystem
         return list;
     }
     /// <summary>
-    /// 3设置关卡
+    /// 设置关卡
     /// </summary>
     /// <param name="id">当前的关卡id</param>
     /// <param name="unlock">是否解锁</param>

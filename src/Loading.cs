@@ -3,25 +3,25 @@ using System.Collections;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 /// <summary>
-/// CG36 加载等待场景
+/// 加载等待场景
 /// </summary>
 public class Loading : MonoBehaviour
 {
     /// <summary>
-    /// 1进度条
+    /// 进度条
     /// </summary>
     public Image progerss;
 
     /// <summary>
-    /// 2读取文字
+    /// 读取文字
     /// </summary>
     public Text loadingText;
     /// <summary>
-    /// 3异步对象
+    /// 异步对象
     /// </summary>
     private AsyncOperation async = null;//异步对象
     /// <summary>
-    /// 4当前加载进度
+    /// 当前加载进度
     /// </summary>
     private uint curprogress = 0;//当前进度记录
 
@@ -41,7 +41,7 @@ public class Loading : MonoBehaviour
     }
 
     /// <summary>
-    /// 5文字变化协程
+    /// 文字变化协程
     /// </summary>
     IEnumerator changeLoadText1()
     {
@@ -65,7 +65,7 @@ public class Loading : MonoBehaviour
     }
 
     /// <summary>
-    /// 7更新加载进度
+    /// 更新加载进度
     /// </summary>
     void Update()
     {
@@ -101,7 +101,7 @@ public class Loading : MonoBehaviour
     }
 
     /// <summary>
-    /// 6加载场景动画协程
+    /// 加载场景动画协程
     /// </summary>
     IEnumerator loadScene()
     {

@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 /// <summary>
-/// CG36 关卡UI
+/// 关卡UI
 /// </summary>
 public class Main : MonoBehaviour
 {
     List<Level> list;
     /// <summary>
-    /// 3关卡预置UI
+    /// 关卡预置UI
     /// </summary>
     public GameObject levelPrefab;
 

@@ -1,17 +1,17 @@
 using UnityEngine;
 using DG.Tweening;
 /// <summary>
-/// CG12 摄像机跟随
+/// 摄像机跟随
 /// </summary>
 public class MainCamera : MonoBehaviour
 {
-    // 1静态对象
+    // 静态对象
     public static MainCamera instance;
 
     Transform target;
     Transform _camera;
     /// <summary>
-    /// 2x坐标偏离值
+    /// x坐标偏离值
     /// </summary>
     private float distance = 1;
 
@@ -21,11 +21,11 @@ public class MainCamera : MonoBehaviour
     }
     void Start()
     {
-        // 3把人物赋给目标
+        // 把人物赋给目标
         target = GameObject.FindGameObjectWithTag(Tags.Hero).transform;
-        // 4把摄像机的变化赋给摄像机
+        // 把摄像机的变化赋给摄像机
         _camera = transform;
-        // 5指定摄像机位置
+        // 指定摄像机位置
         _camera.position = new Vector3(0f, 0f, -10f);
     }
     /// <summary>
@@ -43,7 +43,7 @@ public class MainCamera : MonoBehaviour
     {
         var v = _camera.position;
         var t = target.position;
-        // 6角色不能超出摄像机左右4个单位
+        // 角色不能超出摄像机左右4个单位
         if (target.position.x < _camera.position.x - 4.0f)
         {
             target.localPosition = new Vector3(_camera.position.x - 4.0f, t.y, t.z);
@@ -52,9 +52,9 @@ public class MainCamera : MonoBehaviour
         {
             target.localPosition = new Vector3(_camera.position.x + 4.0f, t.y, t.z);
         }
-        // 7摄像机的移动受角色约束
+        // 摄像机的移动受角色约束
         _camera.position = new Vector3(v.x, 0, v.z);
-        // 8实现关卡地图从起点到终点功能
+        // 实现关卡地图从起点到终点功能
         if (transform.position.x < -1.5f)
         {
             _camera.localPosition = new Vector3(-1.5f, 0, v.z);
@@ -64,12 +64,12 @@ public class MainCamera : MonoBehaviour
             _camera.localPosition = new Vector3(17.0f, 0, v.z);
         }
         
-            // 9摄像机固定不动
+            // 摄像机固定不动
             if (!isFollow) return;
-            // 10如果角色超过摄像机左侧偏离位置
+            // 如果角色超过摄像机左侧偏离位置
             if (target.transform.position.x > _camera.position.x - distance)
             {
-            // 11平滑跟随角色
+            // 平滑跟随角色
             var x = Mathf.SmoothDamp(_camera.position.x, target.transform.position.x + distance, ref smoothSpeed, 0.4f);
             var s = _camera.position;
                 _camera.localPosition = new Vector3(x, s.y, s.z);
@@ -77,7 +77,7 @@ public class MainCamera : MonoBehaviour
         
     }
     /// <summary>
-    /// 13摄像机是否跟随
+    /// 摄像机是否跟随
     /// </summary>
     public bool isFollow = true;
     /// <summary>

@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 /// <summary>
-/// CG12 地图颜色调整
+/// 地图颜色调整
 /// </summary>
 public class Map : MonoBehaviour
 {
@@ -22,7 +22,7 @@ public class Map : MonoBehaviour
             StartCoroutine(Restore());
     }
     /// <summary>
-    /// 1恢复背景颜色协程
+    /// 恢复背景颜色协程
     /// </summary>
     IEnumerator Restore()
     {
