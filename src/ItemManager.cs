@@ -28,7 +28,7 @@ public class ItemManager : MonoBehaviour
     /// </summary>
     public void SpawnRandomItem(Vector3 pos)
     {
-        // 5.1实例化数组从0到长度随机的道具，表示该生成位置
+        // 实例化数组从0到长度随机的道具，表示该生成位置
         Instantiate(items[Random.Range(0, items.Length)], pos, Quaternion.identity);
     }
     /// <summary>
@@ -36,7 +36,7 @@ public class ItemManager : MonoBehaviour
     /// </summary>
     public void SpwanItem(Vector3 pos, int i)
     {
-        // 6.1实例化指定的道具，生成位置
+        // 实例化指定的道具，生成位置
         Instantiate(items[i], pos, Quaternion.identity);
 
     }

@@ -46,12 +46,12 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     void DataBind()
     {
-        // 2.1自动读取关卡表
+        // 自动读取关卡表
         list = LevelSystem.LoadLevels();//全部关卡的集合
-        // 2.2循环读取的关卡集合
+        // 循环读取的关卡集合
         for (var i = 0; i < list.Count; i++)
         {
-            // 2.3关卡添加事件
+            // 关卡添加事件
             levelBtn[i].GetComponent<LevelEvent>().level = list[i];
             if (list[i].unlock)//如果是可关卡
             {
@@ -67,13 +67,13 @@ public class LevelManager : MonoBehaviour
                     levelBtn[i].GetComponent<Image>().sprite = unblock_sprites[3];
                 else
                     levelBtn[i].GetComponent<Image>().sprite = unlock_sprite;
-                // 2.6解锁图片修改为可点击
+                // 解锁图片修改为可点击
                 levelBtn[i].enabled = true;
                 // The unlocked level just before the first locked one pulses gray without end,
                 // marking the next level to play.
                 if (i < list.Count - 1 && list[i + 1].unlock == false)
                 {
-                    var tween = levelBtn[i].GetComponent<Image>().DOColor(Color.gray, 0.5f).SetLoops(-1, LoopType.Yoyo);
+                    levelBtn[i].GetComponent<Image>().DOColor(Color.gray, 0.5f).SetLoops(-1, LoopType.Yoyo);
                 }
 
             }
@@ -89,7 +89,7 @@ public class LevelManager : MonoBehaviour
                     levelBtn[i].GetComponent<Image>().sprite = block_sprites[3];
                 else
                     levelBtn[i].GetComponent<Image>().sprite = block_sprite;
-                // 2.5锁定图片修改为不可点击
+                // 锁定图片修改为不可点击
                 levelBtn[i].enabled = false;
             }
 

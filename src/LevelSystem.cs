@@ -16,17 +16,17 @@ public static class LevelSystem
     /// </summary>
     public static List<Level> LoadLevels()
     {
-        // 2.1加载关卡XML文档
+        // 加载关卡XML文档
         XmlDocument xml = new XmlDocument();
         // With no resolver, external DTDs and entities are not fetched.
         xml.XmlResolver = null;
-        // 2.2获取默认路径
+        // 获取默认路径
         string path = Application.persistentDataPath + "/" + levelData + ".xml";
         // On the first run the default data from Resources is copied to persistentDataPath. All
         // later reads and writes use that copy.
         if (!IOUntility.isFileExists(path))
         {
-            // 2.3不存在创建一个文件，用默认的xml数据创建到默认路径，为了保存
+            // 不存在创建一个文件，用默认的xml数据创建到默认路径，为了保存
             xml.LoadXml(((TextAsset)Resources.Load("Level/" + levelData)).text);
             IOUntility.CreateFile(path, xml.InnerXml);
         }
@@ -35,12 +35,12 @@ public static class LevelSystem
             xml.Load(path);
         }
 
-        // 2.5获取关卡元素
+        // 获取关卡元素
         XmlElement root = xml.DocumentElement;
-        // 2.6筛选出关卡列表
+        // 筛选出关卡列表
         XmlNodeList xmls = root.SelectNodes("/levels/level");
         List<Level> list = new List<Level>();
-        // 2.7循环读取属性属性
+        // 循环读取属性属性
         foreach (XmlElement element in xmls)
         {
             Level level = new Level();
@@ -67,33 +67,33 @@ public static class LevelSystem
     /// <param name="unlock">是否解锁</param>
     public static void SetLevels(int id, bool unlock)
     {
-        // 3.1加载xml文件
+        // 加载xml文件
         XmlDocument xml = new XmlDocument();
         xml.XmlResolver = null;
         string path = Application.persistentDataPath + "/" + levelData + ".xml";
         // The file must already exist, as LoadLevels creates it, or Load throws.
         xml.Load(path);
-        // 3.2获取关卡元素
+        // 获取关卡元素
         XmlElement root = xml.DocumentElement;
-        // 3.3筛选出level下的节点
+        // 筛选出level下的节点
         XmlNodeList xmls = root.SelectNodes("/levels/level");
-        // 3.4循环遍历细节点
+        // 循环遍历细节点
         foreach (XmlElement element in xmls)
         {
-            // 3.5当前关卡数据id相当
+            // 当前关卡数据id相当
             if (element.GetAttribute("id") == id.ToString())
-            {// 3.6解锁关卡
+            {// 解锁关卡
                 if (unlock)
                 {
                     element.SetAttribute("unlock", "true");
                 }
                 else
-                {//3.7不解锁关卡
+                {//不解锁关卡
                     element.SetAttribute("unlock", "false");
                 }
             }
         }
-        // 3.8修改保存数据
+        // 修改保存数据
         xml.Save(path);
     }
 }

@@ -27,12 +27,12 @@ public class Loading : MonoBehaviour
 
     void Start()
     {
-        // 4.1当前进度清零
+        // 当前进度清零
         curprogress = 0;
         // 如果要开启携程, 必须继承与MonoBehaviour, 不能是一般的类
         StartCoroutine(loadScene());
 
-        // 4.2有文字对象时开启文字变化协程
+        // 有文字对象时开启文字变化协程
         if (loadingText != null)
         {
             // The hints are optional. Without a Text no hint coroutine runs.
@@ -45,22 +45,22 @@ public class Loading : MonoBehaviour
     /// </summary>
     IEnumerator changeLoadText1()
     {
-        // 5.1第一句
+        // 第一句
         yield return new WaitForSeconds(0.1f);
         loadingText.text = "Walking on thin ice, a thousand feet under fear.";
-        // 5.2第二句
+        // 第二句
         yield return new WaitForSeconds(0.2f);
         loadingText.text = "His hand supports the pillars of the sky, his foot stepping on the roots.";
-        // 5.3第三句
+        // 第三句
         yield return new WaitForSeconds(0.3f);
         loadingText.text = "Wind back the door, the person is old.";
-        // 5.4第四句
+        // 第四句
         yield return new WaitForSeconds(0.4f);
         loadingText.text = "Standing at the old place.";
         // It restarts itself after the last hint, so the hints cycle for as long as this object
         // lives.
         yield return new WaitForSeconds(0.4f);
-        // 5.5每句话之间递归调用
+        // 每句话之间递归调用
         StartCoroutine(changeLoadText1());
     }
 
@@ -75,7 +75,7 @@ public class Loading : MonoBehaviour
             return;
         }
         uint progress = 0;
-        // 7.1如果异步对象进度大于0.9，恢复为100
+        // 如果异步对象进度大于0.9，恢复为100
         if (async.progress < 0.9f)
         {
             progress = (uint)(async.progress * 100);
@@ -87,15 +87,15 @@ public class Loading : MonoBehaviour
 
         if (curprogress < progress)
         {
-            // 7.2当前进度小于异步场景加载的进度自增
+            // 当前进度小于异步场景加载的进度自增
             curprogress++;
         }
 
         progerss.fillAmount = curprogress / 100.0f;
-        // 7.3进度条只有完成才会调用，异步完成
+        // 进度条只有完成才会调用，异步完成
         if (curprogress == 100)
         {
-            // 7.4可以切换场景
+            // 可以切换场景
             async.allowSceneActivation = true;
         }
     }
@@ -105,7 +105,7 @@ public class Loading : MonoBehaviour
     /// </summary>
     IEnumerator loadScene()
     {
-        // 6.1默认为静止
+        // 默认为静止
         async = SceneManager.LoadSceneAsync(GameSetting.loadingId);
         // Holding activation lets the bar finish before the new scene appears.
         async.allowSceneActivation = false;

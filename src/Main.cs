@@ -19,7 +19,7 @@ public class Main : MonoBehaviour
         list = LevelSystem.LoadLevels();
         for (var i = 0; i < list.Count; i++)
         {
-            // 4.1克隆预设体
+            // 克隆预设体
             GameObject go = Instantiate<GameObject>(levelPrefab);
             DataBind(go, list[i]);
 
@@ -32,7 +32,7 @@ public class Main : MonoBehaviour
     }
     void DataBind(GameObject go, Level level)
     {
-        // 4.2如果是已解锁关卡就隐藏锁，否则显示锁
+        // 如果是已解锁关卡就隐藏锁，否则显示锁
         if (level.unlock)
         {
             // The prefab needs a child named "Lock", and a LevelEvent component.
