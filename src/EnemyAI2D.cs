@@ -299,7 +299,7 @@ public class EnemyAI2D : MonoBehaviour
 
     void OnAtk()
     {
-        float disY = Ixlezo.GetDisY(hero.transform.position, selfTrans.position);
+        float disY = Ixlezo.GetDisY(hero.position, selfTrans.position);
         // This is a signed vertical gap. Scaling by it closes the gap proportionally, for example
         // 1 unit/s at a gap of 1, slowing near the hero.
         float moveDis = hero.position.y - selfTrans.position.y;

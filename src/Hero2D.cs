@@ -861,7 +861,7 @@ public class Hero2D : MonoBehaviour {
 			PlaySound(skillAudios[3]);
 		} else if (animaController.spriteIndex == 7) {
 			if (!effectSpawned) {
-				Instantiate(effectPrefabs[3], attackPos.transform.position + new Vector3(0.3f, -1.4f, 0), Quaternion.Euler(bulletAngle,0,bulletAngle));
+				Instantiate(effectPrefabs[3], attackPos.position + new Vector3(0.3f, -1.4f, 0), Quaternion.Euler(bulletAngle,0,bulletAngle));
 				effectSpawned = true;
 			}
 		} else if (animaController.spriteIndex == animaSprites.skill2Sprites.Length - 1) {

@@ -67,10 +67,10 @@ public class MainCamera : MonoBehaviour
             // 摄像机固定不动
             if (!isFollow) return;
             // 如果角色超过摄像机左侧偏离位置
-            if (target.transform.position.x > _camera.position.x - distance)
+            if (target.position.x > _camera.position.x - distance)
             {
             // 平滑跟随角色
-            var x = Mathf.SmoothDamp(_camera.position.x, target.transform.position.x + distance, ref smoothSpeed, 0.4f);
+            var x = Mathf.SmoothDamp(_camera.position.x, target.position.x + distance, ref smoothSpeed, 0.4f);
             var s = _camera.position;
                 _camera.localPosition = new Vector3(x, s.y, s.z);
             }

@@ -21,7 +21,7 @@ public class PlayButtonSound : MonoBehaviour,
 			mBGAudioSource.SetParent(GameObject.Find("Music").transform);
 			mBGAudioSource.gameObject.AddComponent<AudioSource>();
 		}
-		mBgMusic=GameObject.Find("BGMusic").gameObject.GetComponent<AudioSource>();
+		mBgMusic=GameObject.Find("BGMusic").GetComponent<AudioSource>();
 	}
 
 	//鼠标点击响应
