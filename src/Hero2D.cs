@@ -216,7 +216,7 @@ public class Hero2D : MonoBehaviour {
 		
 		//起跳和降落动作
 		if (!isGround) {
-			// While airborne, gravity is applied by hand at gravity per second, and horizontal speed is
+			// While airborne, gravity is applied by hand (gravity units per second), and horizontal speed is
 			// replaced by speedX each frame. Falling back to the take-off height snaps the hero there
 			// and ends both the jump and any combo.
 			Vector2 velocity = rigid.velocity;
@@ -264,17 +264,17 @@ public class Hero2D : MonoBehaviour {
 			heroTransform.localPosition = new Vector2(heroTransform.position.x, -2f);
 		}
 
-		// The joystick sets the facing flags and sets speedX to ±4. A centred stick zeroes speedX except
+		// The joystick sets the facing flags and sets speedX to ±moveSpeed. A centred stick zeroes speedX except
 		// during a boss hit, so the knockback speed from OnLanding survives.
 		if (joystick.JoystickAxis.x > 0) {
 			moveRight = true;
 			moveLeft = false;
-			speedX = 4;
+			speedX = moveSpeed;
 		}
 		if (joystick.JoystickAxis.x < 0) {
 			moveLeft = true;
 			moveRight = false;
-			speedX = -4;
+			speedX = -moveSpeed;
 		}
 		if (joystick.JoystickAxis.x == 0) {
 			moveRight = false;
@@ -296,7 +296,7 @@ public class Hero2D : MonoBehaviour {
 		// Keys are read after the joystick, so a held key overrides the stick in the same frame.
 		if (Input.GetKey(KeyCode.D)) {
 			moveRight = true;
-			speedX = 4;
+			speedX = moveSpeed;
 		}
 		if (Input.GetKeyUp(KeyCode.D)) {
 			moveRight = false;
@@ -306,7 +306,7 @@ public class Hero2D : MonoBehaviour {
 		}
 		if (Input.GetKey(KeyCode.A)) {
 			moveLeft = true;
-			speedX = -4;
+			speedX = -moveSpeed;
 		}
 		if (Input.GetKeyUp(KeyCode.A)) {
 			moveLeft = false;
