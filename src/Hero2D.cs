@@ -99,7 +99,7 @@ public class Hero2D : MonoBehaviour {
 	float atkFrameCount;
 	float atkSpeed = 10;
 	
-	Sprite[] atkSprites;Transform heroTransform;
+	Sprite[] currAtkSprites;Transform heroTransform;
 
 	Rigidbody2D rigid;
 	public Transform attackPos;
@@ -129,7 +129,7 @@ public class Hero2D : MonoBehaviour {
 		animaController = heroTransform.GetComponent<AnimaController>();
 		rigid = heroTransform.GetComponent<Rigidbody2D>();
 		joystick = GameObject.Find(ba.BA()).GetComponent<EasyJoystick>();
-		atkSprites = animaSprites.atkSprites;
+		currAtkSprites = animaSprites.atkSprites;
 
 		//默认英雄属性
 		hero2Dvar = HeroInfoManager2D.instance.GetHeroInfo();
@@ -458,7 +458,7 @@ public class Hero2D : MonoBehaviour {
 		}
 		
 		if (atkQueue.Count == 1) {
-			atkSprites = animaSprites.atkSprites;
+			currAtkSprites = animaSprites.atkSprites;
 			atkFrameCount = animaSprites.atkSprites.Length;
 			atkSpeed = 10;
 		}
@@ -467,7 +467,7 @@ public class Hero2D : MonoBehaviour {
 		if (atkQueue.Count == 2) {
 			atkSpeed = 10;
 			if (animaController.spriteIndex >= animaSprites.atkSprites.Length / 2) {
-				atkSprites = animaSprites.atk2Sprites;
+				currAtkSprites = animaSprites.atk2Sprites;
 				atkFrameCount = animaSprites.atk2Sprites.Length;
 			}
 		}
@@ -475,12 +475,12 @@ public class Hero2D : MonoBehaviour {
 		if (atkQueue.Count >= 3) {
 			atkSpeed = 18;
 			if (animaController.spriteIndex >= animaSprites.atk2Sprites.Length / 2) {
-				atkSprites = animaSprites.atk3Sprites;
+				currAtkSprites = animaSprites.atk3Sprites;
 				atkFrameCount = animaSprites.atk3Sprites.Length;
 			}
 		}
 
-		animaController.Play(atkSprites, atkSpeed);
+		animaController.Play(currAtkSprites, atkSpeed);
 		
 		// PlaySound plays only once until soundPlayed is cleared, so frame 2 re-arms it for the
 		// hit sound.
@@ -492,16 +492,16 @@ public class Hero2D : MonoBehaviour {
 		}
 
 		// The hit frame differs per animation: 3 for the first attack, 4 for the second, 6 for the third.
-		if (animaController.spriteIndex == 3 && atkSprites == animaSprites.atkSprites) {
+		if (animaController.spriteIndex == 3 && currAtkSprites == animaSprites.atkSprites) {
 			MakeAtk(hero2Dvar.exAtk);
 			PlaySound(hitAudios[Random.Range(0, hitAudios.Length)]);
 		}
-		if (animaController.spriteIndex == 4 && atkSprites == animaSprites.atk2Sprites) {
+		if (animaController.spriteIndex == 4 && currAtkSprites == animaSprites.atk2Sprites) {
 			MakeAtk(hero2Dvar.exAtk);
 			PlaySound(hitAudios[Random.Range(0, hitAudios.Length)]);
 		}
 		
-		if (animaController.spriteIndex == 6 && atkSprites == animaSprites.atk3Sprites) {
+		if (animaController.spriteIndex == 6 && currAtkSprites == animaSprites.atk3Sprites) {
 			MakeAtk(hero2Dvar.exAtk);
 			PlaySound(bigHitAudio);
 		}
